@@ -1,0 +1,34 @@
+using UnityEngine;
+
+namespace Casual {
+	/// <summary>
+	/// Each getter finds its object by name on first use and caches it; a destroyed object compares
+	/// equal to null in Unity, so the lookup runs again after a scene change.
+	/// </summary>
+	public static class GameObjectManager {
+		private static GameObject transitionObj;
+		private static GameObject gameCameraObj;
+		private static GameObject mainCameraObj;
+
+		public static GameObject GetTransitionObj(){
+			if(transitionObj == null) {
+				transitionObj = GameObject.Find("TransitionObj");
+			}
+			return transitionObj;
+		}
+		
+		public static GameObject GetGameCameraObj(){
+			if(gameCameraObj == null) {
+				gameCameraObj = GameObject.Find("GameCamera");
+			}
+			return gameCameraObj;
+		}
+
+		public static GameObject GetMainCameraObj(){
+			if(mainCameraObj == null) {
+				mainCameraObj = GameObject.Find("Main Camera");
+			}
+			return mainCameraObj;
+		}		
+	}
+}

@@ -1,0 +1,97 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+using Casual.Advertisements;
+
+using Dortefen.PageFlow;
+
+
+/// <summary>
+/// Runs before a story screen; ending IDs are tested first, then the next story is chosen from the
+/// game state.
+/// </summary>
+public class FlowLogic_ToStory : FlowBaseLogic
+{
+	#region コンストラクタ
+	public FlowLogic_ToStory(){
+
+	}
+	#endregion
+
+	#region 入場前
+	/// <summary>
+	/// 入場前処理
+	/// </summary>
+    public override IEnumerator ExecutePreProcess(){
+		Debug.Log("<color=#cc8888ff>override FlowBaseLogic</color>.ExecutePreProcess(): start.") ;
+		Debug.Log("<color=#88ff88ff>MainGameManager.NowGameState:</color>" + MainGameManager.NowGameState);
+		Debug.Log("UserData.nowEndingID:" + UserData.nowEndingID);
+		
+		
+		AdManager.Instance.DisableAd(AdManager.AdType.Footer);
+
+		// Ending 4 shows the closing story 5/4, and FlowLogic_FromStory then resets everything and
+		// goes to the logo.
+		if(UserData.nowEndingID == 4){ //本当のエンディング確認画面
+			NextScreenId = "Story";
+			UserData.NowStoryMajorID = 5;
+			UserData.NowStoryMinorID = 4;
+		}else if(UserData.nowEndingID == 3){ //喋らないエンディングと S_E_C_R_E_T ルートスタート
+			NextScreenId = "Story";
+			UserData.NowStoryMajorID = 1;
+			UserData.NowStoryMinorID = 1;
+			// Marking the special route as shown makes the next full clear give ending 4 instead
+			// of 3.
+			UserData.isSpecialBuddhaGetRouteShowed = true;
+			for(int i=0; i<3; i++){
+				UserData.isEndingShowed[i] = false;
+			}
+			UserData.WoodBuddhaQuantity[UserData.lastGetStatueID]++;
+			UserData.lastGetStatueMaterialID = 0;
+			UserData.InitForAfterEnding();
+			UserData.SaveAllUserData();
+		}else{
+			DefaultProcess();
+		}
+
+
+		Debug.Log("<color=#88ff88ff>MainGameManager.NowGameState:</color>" + MainGameManager.NowGameState);
+		Debug.Log("<color=#cc8888ff>override FlowBaseLogic</color>.ExecutePreProcess(): end.") ;
+		yield return null;
+	}
+	#endregion
+
+	#region private method
+	private void DefaultProcess(){
+		var ggsType = MainGameManager.NowGameState;
+		switch(ggsType){
+			case MainGameManager.GameState.Training:
+				MainGameManager.NowGameState = MainGameManager.GameState.StoryAfterTraining;
+				UserData.NowStoryMajorID = 3;
+				// Same odd-index rule as in stage clear: rank * 2 + 1.
+				UserData.NowStoryMinorID = UserData.NowRank * 2 + 1;
+				break;
+			case MainGameManager.GameState.Sculpture:
+				MainGameManager.NowGameState = MainGameManager.GameState.BuddhaStory;
+				// The minor ID is kept as already set, so it picks which story is shown.
+				UserData.NowStoryMajorID = 4;
+				break;
+			case MainGameManager.GameState.RankUp:
+				MainGameManager.NowGameState = MainGameManager.GameState.StoryAfterRankUp;
+				UserData.NowStoryMajorID = 3;
+				UserData.NowStoryMinorID = UserData.NowRank * 2;
+				UserData.isIllegalExitFromGetBuddha = false;
+				SingletonBehaviour<SaveDataManager>.Instance.SaveIsIllegalExitFromGetBuddha(UserData.isIllegalExitFromGetBuddha);
+				break;
+			case MainGameManager.GameState.DetailView:
+				MainGameManager.NowGameState = MainGameManager.GameState.Memory;
+				UserData.NowStoryMajorID = 4;
+				break;
+			case MainGameManager.GameState.StartGame:
+				// StartGame keeps the major ID and sets the minor ID to 1.
+				UserData.NowStoryMinorID = 1;
+				break;
+		}
+	}
+	#endregion
+}

@@ -1,0 +1,74 @@
+public class StoryData
+{
+    /// <summary>
+    /// Values start at 1, so a cast of 0 matches no named member.
+    /// </summary>
+    public enum STORY_MAJOR_ID
+    {
+        OPENING = 1, //オープニング
+        TUTORIAL = 2, //チュートリアル
+        STORY = 3, //ストーリー
+        BUDDHA_STORY = 4,//仏様加入時ストーリー
+        ENDING = 5, //エンディング
+        OTHER = 6, //その他の特殊演出
+    }
+
+    enum talkerSpriteType
+    {
+        Bouzu = 0,
+        Butuzou = 1,
+        Girl = 2,
+    }
+
+    enum backgroundSpriteType
+    {
+        Park = 0,
+        BackgroundBlue = 1,
+        BackgroundRed = 2,
+    }
+
+
+    //----------------ここからクラスの中身-------------------
+
+    public int majorID;
+    public int minorID;
+    public int pageID;
+
+    public string text;
+    public bool isRightTalking;
+    public string leftHeadImage;
+    public string leftBodyImage;
+    public string rightHeadImage;
+    public string rightBodyImage;
+    public string backgroundImage;
+
+    public bool isShout;
+    public bool useEscape;
+    public bool useTackle;
+    public string bgmName;
+
+    /// <summary>
+    /// Writes one name:value pair per field for logging.
+    /// </summary>
+    public override string ToString()
+    {
+        string _r = string.Empty;
+        _r += "majorID:" + this.majorID;
+        _r += ", minorID:" + this.minorID;
+        _r += ", pageID:" + this.pageID;
+        _r += ", text:" + this.text;
+        _r += ", isLeftTalking:" + this.isRightTalking;
+        _r += ", leftHeadImage:" + this.leftHeadImage;
+        _r += ", leftBodyImage:" + this.leftBodyImage;
+        _r += ", rightHeadImage:" + this.rightHeadImage;
+        _r += ", rightBodyImage:" + this.rightBodyImage;
+        _r += ", backgroundImage:" + this.backgroundImage;
+        _r += ", isShout:" + this.isShout;
+        _r += ", useEscape:" + this.useEscape;
+        _r += ", useTackle:" + this.useTackle;
+        _r += ", bgmName:" + this.bgmName;
+        return _r;
+    }
+
+
+}
