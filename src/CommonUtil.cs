@@ -6,6 +6,7 @@ using System.IO;
 using Casual.Advertisements;
 using Dortefen.Analytics;
 using Dortefen.PageFlow;
+using Casual;
 
 public class CommonUtil : SingletonBehaviour<CommonUtil> {
 

@@ -76,6 +76,25 @@ public class DebugManager : SingletonBehaviour <DebugManager>
 		Dummy = 1,
 		TestID = 2,
 		ProductID = 3,
+		NendBanner = 2,
+		NendMovie = 3,
+	}
+
+	/// <summary>
+	/// selectedAmazonAdの値. AppIdのAmazon側2つと同じ値にして、AdManagerとAmazonAdManagerが互いを呼び続けないようにする.
+	/// </summary>
+	public static class AmazonAdType
+	{
+		public const int OnlyInter = 2;
+		public const int SoundvideoAndOnlyInter = 3;
+	}
+
+	public enum AppId
+	{
+		NONE = 0,
+		VELVITRO_CASUAL = 1,
+		VELVITRO_CASUAL_BUDDHA = 2,
+		DORTEFEN_BUDDHA = 3,
 	}
 
 	/// <summary>

@@ -87,7 +87,7 @@ public class FlowLogic_ToStory : FlowBaseLogic
 				MainGameManager.NowGameState = MainGameManager.GameState.Memory;
 				UserData.NowStoryMajorID = 4;
 				break;
-			case MainGameManager.GameState.StartGame:
+			case MainGameManager.GameState.Start:
 				// StartGame keeps the major ID and sets the minor ID to 1.
 				UserData.NowStoryMinorID = 1;
 				break;

@@ -1,5 +1,6 @@
 using UnityEngine;
 using Dortefen.PageFlow;
+using Casual;
 
 /**
  * 画面描画物に限らず、描画物に使用するポップアップやダイアログの管理を行うクラス

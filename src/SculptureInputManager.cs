@@ -1,4 +1,5 @@
 using UnityEngine;
+using Casual.Advertisements;
 
 /// <summary>
 /// Turns mouse or touch input into drag state and hits on the statue each frame.

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using Steezy.PageFlow;
+using Dortefen.PageFlow;
 
 /// <summary>
 /// Plays music and sound effects by name. Volumes are only 0 or 1, chosen by the mute flags in

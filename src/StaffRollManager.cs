@@ -1,5 +1,6 @@
 using UnityEngine;
-using Steezy.PageFlow;
+using Dortefen.PageFlow;
+using Casual;
 
 /// <summary>
 /// Runs the credits in order: the story scroll view rises, then the staff roll text rises, then the

@@ -1,6 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Steezy.PageFlow;
+using Dortefen.PageFlow;
 
 public class StageManager : MonoBehaviour {
 

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Ad;
 using Casual.Advertisements;
 using DG.Tweening;
 using UnityEngine.UI;

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Casual.Advertisements;
 using UnityEngine.UI;
 using Tweenings = DG.Tweening;
 

@@ -1,5 +1,6 @@
 using UnityEngine;
 using Dortefen.PageFlow;
+using Casual;
 
 public class TutorialManager : SingletonBehaviour<TutorialManager> {
 

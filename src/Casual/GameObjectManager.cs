@@ -9,6 +9,10 @@ namespace Casual {
 		private static GameObject transitionObj;
 		private static GameObject gameCameraObj;
 		private static GameObject mainCameraObj;
+		private static GameObject uiScreenParentObj;
+		private static GameObject bgScreenParentObj;
+		private static GameObject mainScreenParentObj;
+		private static GameObject uiPopupParentObj;
 
 		public static GameObject GetTransitionObj(){
 			if(transitionObj == null) {
@@ -30,5 +34,33 @@ namespace Casual {
 			}
 			return mainCameraObj;
 		}		
+
+		public static GameObject GetUiScreenParentObj(){
+			if(uiScreenParentObj == null) {
+				uiScreenParentObj = GameObject.Find("UIScreenParent");
+			}
+			return uiScreenParentObj;
+		}
+
+		public static GameObject GetBgScreenParentObj(){
+			if(bgScreenParentObj == null) {
+				bgScreenParentObj = GameObject.Find("BGScreenParent");
+			}
+			return bgScreenParentObj;
+		}
+
+		public static GameObject GetMainScreenParentObj(){
+			if(mainScreenParentObj == null) {
+				mainScreenParentObj = GameObject.Find("MainScreenParent");
+			}
+			return mainScreenParentObj;
+		}
+
+		public static GameObject GetUiPopupParentObj(){
+			if(uiPopupParentObj == null) {
+				uiPopupParentObj = GameObject.Find("UIPopupParent");
+			}
+			return uiPopupParentObj;
+		}
 	}
 }

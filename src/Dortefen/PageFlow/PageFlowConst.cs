@@ -1,0 +1,11 @@
+namespace Dortefen.PageFlow {
+	public class PageFlowConst {
+		public enum PageFlowFadePattern { None, AllFade, MenuFade }
+		public enum PageFlowPattern { Normal, BackScreenDontDestroy }
+	}
+}
+
+// Namespaces that src imports but takes nothing from.
+namespace Dortefen.PageFlow.Utility { }
+namespace Dortefen.PageFlow.Business { }
+namespace Dortefen.Debugger { }

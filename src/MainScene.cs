@@ -1,0 +1,102 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Casual.Advertisements;
+using Dortefen.PageFlow;
+using Dortefen.DebugConsole;
+using NendUnityPlugin.AD;
+
+/// <summary>
+/// The main scene, built in code: the roots and managers that the scene file holds, wired as its
+/// Inspector would, with GameInitManager last. It is scene 0 of the engine.
+/// </summary>
+public static class MainScene
+{
+    public const string VerNo = "1.0.0";
+
+    private static List<GameObject> sceneObjects = new List<GameObject>();
+
+    /// <summary>
+    /// Registers the scene as scene 0 (which Application.LoadLevel(0) loads again) and loads it.
+    /// </summary>
+    public static void Load()
+    {
+        EngineHost.RegisterScene(0, Build);
+        EngineHost.LoadScene(0);
+    }
+
+    private static void Build()
+    {
+        sceneObjects.Clear();
+        foreach (string root in new string[] { "UIScreenParent", "BGScreenParent", "MainScreenParent", "UIPopupParent", "TransitionObj", "GameCamera" })
+        {
+            NewObject(root);
+        }
+        NewObject("Main Camera").AddComponent<Camera>();
+
+        DebugManager debugManager = Add<DebugManager>("Manager");
+        GameObject console = new GameObject("DebugConsole");
+        console.SetActive(false);
+        console.transform.SetParent(debugManager.transform);
+        debugManager.debugConsole = console.AddComponent<ConsoleWindow>();
+
+        Add<CommonDataStorage>("CommonDataStorage").verNo = VerNo;
+        Add<SaveDataManager>("SaveDataManager");
+        Add<RankManager>("RankManager");
+        Add<BuddhaDataManager>("BuddhaDataManager");
+        Add<NotificationManager>("NotificationManager");
+        Add<SoundPlayManager>("SoundPlayManager");
+        Add<CommonUtil>("CommonUtil");
+        Add<ResourcesLoadManager>("ResourcesLoadManager");
+        Add<TimeManager>("TimeManager");
+
+        AdManager adManager = Add<AdManager>("AdManager");
+        adManager.dummyAdHeader = Child(adManager, "DummyAdHeader");
+        adManager.dummyAdFooter = Child(adManager, "DummyAdFooter");
+        adManager.dummyAdInterstitial = Child(adManager, "DummyAdInterstitial");
+        adManager.nendDummyAdBanner = Child(adManager, "NendDummyAdBanner");
+        adManager.nendAdBanner = adManager.gameObject.AddComponent<NendAd>();
+
+        AdfurikunManager adfurikun = Add<AdfurikunManager>("AdfurikunManager");
+        adfurikun.adfurikunMovieRewardUtilityObject = adfurikun.gameObject.AddComponent<AdfurikunMovieRewardUtility>();
+        Add<AdfurikunSample>("AdfurikunSample");
+        Add<AmazonAdManager>("AmazonAdManager");
+        Add<MyGameCenterManager>("MyGameCenterManager");
+        Add<ReviewMeManager>("ReviewMeManager");
+        Add<MainGameManager>("MainGameManager");
+        Add<PageFlowManager>("PageFlowManager");
+        Add<SoundManager>("SoundManager");
+        Add<DelayActiveBase>("DelayActiveBase");
+
+        GameInitManager init = Add<GameInitManager>("GameInitManager");
+        init.flowLogic = new TextAsset();
+        init.flowLogic.name = "FlowLogic_GameStart";
+        init.nextSceenId = "";
+
+        // Every object was built inactive and wired; now the scene wakes, in order.
+        foreach (GameObject go in sceneObjects)
+        {
+            go.SetActive(true);
+        }
+    }
+
+    private static GameObject NewObject(string name)
+    {
+        GameObject go = new GameObject(name);
+        go.SetActive(false);
+        sceneObjects.Add(go);
+        return go;
+    }
+
+    private static T Add<T>(string name) where T : Component
+    {
+        return NewObject(name).AddComponent<T>();
+    }
+
+    private static GameObject Child(Component parent, string name)
+    {
+        GameObject go = new GameObject(name);
+        go.transform.SetParent(parent.transform);
+        go.SetActive(false);
+        return go;
+    }
+}

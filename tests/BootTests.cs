@@ -1,0 +1,26 @@
+using UnityEngine;
+using Xunit;
+
+public class BootTests
+{
+    // Job 1: the start loads the tables, creates a save, and runs the first flow; a restart
+    // reads the save back into UserData.
+    [Fact]
+    public void BootCreatesSaveThenRestartLoadsIt()
+    {
+        TestGame.Boot();
+        Assert.Equal(6, SingletonBehaviour<RankManager>.Instance.GetData(6).rankID);
+        Assert.NotNull(SingletonBehaviour<BuddhaDataManager>.Instance.GetData(19));
+        Assert.True(SingletonBehaviour<SaveDataManager>.Instance.HasSaveData());
+        Assert.Equal("UI_Logo", TestGame.Screen().name);
+
+        UserData.IsOpeningAlreadyShowed = true;
+        UserData.NowRank = 3;
+        UserData.TotalVirtueQuantity = 1234f;
+        UserData.SaveAllUserData();
+        TestGame.Boot(keepSave: true);
+        Assert.Equal(3, UserData.NowRank);
+        Assert.Equal(1234f, UserData.TotalVirtueQuantity);
+        Assert.Equal("UI_Training", TestGame.Screen().name);
+    }
+}
