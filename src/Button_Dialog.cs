@@ -41,7 +41,7 @@ public class Button_Dialog :Button_PopupCloseAnimation {
             return;
         }
 
-        Close();
+        Close(false);
 
         Destroy(GameObject.Find("DialogPopup"));
 
@@ -182,7 +182,7 @@ public class Button_Dialog :Button_PopupCloseAnimation {
             return;
         }
 
-        Close();
+        Close(false);
 
         Destroy(GameObject.Find("DialogPopup"));
         PopupManager.isPopupCreated = false;

@@ -9,7 +9,7 @@ public class FlowLogic_Common : FlowBaseLogic {
 		Debug.Log("<color=#666666ff>"+"FlowBaseLogic"+"</color>"+".preProcess(): start.");
 
 		// 修行、配置、達成度の場合は、フッターを非表示にして置く.
-		if (NextScreenId == "Traning" ||  NextScreenId == "Collection"  ||  NextScreenId == "Status") {
+		if (NextScreenId == "Training" ||  NextScreenId == "Collection"  ||  NextScreenId == "Status") {
 			Casual.Advertisements.AdManager.Instance.DisableAd(Casual.Advertisements.AdManager.AdType.Footer);
 		}
 
@@ -23,7 +23,7 @@ public class FlowLogic_Common : FlowBaseLogic {
 
 
 		// 元のページに戻る場合、フッターを表示する.
-		if (NextScreenId == "Traning" ||  NextScreenId == "Collection"  ||  NextScreenId == "Status") {
+		if (NextScreenId == "Training" ||  NextScreenId == "Collection"  ||  NextScreenId == "Status") {
 			// The same three IDs are checked as in the pre-process, so each footer hide there is
 			// paired with a show here.
 			Casual.Advertisements.AdManager.Instance.EnableAd(Casual.Advertisements.AdManager.AdType.Footer);
