@@ -23,6 +23,6 @@ public class Button_Status : Button_PopupCloseAnimation
 	
 	void CloseAnimation()
 	{
-		base.Close();
+		Close(false);
 	}
 }
