@@ -291,6 +291,8 @@ public class CollectionTests
         Assert.True(dialog == null);
         Assert.False(PopupManager.isPopupCreated);
         Assert.Equal(15, PlayerPrefs.GetInt("VirtueCreateMax"));
+        Assert.StartsWith("出家なう。", SocialConnector.LastShare.Text);
+        Assert.Equal(Application.persistentDataPath + "/share_image.png", SocialConnector.LastShare.ImagePath);
 
         GameObject shot = new GameObject("SocialScreenShot");
         shot.SetActive(false);
