@@ -36,17 +36,17 @@ public class DebugText : MonoBehaviour
 			m_fAccumulated += Time.timeScale / Time.deltaTime;
 			++m_nCntFram;
 
+			// The readout is the average of the rates collected so far. With 30 frames that each
+			// added 60, 1800 / 30 gives 60.00.
+			float fFps = m_fAccumulated / m_nCntFram;
+			m_string = string.Format ("{0:F2} FPS ", fFps);
+
 			// The sum and the frame count restart once per UPDATE_INTERVAL of 1 second.
 			if (m_fTimeUntilNaxtInterval <= 0.0f) {
 				m_fTimeUntilNaxtInterval = UPDATE_INTERVAL;
 				m_fAccumulated = 0.0f;
 				m_nCntFram = 0;
 			}
-
-			// The readout is the average of the rates collected so far. With 30 frames that each
-			// added 60, 1800 / 30 gives 60.00.
-			float fFps = m_fAccumulated / m_nCntFram;
-			m_string = string.Format ("{0:F2} FPS ", fFps);
 
 			// 現在時刻を取得
 			DateTimeOffset rightNow = DateTimeOffset.UtcNow;

@@ -41,8 +41,15 @@ public static class MainScene
 
         Add<CommonDataStorage>("CommonDataStorage").verNo = VerNo;
         Add<SaveDataManager>("SaveDataManager");
-        Add<RankManager>("RankManager");
-        Add<BuddhaDataManager>("BuddhaDataManager");
+        RankManager rankManager = Add<RankManager>("RankManager");
+        rankManager.bonzeSprites = new Sprite[RankManager.RANK_MAX + 1];
+        for (int i = 0; i < rankManager.bonzeSprites.Length; i++)
+        {
+            rankManager.bonzeSprites[i] = new Sprite { name = "Bonze" + i };
+        }
+        BuddhaDataManager buddhaData = Add<BuddhaDataManager>("BuddhaDataManager");
+        SetSprites(buddhaData, "detailStatueSprites", 40, i => string.Format("{0:00}_{1}", i / 2 + 1, DetailViewManager.materialName[i % 2]));
+        SetSprites(buddhaData, "budddhaNameSprites", 19, i => string.Format("GetNewBuddha_name{0:00}", i + 1));
         Add<NotificationManager>("NotificationManager");
         Add<SoundPlayManager>("SoundPlayManager");
         Add<CommonUtil>("CommonUtil");
@@ -90,6 +97,17 @@ public static class MainScene
     private static T Add<T>(string name) where T : Component
     {
         return NewObject(name).AddComponent<T>();
+    }
+
+    // A private sprite array (statue "01_wood".."20_gold", name "GetNewBuddha_name01".."19") as the Inspector holds it.
+    private static void SetSprites(Component component, string field, int count, System.Func<int, string> name)
+    {
+        Sprite[] sprites = new Sprite[count];
+        for (int i = 0; i < count; i++)
+        {
+            sprites[i] = new Sprite { name = name(i) };
+        }
+        component.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(component, sprites);
     }
 
     private static GameObject Child(Component parent, string name)

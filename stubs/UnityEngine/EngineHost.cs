@@ -18,6 +18,7 @@ namespace UnityEngine
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal static readonly List<InvokeEntry> invokes = new List<InvokeEntry>();
         internal static readonly Dictionary<string, Object> resources = new Dictionary<string, Object>();
+        internal static readonly HashSet<string> missing = new HashSet<string>();
         static readonly Dictionary<int, Action> scenes = new Dictionary<int, Action>();
         static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
         internal static int suppress, makingAsset;
@@ -101,10 +102,14 @@ namespace UnityEngine
 
         public static void PutResource(string path, Object asset)
         {
+            missing.Remove(path);
             resources[path] = asset;
             GameObject g = asset as GameObject;
             if (g != null) foreach (GameObject x in g.Tree(true)) { x.asset = true; scene.Remove(x); pendingStart.RemoveAll(m => m.go == x); }
         }
+
+        // Resources.Load(path) gives null, as for a file not in the build, until something is put there.
+        public static void PutMissing(string path) { missing.Add(path); }
 
         // --- engine internals ---
 

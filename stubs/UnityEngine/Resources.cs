@@ -12,6 +12,8 @@ namespace UnityEngine
     public class TextAsset : Object
     {
         internal byte[] data = new byte[0];
+        public TextAsset() { }
+        public TextAsset(string text) { data = Encoding.UTF8.GetBytes(text); }
         public string text { get { return Encoding.UTF8.GetString(data); } }
         public byte[] bytes { get { return data; } }
     }
@@ -89,6 +91,7 @@ namespace UnityEngine
         {
             Type type = systemTypeInstance;
             Object put;
+            if (EngineHost.missing.Contains(path)) return null;
             if (EngineHost.resources.TryGetValue(path, out put) && put != null && type.IsInstanceOfType(put)) return put;
             Component onPrefab = put is GameObject ? ((GameObject)put).GetComponent(type) : null;
             if (onPrefab != null) return onPrefab;
