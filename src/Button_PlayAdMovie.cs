@@ -13,7 +13,7 @@ public class Button_PlayAdMovie : Button_PopupCloseAnimation {
         }
 
         
-        Close();
+        Close(false);
         // The training phase hides the charge button; otherwise the sculpture unleash button is
         // hidden.
         if (UserData.IsTrainingFase)
@@ -49,7 +49,7 @@ public class Button_PlayAdMovie : Button_PopupCloseAnimation {
             return;
         }
 
-        Close();
+        Close(false);
 
         if (UserData.IsTrainingFase)
         {

@@ -12,7 +12,7 @@ public class Button_ReviewMe : Button_PopupCloseAnimation
 		
 		SingletonBehaviour<ReviewMeManager>.Instance.DisableReviewMe();
 		
-		Close();
+		Close(false);
 	}
 	
 	public void ReviewUrl()
@@ -23,6 +23,6 @@ public class Button_ReviewMe : Button_PopupCloseAnimation
 		// opens.
 		SingletonBehaviour<ReviewMeManager>.Instance.OpenReviewPage();
 		
-		Close();
+		Close(false);
 	}
 }

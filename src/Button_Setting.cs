@@ -30,6 +30,6 @@ public class Button_Setting : Button_PopupCloseAnimation
 	
 	void CloseAnimation()
 	{
-		base.Close();
+		Close(false);
 	}
 }

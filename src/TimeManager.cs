@@ -205,10 +205,7 @@ public class TimeManager : SingletonBehaviour<TimeManager> {
 
         // 来ているか？
         if(UserData.lastPlayAdMovieTime.CompareTo(System.DateTime.UtcNow) < 0 && 
-            !(UserData.lastPlayAdMovieTime.Year.CompareTo(System.DateTime.UtcNow.Year) >= 0 &&
-            UserData.lastPlayAdMovieTime.DayOfYear.CompareTo(System.DateTime.UtcNow.DayOfYear) >= 0 &&
-            UserData.lastPlayAdMovieTime.Hour.CompareTo(System.DateTime.UtcNow.Hour) >= 0 &&
-            UserData.lastPlayAdMovieTime.Minute.CompareTo(System.DateTime.UtcNow.Minute - 3 ) >= 0)) {
+            (System.DateTime.UtcNow - UserData.lastPlayAdMovieTime).TotalMinutes >= LevelDesignConst.MOVIE_REWARD_GETABLE_MINUTE) {
             
             isAvailable = true;
         }

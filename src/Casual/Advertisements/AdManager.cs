@@ -154,13 +154,13 @@ namespace Casual.Advertisements
                 {
                     
                     // Dummy path: SetActiveDummyAd resets the counter to 5 and decrements it
-                    // again, so after a shown dummy the counter ends at 3, not 4.
+                    // itself, so only a request that shows nothing decrements here.
                     if (IsShowAdMobInterstitialInterval())
                     {
                         interstitialIntervalNow = INTERSTITIAL_INTERVAL_COUNT;
                         SetActiveDummyAd(adType, true);
                     }
-                    InterstitialIntervalDecrement();
+                    else InterstitialIntervalDecrement();
                     
                 }
                 else
