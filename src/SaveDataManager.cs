@@ -21,6 +21,7 @@ public class SaveDataManager : SingletonBehaviour<SaveDataManager>
 	/// </summary>
 	public void InitSave()
 	{
+		Debug.Log("[InitSave]");
 		if (!CanSave()) return;
 		PlayerPrefs.DeleteAll();
 		File.Delete(FilePath(NOW_VIRTUE_FILE));
@@ -38,6 +39,7 @@ public class SaveDataManager : SingletonBehaviour<SaveDataManager>
 	/// </summary>
 	public void Load()
 	{
+		Debug.Log("[Load]");
 		UserData.NowVirtueQuantity = LoadFile(NOW_VIRTUE_FILE, UserData.NowVirtueQuantity);
 		UserData.TotalVirtueQuantity = LoadFile(TOTAL_VIRTUE_FILE, UserData.TotalVirtueQuantity);
 		UserData.NowStamina = PlayerPrefs.GetInt("NowStamina", UserData.NowStamina);

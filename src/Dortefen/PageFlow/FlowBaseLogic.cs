@@ -20,6 +20,7 @@ namespace Dortefen.PageFlow {
 			GameObject prefab = (GameObject)Resources.Load("Screen/UI/UI_" + NextScreenId);
 			if(prefab != null) {
 				InstantiateManager.Instantiate(GameObjectManager.GetUiScreenParentObj(), prefab);
+				Debug.Log("PageFlow: " + prefab.name + " under UIScreenParent");
 			}
 			yield return null;
 		}
