@@ -183,13 +183,8 @@ public class VirtueItem : MonoBehaviour {
 			SingletonBehaviour<DebugManager>.Instance.debugOnGUIText3 = "フィールド上の徳の数:" + UserData.NowVirtueQuantityOnField + "/" + UserData.virtueCreateMax;
 			if(UserData.NowVirtueQuantityOnField <= 0) {
 
-				if(AdfurikunManager.isAdMovieCanPlay && SingletonBehaviour<TimeManager>.Instance.IsAdMovieAvailable()) {
-					// When the field is empty and an ad is available, this return leaves Fall. For
-					// ranks 6 and 0 the field count is then not saved and no touch sound plays
-					// here.
-					if(UserData.NowRank == 6 || UserData.NowRank == 0) {
-						return;
-					}
+				// Ranks 6 and 0 get no charge button.
+				if(UserData.NowRank != 6 && UserData.NowRank != 0 && AdfurikunManager.isAdMovieCanPlay && SingletonBehaviour<TimeManager>.Instance.IsAdMovieAvailable()) {
 					SingletonBehaviour<TrainingManager>.Instance.SetActiveChargeButton(true);
 					if(!UserData.isTutorialShowed[4]) {
 						SingletonBehaviour<TutorialManager>.Instance.StartTutorial(4);
