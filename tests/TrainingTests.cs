@@ -7,14 +7,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class TrainingTests : IDisposable
+public class TrainingTests
 {
-    // Statics that outlive a restart: left as a fresh process has them.
-    public void Dispose()
-    {
-        Button_Fever.isFeverNow = SculptureManager.isBreatheLifeEffectAppear = SculptureManager.isImmediatelyAfterBuddhaMade = false;
-    }
-
     // Saves the given state on a new game and restarts on it: the page flow puts the resumed screen up.
     static GameObject BootInto(bool training, Action state = null)
     {
