@@ -73,6 +73,7 @@ public static class MainScene
         Add<PageFlowManager>("PageFlowManager");
         Add<SoundManager>("SoundManager");
         Add<DelayActiveBase>("DelayActiveBase");
+        Add<TutorialManager>("TutorialManager");
 
         GameInitManager init = Add<GameInitManager>("GameInitManager");
         init.flowLogic = new TextAsset();
