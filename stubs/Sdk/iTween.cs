@@ -14,7 +14,7 @@ public class iTween : MonoBehaviour
     float time, delay, elapsed;
     bool local, running, stopped, reverse;
     LoopType loopType;
-    Vector3 from, to;
+    Vector3 from, to, last;
 
     public static Hashtable Hash(params object[] args)
     {
@@ -78,7 +78,7 @@ public class iTween : MonoBehaviour
         switch (method)
         {
             case "moveto": from = Position; to = Axes("position", from); break;
-            case "moveadd": from = Position; to = from + Axes("amount", Vector3.zero); break;
+            case "moveadd": from = last = Position; to = from + Axes("amount", Vector3.zero); break;
             case "scaleto": from = transform.localScale; to = Axes("scale", from); break;
             case "shake": from = Position; to = Axes("amount", Vector3.zero); break;
             case "value": from = new Vector3(Convert.ToSingle(args["from"]), 0f); to = new Vector3(Convert.ToSingle(args["to"]), 0f); break;
@@ -91,7 +91,8 @@ public class iTween : MonoBehaviour
         Vector3 v = from + (to - from) * (reverse ? 1f - p : p);
         switch (method)
         {
-            case "moveto": case "moveadd": Position = v; break;
+            case "moveto": Position = v; break;
+            case "moveadd": Position += v - last; last = v; break; // by steps, so other moves of the object add up
             case "scaleto": transform.localScale = v; break;
             case "shake":
                 Position = p >= 1f ? from : from + new Vector3(to.x * UnityEngine.Random.Range(-1f, 1f), to.y * UnityEngine.Random.Range(-1f, 1f), to.z * UnityEngine.Random.Range(-1f, 1f)) * (1f - p);
