@@ -6,8 +6,6 @@ using UnityEngine.UI;
 /// </summary>
 public class DetailViewManager : SingletonBehaviour<DetailViewManager>
 {
-	private const string STATUE_PATH = "Sprite/DetailView/Statue/";
-	private const string NAME_PATH = "Sprite/DetailView/Name/GetNewBuddha_name";
 	private const string BACKGROUND_PATH = "Sprite/DetailView/Background/";
 	private const int BACKGROUND_NUM = 3;
 
@@ -33,7 +31,7 @@ public class DetailViewManager : SingletonBehaviour<DetailViewManager>
 	{
 		string imageName = SingletonBehaviour<BuddhaDataManager>.Instance.GetData(nowStatueID).imageName;
 		// 名前画像は画像名の末尾1文字を除いたもの(Button_Nyukonと同じ)
-		nameImage.sprite = Resources.Load<Sprite>(NAME_PATH + imageName.Remove(imageName.Length - 1, 1));
+		nameImage.sprite = SingletonBehaviour<BuddhaDataManager>.Instance.GetBuddhaNameSpriteFromImageName("GetNewBuddha_name" + imageName.Remove(imageName.Length - 1, 1));
 		nameObject.SetActive(UserData.isBuddhaNameVisible);
 		ApplyStatue();
 		ApplyBackground();
@@ -102,7 +100,7 @@ public class DetailViewManager : SingletonBehaviour<DetailViewManager>
 		int material = UserData.lastBuddhaMaterial[nowStatueID];
 		if (material == 0 && UserData.WoodBuddhaQuantity[nowStatueID] == 0) material = 1;
 		if (material == 1 && UserData.GoldBuddhaQuantity[nowStatueID] == 0) material = 0;
-		statueImage.sprite = Resources.Load<Sprite>(STATUE_PATH + SingletonBehaviour<BuddhaDataManager>.Instance.GetData(nowStatueID).imageName + materialName[material]);
+		statueImage.sprite = SingletonBehaviour<BuddhaDataManager>.Instance.GetDetailStatueSpriteFromImageName(SingletonBehaviour<BuddhaDataManager>.Instance.GetData(nowStatueID).imageName + materialName[material]);
 	}
 
 	void ApplyBackground ()
