@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine.Application, Screen and their enums): plain; the platform and the last opened URL are the host's (EngineHost).
+// Stand-in for the Unity engine (UnityEngine.Application, Screen and their enums): plain, on Android; the last opened URL is the host's (EngineHost).
 using System;
 using System.IO;
 
@@ -15,7 +15,7 @@ namespace UnityEngine
         public static event LogCallback logMessageReceived;
         internal static void Report(string condition, Func<string> stackTrace, LogType type) { LogCallback cb = logMessageReceived; if (cb != null) cb(condition, stackTrace(), type); }
 
-        public static RuntimePlatform platform { get { return EngineHost.Platform; } }
+        public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
         public static int targetFrameRate { get; set; } = -1;
         public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
 

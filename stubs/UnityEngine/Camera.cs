@@ -5,7 +5,6 @@ namespace UnityEngine
 {
     public class Camera : Behaviour
     {
-        public float orthographicSize = 5f;
         public RenderTexture targetTexture;
 
         public static Camera main
@@ -13,12 +12,11 @@ namespace UnityEngine
             get
             {
                 return Object.FindObjectsOfType(typeof(Camera)).Cast<Camera>()
-                    .FirstOrDefault(c => c.enabled && (c.gameObject.tag == "MainCamera" || c.gameObject.name == "Main Camera"));
+                    .FirstOrDefault(c => c.enabled && c.gameObject.name == "Main Camera");
             }
         }
 
         public Vector3 ScreenToWorldPoint(Vector3 position) { return position; }
-        public Vector3 WorldToScreenPoint(Vector3 position) { return position; }
         public void Render() { }
     }
 }

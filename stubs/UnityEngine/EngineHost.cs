@@ -9,14 +9,11 @@ namespace UnityEngine
 {
     public static class EngineHost
     {
-        internal sealed class InvokeEntry { internal MonoBehaviour owner; internal string name; internal double due; internal float repeat; }
-
         internal static readonly List<GameObject> scene = new List<GameObject>();
         internal static readonly List<Object> destroyQueue = new List<Object>();
         internal static readonly List<KeyValuePair<float, Object>> delayedDestroys = new List<KeyValuePair<float, Object>>();
         internal static readonly List<MonoBehaviour> pendingStart = new List<MonoBehaviour>();
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
-        internal static readonly List<InvokeEntry> invokes = new List<InvokeEntry>();
         internal static readonly Dictionary<string, Object> resources = new Dictionary<string, Object>();
         internal static readonly HashSet<string> missing = new HashSet<string>();
         static readonly Dictionary<int, Action> scenes = new Dictionary<int, Action>();
@@ -24,7 +21,6 @@ namespace UnityEngine
         internal static int suppress, makingAsset;
         static bool inEof;
 
-        public static RuntimePlatform Platform { get; set; } = RuntimePlatform.Android;
         public static string LastOpenedUrl { get; internal set; }
 
         public static void Step(float deltaTime = 1f / 60f)
@@ -42,14 +38,7 @@ namespace UnityEngine
             {
                 if (c.done || c.wait is WaitForEndOfFrame || c.wait is Coroutine || c.yieldFrame >= Time.frameCount) continue;
                 if (c.wait is WaitForSeconds && Time.timeD < c.resumeAt) continue;
-                if (c.wait is WaitForSecondsRealtime && Time.realD < c.resumeAt) continue;
                 Advance(c);
-            }
-            foreach (InvokeEntry e in invokes.ToList())
-            {
-                if (!invokes.Contains(e) || Time.timeD < e.due) continue;
-                if (e.repeat > 0f) e.due += e.repeat; else invokes.Remove(e);
-                Call(e.owner, e.name);
             }
             Each("LateUpdate", true);
             Physics2D.Step();
@@ -80,7 +69,7 @@ namespace UnityEngine
         public static void RegisterScene(int index, Action build) { scenes[index] = build; }
         public static void LoadScene(int index)
         {
-            foreach (GameObject g in scene.Where(g => g.transform.parent == null && !g.dontDestroy).ToList()) DestroyNow(g);
+            DestroyRoots();
             Action build;
             if (scenes.TryGetValue(index, out build)) build();
             else Debug.LogError("Scene with build index " + index + " couldn't be loaded: no builder registered.");
@@ -88,8 +77,8 @@ namespace UnityEngine
 
         public static void ClearScene()
         {
-            foreach (GameObject g in scene.Where(g => g.transform.parent == null).ToList()) DestroyNow(g);
-            scene.Clear(); destroyQueue.Clear(); delayedDestroys.Clear(); pendingStart.Clear(); coroutines.Clear(); invokes.Clear();
+            DestroyRoots();
+            scene.Clear(); destroyQueue.Clear(); delayedDestroys.Clear(); pendingStart.Clear(); coroutines.Clear();
             Physics2D.Reset();
             Time.Reset();
             Input.Reset();
@@ -112,6 +101,11 @@ namespace UnityEngine
         public static void PutMissing(string path) { missing.Add(path); }
 
         // --- engine internals ---
+
+        static void DestroyRoots()
+        {
+            foreach (GameObject g in scene.Where(g => g.transform.parent == null).ToList()) DestroyNow(g);
+        }
 
         static void Each(string message, bool running, params object[] args)
         {
@@ -144,7 +138,7 @@ namespace UnityEngine
             try
             {
                 object r = m.Invoke(mb, args.Length == 0 ? null : args);
-                if (r is IEnumerator) StartCo(mb, (IEnumerator)r, name);
+                if (r is IEnumerator) StartCo(mb, (IEnumerator)r);
             }
             catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
             catch (ArgumentException e) { Debug.LogException(e); }
@@ -161,7 +155,7 @@ namespace UnityEngine
         }
 
         // A component became enabled on an active object: Awake once, then OnEnable and a pending Start.
-        internal static void Enable(Component c, bool activation)
+        internal static void Enable(Component c)
         {
             MonoBehaviour mb = c as MonoBehaviour;
             if (mb == null || suppress > 0 || c.go.asset || c.destroyed) return;
@@ -181,14 +175,14 @@ namespace UnityEngine
             MonoBehaviour mb = c as MonoBehaviour;
             if (mb == null || c.go.asset || !mb.awoken) return;
             if (mb.enabledField) Call(mb, "OnDisable");
-            if (deactivation) StopCos(mb, x => true);
+            if (deactivation) StopCos(mb);
         }
 
         internal static void Activated(GameObject go)
         {
             foreach (GameObject g in go.Tree(false).ToList())
                 foreach (Component c in g.components.ToList())
-                    if (g.activeInHierarchy) Enable(c, true);
+                    if (g.activeInHierarchy) Enable(c);
         }
 
         static IEnumerable<GameObject> ActiveSubtree(GameObject go)
@@ -241,19 +235,13 @@ namespace UnityEngine
             MonoBehaviour mb = c as MonoBehaviour;
             if (mb != null)
             {
-                StopCos(mb, x => true);
-                invokes.RemoveAll(i => i.owner == (object)mb);
+                StopCos(mb);
                 pendingStart.RemoveAll(x => x == (object)mb);
             }
             c.destroyed = true;
         }
 
-        internal static void AddInvoke(MonoBehaviour mb, string name, float time, float repeat)
-        {
-            invokes.Add(new InvokeEntry { owner = mb, name = name, due = Time.timeD + time, repeat = repeat });
-        }
-
-        internal static Coroutine StartCo(MonoBehaviour mb, IEnumerator routine, string name)
+        internal static Coroutine StartCo(MonoBehaviour mb, IEnumerator routine)
         {
             if (routine == null) return null;
             if (mb.go.asset || !mb.go.activeInHierarchy)
@@ -261,15 +249,15 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + mb.name + "' is inactive!");
                 return null;
             }
-            Coroutine c = new Coroutine { owner = mb, routine = routine, methodName = name };
+            Coroutine c = new Coroutine { owner = mb, routine = routine };
             coroutines.Add(c);
             Advance(c);
             return c;
         }
 
-        internal static void StopCos(MonoBehaviour mb, Func<Coroutine, bool> which)
+        internal static void StopCos(MonoBehaviour mb)
         {
-            foreach (Coroutine c in coroutines.Where(c => c.owner == (object)mb && which(c)).ToList()) { c.done = true; coroutines.Remove(c); }
+            foreach (Coroutine c in coroutines.Where(c => c.owner == (object)mb).ToList()) { c.done = true; coroutines.Remove(c); }
         }
 
         static void Advance(Coroutine c)
@@ -288,12 +276,11 @@ namespace UnityEngine
                 return;
             }
             object y = c.routine.Current;
-            if (y is IEnumerator) y = StartCo(c.owner, (IEnumerator)y, null);
+            if (y is IEnumerator) y = StartCo(c.owner, (IEnumerator)y);
             c.wait = y;
             c.yieldFrame = Time.frameCount;
             c.yieldAtEof = inEof;
             if (y is WaitForSeconds) c.resumeAt = Time.timeD + ((WaitForSeconds)y).seconds;
-            if (y is WaitForSecondsRealtime) c.resumeAt = Time.realD + ((WaitForSecondsRealtime)y).seconds;
             Coroutine child = y as Coroutine;
             if (child != null) { if (child.done) c.wait = null; else child.waiter = c; }
         }

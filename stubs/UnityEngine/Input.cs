@@ -15,8 +15,6 @@ namespace UnityEngine
         public static bool GetMouseButton(int button) { return buttons[button]; }
         public static bool GetMouseButtonDown(int button) { return buttons[button] && !lastButtons[button]; }
         public static bool GetMouseButtonUp(int button) { return !buttons[button] && lastButtons[button]; }
-        public static bool GetKey(KeyCode key) { return keys.Contains(key); }
-        public static bool GetKeyDown(KeyCode key) { return keys.Contains(key) && !lastKeys.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return !keys.Contains(key) && lastKeys.Contains(key); }
 
         internal static void EndFrame()

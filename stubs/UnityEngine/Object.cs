@@ -15,7 +15,6 @@ namespace UnityEngine
         internal bool destroyed;
 
         public virtual string name { get { return objName; } set { objName = value; } }
-        public int GetInstanceID() { return id; }
         public override string ToString() { return name + " (" + GetType().FullName + ")"; }
         public override int GetHashCode() { return id; }
         public override bool Equals(object other) { return other == null ? IsNull(this) : other is Object && this == (Object)other; }
@@ -30,11 +29,8 @@ namespace UnityEngine
         public static bool operator !=(Object a, Object b) { return !(a == b); }
         public static implicit operator bool(Object o) { return !IsNull(o); }
 
-        public static Object Instantiate(Object original) { return Cloner.Clone(original, null, false, Vector3.zero, Quaternion.identity); }
-        public static Object Instantiate(Object original, Transform parent) { return Cloner.Clone(original, parent, false, Vector3.zero, Quaternion.identity); }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Cloner.Clone(original, null, true, position, rotation); }
+        public static Object Instantiate(Object original) { return Cloner.Clone(original); }
         public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
-        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Instantiate((Object)original, parent); }
 
         public static void Destroy(Object obj) { Destroy(obj, 0f); }
         public static void Destroy(Object obj, float t)
@@ -44,11 +40,6 @@ namespace UnityEngine
             else if (!EngineHost.destroyQueue.Contains(obj)) EngineHost.destroyQueue.Add(obj);
         }
         public static void DestroyImmediate(Object obj) { EngineHost.DestroyNow(obj); }
-        public static void DontDestroyOnLoad(Object target)
-        {
-            GameObject go = target as GameObject ?? (target is Component ? ((Component)target).gameObject : null);
-            if (go != null) go.transform.root.gameObject.dontDestroy = true;
-        }
 
         public static Object FindObjectOfType(Type type) { return FindObjectsOfType(type).FirstOrDefault(); }
         public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
@@ -73,7 +64,7 @@ namespace UnityEngine
     {
         static readonly Assembly stubs = typeof(Object).Assembly;
 
-        internal static Object Clone(Object original, Transform parent, bool placed, Vector3 pos, Quaternion rot)
+        internal static Object Clone(Object original)
         {
             if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject srcRoot = original as GameObject ?? (original is Component ? ((Component)original).gameObject : null);
@@ -92,8 +83,6 @@ namespace UnityEngine
                 foreach (KeyValuePair<Object, Object> p in map.ToList())
                     if (p.Key is Component && !(p.Key is Transform)) CopyFields(p.Key, p.Value, map, p.Key.GetType(), 0);
                 root.name = srcRoot.name + "(Clone)";
-                if (parent != null) root.transform.SetParent(parent, false);
-                if (placed) { root.transform.position = pos; root.transform.rotation = rot; }
             }
             finally { EngineHost.suppress--; }
             EngineHost.Activated(root);
@@ -103,7 +92,6 @@ namespace UnityEngine
         static GameObject CopyTree(GameObject src, Dictionary<Object, Object> map)
         {
             GameObject go = new GameObject(src.name);
-            go.tag = src.tag;
             go.active = src.active;
             map[src] = go;
             Transform st = src.transform;

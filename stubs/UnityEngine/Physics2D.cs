@@ -6,14 +6,12 @@ namespace UnityEngine
 {
     public class Collider2D : Behaviour
     {
-        public bool isTrigger;
-        public Vector2 offset;
         internal virtual Vector2 LocalSize { get { return Vector2.one; } }
 
         internal void Box(out Vector2 min, out Vector2 max)
         {
             Vector3 s = transform.localScale;
-            Vector2 c = (Vector2)transform.position + offset;
+            Vector2 c = transform.position;
             Vector2 half = new Vector2(LocalSize.x * Mathf.Abs(s.x), LocalSize.y * Mathf.Abs(s.y)) / 2f;
             min = c - half;
             max = c + half;

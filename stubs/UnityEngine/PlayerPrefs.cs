@@ -28,7 +28,6 @@ namespace UnityEngine
                         if (p.Length != 3) continue;
                         string key = Unescape(p[0]), v = Unescape(p[2]);
                         if (p[1] == "int") values[key] = int.Parse(v, CultureInfo.InvariantCulture);
-                        else if (p[1] == "float") values[key] = float.Parse(v, CultureInfo.InvariantCulture);
                         else values[key] = v;
                     }
                 return values;
@@ -52,12 +51,9 @@ namespace UnityEngine
         static T Get<T>(string key, T defaultValue) { object v; return Values.TryGetValue(key, out v) && v is T ? (T)v : defaultValue; }
 
         public static void SetInt(string key, int value) { Set(key, value); }
-        public static void SetFloat(string key, float value) { Set(key, value); }
         public static void SetString(string key, string value) { Set(key, value); }
         public static int GetInt(string key) { return Get(key, 0); }
         public static int GetInt(string key, int defaultValue) { return Get(key, defaultValue); }
-        public static float GetFloat(string key) { return Get(key, 0f); }
-        public static float GetFloat(string key, float defaultValue) { return Get(key, defaultValue); }
         public static string GetString(string key) { return Get(key, ""); }
         public static string GetString(string key, string defaultValue) { return Get(key, defaultValue); }
         public static bool HasKey(string key) { return Values.ContainsKey(key); }
@@ -69,8 +65,8 @@ namespace UnityEngine
             StringBuilder b = new StringBuilder();
             foreach (KeyValuePair<string, object> kv in Values)
             {
-                string type = kv.Value is int ? "int" : kv.Value is float ? "float" : "string";
-                string v = kv.Value is float ? ((float)kv.Value).ToString("R", CultureInfo.InvariantCulture) : System.Convert.ToString(kv.Value, CultureInfo.InvariantCulture);
+                string type = kv.Value is int ? "int" : "string";
+                string v = System.Convert.ToString(kv.Value, CultureInfo.InvariantCulture);
                 b.Append(Escape(kv.Key)).Append('\t').Append(type).Append('\t').Append(Escape(v)).Append('\n');
             }
             System.IO.File.WriteAllText(File, b.ToString());

@@ -15,13 +15,12 @@ namespace UnityEngine
         public TextAsset() { }
         public TextAsset(string text) { data = Encoding.UTF8.GetBytes(text); }
         public string text { get { return Encoding.UTF8.GetString(data); } }
-        public byte[] bytes { get { return data; } }
     }
 
     public class Texture : Object
     {
-        public virtual int width { get; set; }
-        public virtual int height { get; set; }
+        public int width { get; set; }
+        public int height { get; set; }
     }
 
     public class Texture2D : Texture
@@ -87,9 +86,8 @@ namespace UnityEngine
         public static Object Load(string path) { return Load(path, typeof(Object)); }
         public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
 
-        public static Object Load(string path, Type systemTypeInstance)
+        public static Object Load(string path, Type type)
         {
-            Type type = systemTypeInstance;
             Object put;
             if (EngineHost.missing.Contains(path)) return null;
             if (EngineHost.resources.TryGetValue(path, out put) && put != null && type.IsInstanceOfType(put)) return put;

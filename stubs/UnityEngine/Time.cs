@@ -3,12 +3,11 @@ namespace UnityEngine
 {
     public static class Time
     {
-        internal static double timeD, unscaledD, realD;
+        internal static double timeD, realD;
 
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
         public static float time { get { return (float)timeD; } }
-        public static float unscaledTime { get { return (float)unscaledD; } }
         public static float realtimeSinceStartup { get { return (float)realD; } }
         public static int frameCount { get; private set; }
         public static float timeScale { get; set; } = 1f;
@@ -19,13 +18,12 @@ namespace UnityEngine
             unscaledDeltaTime = dt;
             deltaTime = dt * timeScale;
             timeD += deltaTime;
-            unscaledD += dt;
             realD += dt;
         }
 
         internal static void Reset()
         {
-            timeD = unscaledD = realD = 0;
+            timeD = realD = 0;
             deltaTime = unscaledDeltaTime = 0f;
             frameCount = 0;
             timeScale = 1f;

@@ -11,14 +11,12 @@ namespace UnityEngine.Events
     public abstract class UnityEventBase
     {
         protected List<Delegate> calls = new List<Delegate>();
-        public void RemoveAllListeners() { calls.Clear(); }
     }
 
     [Serializable]
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) { calls.Add(call); }
-        public void RemoveListener(UnityAction call) { calls.Remove(call); }
         public void Invoke() { foreach (Delegate d in calls.ToArray()) ((UnityAction)d)(); }
     }
 
@@ -26,7 +24,6 @@ namespace UnityEngine.Events
     public abstract class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> call) { calls.Add(call); }
-        public void RemoveListener(UnityAction<T0> call) { calls.Remove(call); }
         public void Invoke(T0 arg0) { foreach (Delegate d in calls.ToArray()) ((UnityAction<T0>)d)(arg0); }
     }
 }

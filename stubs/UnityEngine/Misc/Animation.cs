@@ -8,16 +8,13 @@ namespace UnityEngine
     {
         public float speed = 1f;
         public float playbackTime;
-        // Stand-in only: the state named by the last Play call.
-        public string playedState;
 
-        public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity) { playedState = stateName; }
+        public void Play(string stateName) { }
     }
 
     public class ParticleSystem : Component
     {
         public bool isPlaying { get; private set; }
         public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
     }
 }

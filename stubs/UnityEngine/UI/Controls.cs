@@ -9,11 +9,7 @@ namespace UnityEngine.UI
         public bool interactable = true;
     }
 
-    public class Button : Selectable
-    {
-        [Serializable] public class ButtonClickedEvent : UnityEvent { }
-        public ButtonClickedEvent onClick = new ButtonClickedEvent();
-    }
+    public class Button : Selectable { }
 
     public class Slider : Selectable
     {
@@ -38,15 +34,7 @@ namespace UnityEngine.UI
 
     public class Toggle : Selectable
     {
-        [Serializable] public class ToggleEvent : UnityEvent<bool> { }
-        public ToggleEvent onValueChanged = new ToggleEvent();
-        [SerializeField] private bool m_IsOn;
-
-        public bool isOn
-        {
-            get { return m_IsOn; }
-            set { if (m_IsOn == value) return; m_IsOn = value; onValueChanged.Invoke(value); }
-        }
+        public bool isOn;
     }
 
     public class ScrollRect : MonoBehaviour
