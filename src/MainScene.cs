@@ -34,22 +34,14 @@ public static class MainScene
         NewObject("Main Camera").AddComponent<Camera>();
 
         DebugManager debugManager = Add<DebugManager>("Manager");
-        GameObject console = new GameObject("DebugConsole");
-        console.SetActive(false);
-        console.transform.SetParent(debugManager.transform);
-        debugManager.debugConsole = console.AddComponent<ConsoleWindow>();
+        debugManager.debugConsole = Child(debugManager, "DebugConsole").AddComponent<ConsoleWindow>();
 
         Add<CommonDataStorage>("CommonDataStorage").verNo = VerNo;
         Add<SaveDataManager>("SaveDataManager");
-        RankManager rankManager = Add<RankManager>("RankManager");
-        rankManager.bonzeSprites = new Sprite[RankManager.RANK_MAX + 1];
-        for (int i = 0; i < rankManager.bonzeSprites.Length; i++)
-        {
-            rankManager.bonzeSprites[i] = new Sprite { name = "Bonze" + i };
-        }
+        Add<RankManager>("RankManager").bonzeSprites = Sprites(RankManager.RANK_MAX + 1, i => "Bonze" + i);
         BuddhaDataManager buddhaData = Add<BuddhaDataManager>("BuddhaDataManager");
-        SetSprites(buddhaData, "detailStatueSprites", 40, i => string.Format("{0:00}_{1}", i / 2 + 1, DetailViewManager.materialName[i % 2]));
-        SetSprites(buddhaData, "budddhaNameSprites", 19, i => string.Format("GetNewBuddha_name{0:00}", i + 1));
+        SetPrivate(buddhaData, "detailStatueSprites", Sprites(40, i => string.Format("{0:00}_{1}", i / 2 + 1, DetailViewManager.materialName[i % 2])));
+        SetPrivate(buddhaData, "budddhaNameSprites", Sprites(19, i => string.Format("GetNewBuddha_name{0:00}", i + 1)));
         Add<NotificationManager>("NotificationManager");
         Add<SoundPlayManager>("SoundPlayManager");
         Add<CommonUtil>("CommonUtil");
@@ -100,15 +92,21 @@ public static class MainScene
         return NewObject(name).AddComponent<T>();
     }
 
-    // A private sprite array (statue "01_wood".."20_gold", name "GetNewBuddha_name01".."19") as the Inspector holds it.
-    private static void SetSprites(Component component, string field, int count, System.Func<int, string> name)
+    // Blank sprites named as the art is (bonze "Bonze0".., statue "01_wood".."20_gold", name "GetNewBuddha_name01".."19").
+    private static Sprite[] Sprites(int count, System.Func<int, string> name)
     {
         Sprite[] sprites = new Sprite[count];
         for (int i = 0; i < count; i++)
         {
             sprites[i] = new Sprite { name = name(i) };
         }
-        component.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(component, sprites);
+        return sprites;
+    }
+
+    // A private serialized field, set as the Inspector does.
+    private static void SetPrivate(Component component, string field, object value)
+    {
+        component.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(component, value);
     }
 
     private static GameObject Child(Component parent, string name)

@@ -19,7 +19,7 @@ public class iTween : MonoBehaviour
     public static Hashtable Hash(params object[] args)
     {
         Hashtable h = new Hashtable();
-        for (int i = 0; i + 1 < args.Length; i += 2) h[((string)args[i]).ToLowerInvariant()] = args[i + 1];
+        for (int i = 0; i + 1 < args.Length; i += 2) h[args[i]] = args[i + 1];
         return h;
     }
 
@@ -36,6 +36,7 @@ public class iTween : MonoBehaviour
         if (includechildren) foreach (Transform child in target.transform) Stop(child.gameObject, true);
     }
 
+    // Keys are read case-blind, as iTween does.
     static void Launch(GameObject target, Hashtable args, string method)
     {
         Hashtable a = new Hashtable();

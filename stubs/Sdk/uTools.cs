@@ -6,7 +6,6 @@ namespace uTools
 {
     public class uTweener : MonoBehaviour
     {
-        public float delay;
         public float duration = 1f;
         public UnityEvent onFinished = new UnityEvent();
         float elapsed;
@@ -16,7 +15,7 @@ namespace uTools
         void Update()
         {
             elapsed += Time.unscaledDeltaTime;
-            if (elapsed < delay + duration) return;
+            if (elapsed < duration) return;
             enabled = false;
             onFinished.Invoke();
         }

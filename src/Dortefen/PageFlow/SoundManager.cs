@@ -15,23 +15,22 @@ namespace Dortefen.PageFlow {
 			}
 		}
 
-		private string[] bgmIds;
-		private string[] seIds;
+		private static readonly string[] bgmIds = {
+			"bg_maintheme_story", "bg_maintheme_story2", "bg_maintheme_toku", "bg_maintheme_hori",
+			"bg_endingteme", "bg_endingteme2", "bg_butukoreteme"
+		};
+		private static readonly string[] seIds = {
+			"se_cancel", "se_clear", "se_decide", "se_moji", "se_select", "se_shake", "se_toku_catch_jika",
+			"se_toku_catch_yuka", "se_toku_touch", "se_close", "se_open", "se_slash1", "se_slash2", "se_lottoku",
+			"se_eye", "se_ittounyuukon", "se_kaihou_word_1", "se_kaihou", "se_nyukon", "se_word", "se_kaifuku",
+			"se_kaihou_hikari", "se_put", "jg_soukai", "jg_get"
+		};
+
 		private AudioSource bgmSource;
 		private AudioSource[] seSources;
 		private string playingBgm;
 
 		public void Init(){
-			bgmIds = new string[] {
-				"bg_maintheme_story", "bg_maintheme_story2", "bg_maintheme_toku", "bg_maintheme_hori",
-				"bg_endingteme", "bg_endingteme2", "bg_butukoreteme"
-			};
-			seIds = new string[] {
-				"se_cancel", "se_clear", "se_decide", "se_moji", "se_select", "se_shake", "se_toku_catch_jika",
-				"se_toku_catch_yuka", "se_toku_touch", "se_close", "se_open", "se_slash1", "se_slash2", "se_lottoku",
-				"se_eye", "se_ittounyuukon", "se_kaihou_word_1", "se_kaihou", "se_nyukon", "se_word", "se_kaifuku",
-				"se_kaihou_hikari", "se_put", "jg_soukai", "jg_get"
-			};
 			bgmSource = gameObject.AddComponent<AudioSource>();
 			bgmSource.loop = true;
 			seSources = new AudioSource[seIds.Length];
