@@ -26,10 +26,6 @@ public class AdsTests
         return TestGame.Prefab<T>(null, popup.transform, b => { b.closePopupObj = popup; b.closeAnimation.enabled = false; });
     }
 
-    static void WaitUnlocked() { Assert.True(TestGame.RunUntil(() => !PageFlowManager.Instance.IsPageFlowExecute)); }
-
-    static bool SePlaying(string id) { return SoundManager.Instance.IsPlayingSE(SoundManager.Instance.ConvertStringSEIdToInt(id)); }
-
     static float Volume(int source) { return SoundManager.Instance.GetComponents<AudioSource>()[source].volume; }
 
     static void SelectAdNetworks(AdManager.AdMode mode = AdManager.AdMode.Normal)
@@ -45,9 +41,7 @@ public class AdsTests
     // The unleash popup's prefab: its controller and the manager whose DestroyMe its button calls.
     static void PutUnleashPrefab()
     {
-        BuddhaPowerUnleashController prefab = TestGame.Prefab<BuddhaPowerUnleashController>("BuddhaPowerUnleash", null, null, 4);
-        prefab.gameObject.AddComponent<BuddhaPowerUnleashManager>();
-        EngineHost.PutResource("Prefabs/Training/BuddhaPowerUnleash", prefab.gameObject);
+        TestGame.PutPrefab<BuddhaPowerUnleashController>("Prefabs/Training/BuddhaPowerUnleash", c => c.gameObject.AddComponent<BuddhaPowerUnleashManager>(), 4);
     }
 
     // Job 15: rewarded ad: ready turns the charge button on; the ad gives the oracle, its decline the unleash, whose tap starts fever; reward flag saved
@@ -68,21 +62,21 @@ public class AdsTests
         Assert.True(AdfurikunManager.isAdMovieCanPlay);
         Assert.True(training.chargeButtonObject.activeSelf);
 
-        WaitUnlocked();
+        TestGame.WaitForFlow();
         GameObject dialog = Popup("DialogPopup");
         Button_PlayAdMovie play = CloseButton<Button_PlayAdMovie>(dialog);
         UserData.lastPlayAdMovieTime = DateTime.UtcNow.AddDays(-1);
-        Assert.False(SePlaying("se_close"));
+        Assert.False(TestGame.SePlaying("se_close"));
         play.ShowAdMovie();
         Assert.Equal(1, sdk.PlayCount);
-        Assert.True(SePlaying("se_close"));
+        Assert.True(TestGame.SePlaying("se_close"));
         Assert.True(play.closeAnimation.enabled);
         Assert.True(DateTime.UtcNow - UserData.lastPlayAdMovieTime < TimeSpan.FromMinutes(1));
         Assert.Equal(UserData.lastPlayAdMovieTime.ToString(), PlayerPrefs.GetString("LastPlayAdMovieTime"));
         Transform oracle = Root("UIPopupParent").Find("OraclePopup");
         Assert.NotNull(oracle);
 
-        WaitUnlocked();
+        TestGame.WaitForFlow();
         CloseButton<Button_PopupCloseAdMovie>(oracle.gameObject).CloseOracleAndCreateBuddhaPowerUnleash();
         Assert.False(SingletonBehaviour<TimeManager>.Instance.IsOracleAvailable());
         Assert.Equal(UserData.LastOracleTime.ToString(), PlayerPrefs.GetString("LastOracleTime"));
@@ -90,20 +84,13 @@ public class AdsTests
         BuddhaPowerUnleashManager unleash = Root("UIScreenParent").Find("BuddhaPowerUnleash").GetComponent<BuddhaPowerUnleashManager>();
 
         unleash.DestroyMe();
-        try
-        {
-            Assert.True(Button_Fever.isFeverNow);
-            Assert.True(training.inputGuardObject.activeSelf);
-            Assert.True(UserData.isMovieRewardGot[1]);
-            Assert.Equal("True", PlayerPrefs.GetString("IsMovieRewardGot").Split(',')[1]);
-            EngineHost.Step();
-            Assert.True(unleash == null);
-            Assert.DoesNotContain(TestGame.Log, l => l.StartsWith("Exception"));
-        }
-        finally
-        {
-            Button_Fever.isFeverNow = false;
-        }
+        Assert.True(Button_Fever.isFeverNow);
+        Assert.True(training.inputGuardObject.activeSelf);
+        Assert.True(UserData.isMovieRewardGot[1]);
+        Assert.Equal("True", PlayerPrefs.GetString("IsMovieRewardGot").Split(',')[1]);
+        EngineHost.Step();
+        Assert.True(unleash == null);
+        Assert.DoesNotContain(TestGame.Log, l => l.StartsWith("Exception"));
     }
 
     // Job 15 (sculpture, debug-visible): at zero stamina ready turns the unleash button on; the dummy ad popup stands in for the ad; with the oracle used today its close gives the unleash, whose tap refills stamina
@@ -130,12 +117,12 @@ public class AdsTests
         StatusPopup status = TestGame.Prefab<StatusPopup>();
         TestGame.Prefab<DebugButton>(null, status.transform).DebugVisible();
         UnityEngine.Object.DestroyImmediate(status.gameObject);
-        WaitUnlocked();
+        TestGame.WaitForFlow();
         CloseButton<Button_PlayAdMovie>(Popup("DialogPopup")).ShowAdMovie();
-        Assert.True(SePlaying("se_close"));
+        Assert.True(TestGame.SePlaying("se_close"));
         Assert.False(sculpture.buddhaPowerUnleashButtonObject.activeSelf);
         Transform dummy = Root("UIPopupParent").Find("DummyAdMoviePopup");
-        WaitUnlocked();
+        TestGame.WaitForFlow();
         CloseButton<Button_PopupCloseAdMovie>(dummy.gameObject).CloseDummyAdMoviePopupAndDetectAndCreateOracle();
         Assert.Null(Root("UIPopupParent").Find("OraclePopup"));
         Root("UIScreenParent").Find("BuddhaPowerUnleash").GetComponent<BuddhaPowerUnleashManager>().DestroyMe();
@@ -224,9 +211,9 @@ public class AdsTests
     public void SettingsMuteSavedAndSurviveRestart()
     {
         TestGame.Boot();
-        WaitUnlocked();
+        TestGame.WaitForFlow();
         TestGame.Prefab<Button_Setting>("SettingButton").ShowSetting();
-        Assert.True(SePlaying("se_open"));
+        Assert.True(TestGame.SePlaying("se_open"));
         GameObject popup = Root("UIPopupParent").Find("SettingPopup").gameObject;
         SettingPopup settings = TestGame.Prefab<SettingPopup>("SettingPanel", popup.transform,
             s => s.transform.Find("BGMSlider").GetComponent<Slider>().onValueChanged.AddListener(v => s.ApplyVolumeChange()));
@@ -240,7 +227,7 @@ public class AdsTests
         Assert.True(Volume(1) > 0f);
         Assert.Equal(1, PlayerPrefs.GetInt("BgmIsMute"));
 
-        WaitUnlocked();
+        TestGame.WaitForFlow();
         CloseButton<Button_Setting>(popup).Close();
         Assert.True(TestGame.RunUntil(() => popup == null));
 
@@ -248,13 +235,13 @@ public class AdsTests
         Button_Settings buttons = TestGame.Prefab<Button_Settings>();
         EngineHost.Step();
         Assert.False(view.bgmButton.isOn);
-        WaitUnlocked();
+        TestGame.WaitForFlow();
         buttons.SetSeVolume();
         Assert.True(SingletonBehaviour<CommonDataStorage>.Instance.isSeMute);
         Assert.False(view.seButton.isOn);
         Assert.Equal(0f, Volume(1));
         Assert.Equal(1, PlayerPrefs.GetInt("SeIsMute"));
-        WaitUnlocked();
+        TestGame.WaitForFlow();
         buttons.SupportUrl();
         Assert.Equal("http://portal.example/r/support", EngineHost.LastOpenedUrl);
 
@@ -295,7 +282,7 @@ public class AdsTests
     {
         TestGame.Boot();
         SingletonBehaviour<ReviewMeManager>.Instance.googlePlayAppId = "com.example.game";
-        WaitUnlocked();
+        TestGame.WaitForFlow();
         GameObject never = Popup("ReviewMePopup");
         CloseButton<Button_ReviewMe>(never).ReviewDisable();
         Assert.Equal(1, PlayerPrefs.GetInt("ReviewMeDisableFlg"));
@@ -303,7 +290,7 @@ public class AdsTests
         Assert.True(TestGame.RunUntil(() => never == null));
 
         PlayerPrefs.DeleteKey("ReviewMeDisableFlg");
-        WaitUnlocked();
+        TestGame.WaitForFlow();
         GameObject review = Popup("ReviewMePopup");
         CloseButton<Button_ReviewMe>(review).ReviewUrl();
         Assert.Equal(1, PlayerPrefs.GetInt("ReviewMeDisableFlg"));
@@ -318,7 +305,6 @@ public class AdsTests
         Assert.StartsWith("https://play.google.com/store/apps/details?id=", EngineHost.LastOpenedUrl);
         EngineHost.Step();
         Assert.True(dialog == null);
-        DialogPopup.nowDialogFunctionKind = DialogPopup.DialogFunctionKind.Default;
     }
 
     // Job 23: boot releases pending achievements; the virtue total goes to the leaderboard, which is shown; achievements reset
@@ -331,7 +317,7 @@ public class AdsTests
         try
         {
             TestGame.Boot();
-            WaitUnlocked();
+            TestGame.WaitForFlow();
             Assert.Equal(new[] { 7 }, achievements.Released);
             Assert.Equal("7", PlayerPrefs.GetString("Casual.GameCenter.Released"));
 

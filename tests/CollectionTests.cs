@@ -1,34 +1,18 @@
 using System;
 using System.IO;
-using System.Reflection;
 using Dortefen.PageFlow;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static TestGame;
 
 public class CollectionTests
 {
-    static T F<T>(object o, string name)
-    {
-        for (Type t = o.GetType(); t != null; t = t.BaseType)
-        {
-            FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-            if (f != null) return (T)f.GetValue(o);
-        }
-        throw new MissingFieldException(name);
-    }
-
-    // A popup prefab at Popup/<name>, as PopupManager.CreatePopup loads it.
-    static void PutPopup<T>(string name, Action<T> setup = null) where T : Component
-    {
-        EngineHost.PutResource("Popup/" + name, TestGame.Prefab<T>(name, null, setup).gameObject);
-    }
-
     static Transform Root(string name) { return GameObject.Find(name).transform; }
 
     static void PutStatusPopup()
     {
-        PutPopup<StatusPopup>("StatusPopup", p =>
+        TestGame.PutPrefab<StatusPopup>("Popup/StatusPopup", p =>
         {
             uTools.uTweener tween = p.gameObject.AddComponent<uTools.uTweener>();
             tween.enabled = false;
@@ -51,8 +35,8 @@ public class CollectionTests
         BuddhaDataManager data = SingletonBehaviour<BuddhaDataManager>.Instance;
         CollectionManager shelf = TestGame.Prefab<CollectionManager>("UI_Collection", Root("UIScreenParent"), c =>
         {
-            foreach (GameObject b in F<GameObject[]>(c, "buttons")) { b.AddComponent<Image>(); b.AddComponent<Button>(); }
-            Sprite[] sprites = F<Sprite[]>(c, "statueSprites");
+            foreach (GameObject b in Get<GameObject[]>(c, "buttons")) { b.AddComponent<Image>(); b.AddComponent<Button>(); }
+            Sprite[] sprites = Get<Sprite[]>(c, "statueSprites");
             for (int i = 0; i < 10; i++)
             {
                 sprites[i].name = "StatueOnShelf" + data.GetData(i).imageName + "wood";
@@ -61,7 +45,7 @@ public class CollectionTests
         });
         EngineHost.Run(0.5f);
 
-        GameObject[] buttons = F<GameObject[]>(shelf, "buttons");
+        GameObject[] buttons = Get<GameObject[]>(shelf, "buttons");
         Transform wood = buttons[2].transform, gold = buttons[5].transform, none = buttons[0].transform;
         Assert.Equal("StatueOnShelf03_wood", wood.GetComponent<Image>().sprite.name);
         Assert.Equal(new Color(1, 1, 1, 1), wood.GetComponent<Image>().color);
@@ -73,7 +57,7 @@ public class CollectionTests
         Assert.Equal(new Color(0, 0, 0, 1), none.GetComponent<Image>().color);
         Assert.False(none.GetComponent<Button>().enabled);
         Assert.Null(none.Find("CollectionLight"));
-        GameObject[] notices = F<GameObject[]>(shelf, "noticeObjects");
+        GameObject[] notices = Get<GameObject[]>(shelf, "noticeObjects");
         Assert.True(notices[0].activeSelf && notices[1].activeSelf);
         SoundManager sound = SoundManager.Instance;
         Assert.Equal(sound.ConvertStringBgmIdToInt("bg_butukoreteme"), sound.GetPlayingBGMID());
@@ -95,14 +79,14 @@ public class CollectionTests
         EngineHost.Step();
 
         BuddhaData data = SingletonBehaviour<BuddhaDataManager>.Instance.GetData(3);
-        Assert.Equal(data.name, F<Text>(info, "buddhaNameText").text);
-        Assert.Equal(data.spelling, F<Text>(info, "buddhaSpellText").text);
-        Assert.Equal("3体", F<Text>(info, "statueCount").text);
+        Assert.Equal(data.name, Get<Text>(info, "buddhaNameText").text);
+        Assert.Equal(data.spelling, Get<Text>(info, "buddhaSpellText").text);
+        Assert.Equal("3体", Get<Text>(info, "statueCount").text);
         Assert.True(UserData.isBuddhaInformationShowed[3]);
         Assert.Equal("True", PlayerPrefs.GetString("IsBuddhaInformationShowed").Split(',')[3]);
 
-        GameObject nameObject = F<GameObject>(view, "nameObject");
-        GameObject button = F<GameObject[]>(view, "buttons")[0];
+        GameObject nameObject = Get<GameObject>(view, "nameObject");
+        GameObject button = Get<GameObject[]>(view, "buttons")[0];
         panel.ShowBuddhaInformation();
         EngineHost.Run(0.3f);
         Assert.False(view.isButtonsActive || button.activeSelf || nameObject.activeSelf);
@@ -114,7 +98,7 @@ public class CollectionTests
         Assert.False(UserData.isBuddhaNameVisible || nameObject.activeSelf);
         Assert.Equal(0, PlayerPrefs.GetInt("IsBuddhaNameVisible"));
 
-        Image statue = F<Image>(view, "statueImage");
+        Image statue = Get<Image>(view, "statueImage");
         Assert.Equal("04_wood", statue.sprite.name);
         TestGame.Prefab<Button_ChangeMaterial>().Change();
         Assert.Equal(1, UserData.lastBuddhaMaterial[3]);
@@ -124,7 +108,7 @@ public class CollectionTests
         TestGame.Prefab<Button_ChangeBackground>().Change();
         Assert.Equal(1, UserData.lastCorrectionBackgroundImageID);
         Assert.Equal(1, PlayerPrefs.GetInt("LastCorrectionBackgroundImageID"));
-        Assert.Equal("1", F<Image>(view, "backgroundImage").sprite.name);
+        Assert.Equal("1", Get<Image>(view, "backgroundImage").sprite.name);
     }
 
     // Job 12: the oracle draws a weighted fortune and today's statue, saves it, and is not offered again the same day
@@ -133,11 +117,10 @@ public class CollectionTests
     {
         TestGame.Boot();
         UserData.LastOracleBuddhaId = 5;
-        OracleController.lastFortuneName = string.Empty;
         Assert.True(TimeManager.Instance.IsOracleAvailable());
-        PutPopup<OracleController>("OraclePopup", o =>
+        TestGame.PutPrefab<OracleController>("Popup/OraclePopup", o =>
         {
-            Sprite[] texts = F<Sprite[]>(o, "oracleTextSprites");
+            Sprite[] texts = Get<Sprite[]>(o, "oracleTextSprites");
             for (int i = 0; i < 9; i++) texts[i].name = "OracleText_0" + (i + 1);
         });
         EngineHost.Seed(7);
@@ -148,16 +131,16 @@ public class CollectionTests
         Assert.Equal(Root("UIPopupParent"), oracle.transform.parent);
         int fortune = Array.IndexOf(OracleData.fortuneName, OracleController.lastFortuneName);
         Assert.True(fortune >= 0);
-        Assert.Equal("OracleText_0" + (fortune + 1), F<Image>(oracle, "fortuneImage").sprite.name);
+        Assert.Equal("OracleText_0" + (fortune + 1), Get<Image>(oracle, "fortuneImage").sprite.name);
         foreach (string field in new[] { "workFortuneText", "loveFortuneText", "moneyFortuneText" })
         {
-            int grade = Array.IndexOf(OracleData.detailFotuneName, F<Text>(oracle, field).text);
+            int grade = Array.IndexOf(OracleData.detailFotuneName, Get<Text>(oracle, field).text);
             Assert.True(grade >= 0 && OracleData.detailFortuneIncidence[fortune, grade] > 0);
         }
         int id = UserData.LastOracleBuddhaId;
         Assert.True(id >= 0 && id < 18 && id != 5);
         Assert.Equal(id, PlayerPrefs.GetInt("LastOracleBuddhaId"));
-        Assert.Equal(SingletonBehaviour<BuddhaDataManager>.Instance.GetData(id).name, F<Text>(oracle, "todaysBuddhaText").text);
+        Assert.Equal(SingletonBehaviour<BuddhaDataManager>.Instance.GetData(id).name, Get<Text>(oracle, "todaysBuddhaText").text);
 
         int[] counts = new int[9];
         for (int i = 0; i < 3200; i++) counts[oracle.GetRandomFortuneNameIdFromIncidence()]++;
@@ -200,10 +183,10 @@ public class CollectionTests
 
         StatusPopup popup = StatusPopup.Instance;
         Assert.Equal(Root("UIPopupParent"), popup.transform.parent);
-        Assert.Equal("1,234 徳", F<Text>(popup, "totalVirtueText").text);
-        Assert.Equal(SingletonBehaviour<RankManager>.Instance.GetData(2).rankName, F<Text>(popup, "nowRankText").text);
-        Assert.Equal("3 回", F<Text>(popup, "transmigrationCountText").text);
-        Assert.True(F<GameObject[]>(popup, "noticeObjects")[1].activeSelf);
+        Assert.Equal("1,234 徳", Get<Text>(popup, "totalVirtueText").text);
+        Assert.Equal(SingletonBehaviour<RankManager>.Instance.GetData(2).rankName, Get<Text>(popup, "nowRankText").text);
+        Assert.Equal("3 回", Get<Text>(popup, "transmigrationCountText").text);
+        Assert.True(Get<GameObject[]>(popup, "noticeObjects")[1].activeSelf);
 
         controller.GetShareReward();
         Assert.Equal(15, UserData.virtueCreateMax);

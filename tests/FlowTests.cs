@@ -14,9 +14,7 @@ public class FlowTests
     static PageFlowManager Pfm { get { return PageFlowManager.Instance; } }
     static Transform PopupRoot { get { return GameObject.Find("UIPopupParent").transform; } }
     static SoundManager Sm { get { return SoundManager.Instance; } }
-    static bool SePlaying(string id) { return Sm.IsPlayingSE(Sm.ConvertStringSEIdToInt(id)); }
     static TextAsset Asset(string name) { TextAsset a = new TextAsset(); a.name = name; return a; }
-    static bool Done() { return TestGame.RunUntil(() => !Pfm.IsPageFlowExecute); }
 
     // Job 2: a restart after leaving during a statue get replays the rank-up story once, then resumes training.
     [Fact]
@@ -68,7 +66,7 @@ public class FlowTests
         AdManager.isBannerAdShowing = !footer;
 
         Pfm.Flow(new FlowLogic_GameStart(), PageFlowConst.PageFlowFadePattern.None, PageFlowConst.PageFlowPattern.Normal);
-        Assert.True(Done());
+        TestGame.WaitForFlow();
         Assert.Equal("UI_" + screen, TestGame.Screen().name);
         Assert.Equal(1, TestGame.Screen().transform.parent.childCount);
         Assert.Equal(state, MainGameManager.NowGameState);
@@ -101,7 +99,7 @@ public class FlowTests
         button.CallOnClick();
         Assert.True(Pfm.IsPageFlowExecute);
         Assert.Equal(footerDuring, AdManager.isBannerAdShowing);
-        Assert.True(Done());
+        TestGame.WaitForFlow();
         Assert.Equal(screen, TestGame.Screen().name);
         Assert.Equal(1, TestGame.Screen().transform.parent.childCount);
         Assert.Equal(footerAfter, AdManager.isBannerAdShowing);
@@ -130,7 +128,7 @@ public class FlowTests
         Assert.True(button.CheckTransition());
         EngineHost.Step();
         flow.CallOnClick();
-        Assert.True(Done());
+        TestGame.WaitForFlow();
         Assert.Equal("UI_Training", TestGame.Screen().name);
     }
 
@@ -163,7 +161,7 @@ public class FlowTests
     public void DialogShowsButtonsClosesAndFlowsToStory()
     {
         TestGame.Boot();
-        DialogPopup prefab = TestGame.Prefab<DialogPopup>("DialogPopup", null, d =>
+        TestGame.PutPrefab<DialogPopup>("Popup/DialogPopup", d =>
         {
             foreach (GameObject b in new[] { d.closeButton, d.transform.Find("playButtonObject").gameObject })
             {
@@ -174,7 +172,6 @@ public class FlowTests
                 button.closeAnimation.enabled = false;
             }
         }, 2);
-        EngineHost.PutResource("Popup/DialogPopup", prefab.gameObject);
 
         DialogPopup dialog = PopupManager.CreatePopup("DialogPopup").GetComponent<DialogPopup>();
         dialog.ShowDialog(DialogPopup.DialogButtonKind.OK, DialogPopup.DialogFunctionKind.Default, "detail", "title", true);
@@ -186,7 +183,7 @@ public class FlowTests
         EngineHost.Step();
         EngineHost.SetKey(KeyCode.Escape, false);
         Assert.True(TestGame.RunUntil(() => PopupRoot.childCount == 0));
-        Assert.True(SePlaying("se_close"));
+        Assert.True(TestGame.SePlaying("se_close"));
         Assert.False(PopupManager.isPopupCreated);
 
         dialog = PopupManager.CreatePopup("DialogPopup").GetComponent<DialogPopup>();
@@ -198,8 +195,8 @@ public class FlowTests
         AdManager.isBannerAdShowing = true;
         DetailViewManager.nowStatueID = 5;
         play.GetComponent<Button_Dialog>().DetectAndExecute();
-        Assert.True(SePlaying("se_close"));
-        Assert.True(Done());
+        Assert.True(TestGame.SePlaying("se_close"));
+        TestGame.WaitForFlow();
         Assert.Equal("UI_Story", TestGame.Screen().name);
         Assert.Equal(0, PopupRoot.childCount);
         Assert.Equal(State.Memory, MainGameManager.NowGameState);
@@ -222,11 +219,10 @@ public class FlowTests
         EndingSelectManager.nowSelectingEndingID = 1;
 
         button.DetectAndExecute();
-        Assert.True(SePlaying("se_close"));
+        Assert.True(TestGame.SePlaying("se_close"));
         Assert.True(endings.transform.Find("selectEndingEffectObjects1").gameObject.activeSelf);
         EngineHost.Step();
         Assert.Equal(0, PopupRoot.childCount);
-        EndingSelectManager.nowSelectingEndingID = 0;
     }
 
     // Job 24: pause and detail stop time with their popup; closing runs the close callback once and time resumes.
@@ -285,26 +281,12 @@ public class FlowTests
         EngineHost.Run(3f);
         Assert.Equal(new[] { "se", "complete" }, events);
 
-        DalbezoLogoScaler portrait = Scaler(screen, new Vector2(640, 1136));
+        DalbezoLogoScaler portrait = TestGame.Prefab<DalbezoLogoScaler>("Scaler", screen, d => d.canvasScalerReferenceResolution = new Vector2(640, 1136));
         Assert.Equal(new Vector2(1136, 1136), portrait.bgImage.sizeDelta);
         Assert.Equal(1f, portrait.logoObj.transform.localScale.x, 3);
-        DalbezoLogoScaler landscape = Scaler(screen, new Vector2(2048, 1536));
+        DalbezoLogoScaler landscape = TestGame.Prefab<DalbezoLogoScaler>("Scaler", screen, d => d.canvasScalerReferenceResolution = new Vector2(2048, 1536));
         Assert.Equal(new Vector2(2048, 2048), landscape.bgImage.sizeDelta);
         Assert.Equal(2048f / 1136f * 0.9f, landscape.logoObj.transform.localScale.y, 3);
-    }
-
-    // The scaler as its prefab holds it (TestGame.Wire gives a RectTransform field a plain Transform).
-    static DalbezoLogoScaler Scaler(Transform parent, Vector2 resolution)
-    {
-        GameObject go = new GameObject("Scaler");
-        go.SetActive(false);
-        go.transform.SetParent(parent);
-        DalbezoLogoScaler scaler = go.AddComponent<DalbezoLogoScaler>();
-        scaler.bgImage = new GameObject("bgImage").AddComponent<RectTransform>();
-        scaler.logoObj = new GameObject("logoObj");
-        scaler.canvasScalerReferenceResolution = resolution;
-        go.SetActive(true);
-        return scaler;
     }
 
     // Job 28: BGM by id after its delay, the fever jingle stops BGM, SEs play, mute sets every volume to 0.
@@ -321,14 +303,14 @@ public class FlowTests
         spm.PlaySeLotToku();
         Assert.Equal(-1, Sm.GetPlayingBGMID());
         Assert.True(Button_Fever.isFeverJinglePlaying);
-        Assert.True(SePlaying("se_lottoku"));
+        Assert.True(TestGame.SePlaying("se_lottoku"));
         Button_Fever.isFeverJinglePlaying = false;
         spm.StartCoroutine(spm.PlayMainthemeStoryBGM());
-        Assert.False(SePlaying("se_lottoku"));
+        Assert.False(TestGame.SePlaying("se_lottoku"));
         EngineHost.Run(0.35f);
         Assert.Equal(0, Sm.GetPlayingBGMID());
         spm.PlayCommonButton();
-        Assert.True(SePlaying("se_decide"));
+        Assert.True(TestGame.SePlaying("se_decide"));
 
         CommonDataStorage storage = SingletonBehaviour<CommonDataStorage>.Instance;
         storage.isBgmMute = storage.isSeMute = true;

@@ -1,11 +1,11 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using Dortefen.PageFlow;
 using UnityEngine;
 using UnityEngine.UI;
 using uTools;
 using Xunit;
+using static TestGame;
 
 public class StoryTests : IDisposable
 {
@@ -168,7 +168,7 @@ public class StoryTests : IDisposable
         Assert.True(TestGame.RunUntil(() => !staff.isStaffRollMoving, 12f));
         Assert.True(roll.transform.Find("StaffRollText").localPosition.y > 1831);
         EngineHost.Run(2.1f);
-        Assert.True(SoundManager.Instance.IsPlayingSE(SoundManager.Instance.ConvertStringSEIdToInt("se_clear")));
+        Assert.True(TestGame.SePlaying("se_clear"));
 
         roll.GetComponent<Button_StaffRoll>().OnClickStaffRollButton();
         Assert.Equal(DialogPopup.DialogFunctionKind.StaffRollReview, DialogPopup.nowDialogFunctionKind);
@@ -353,16 +353,16 @@ public class StoryTests : IDisposable
 
     static void Flow(AbstractFlowLogic logic)
     {
-        TestGame.RunUntil(() => !PageFlowManager.Instance.IsPageFlowExecute);
+        TestGame.WaitForFlow();
         PageFlowManager.Instance.Flow(logic, PageFlowConst.PageFlowFadePattern.MenuFade, PageFlowConst.PageFlowPattern.Normal);
-        Assert.True(TestGame.RunUntil(() => !PageFlowManager.Instance.IsPageFlowExecute));
+        TestGame.WaitForFlow();
         EngineHost.Step();
     }
 
     static void NextScene()
     {
         GameObject.Find("UIParent/Button/NextSceneButton").GetComponent<PageMultiFlowButton>().CallOnClick();
-        Assert.True(TestGame.RunUntil(() => !PageFlowManager.Instance.IsPageFlowExecute));
+        TestGame.WaitForFlow();
         EngineHost.Step();
     }
 
@@ -428,10 +428,4 @@ public class StoryTests : IDisposable
         go.SetActive(active);
         return go;
     }
-
-    static FieldInfo Field(object o, string name) { return o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic); }
-
-    static T Get<T>(object o, string name) { return (T)Field(o, name).GetValue(o); }
-
-    static void Set(object o, string name, object value) { Field(o, name).SetValue(o, value); }
 }

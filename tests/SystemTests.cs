@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
 using Casual;
 using Dortefen.DebugConsole;
 using Dortefen.PageFlow;
@@ -9,12 +8,10 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using Xunit;
+using static TestGame;
 
 public class SystemTests
 {
-    const BindingFlags Any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-    static T Get<T>(object o, string field) { return (T)o.GetType().GetField(field, Any).GetValue(o); }
-    static void Set(object o, string field, object value) { o.GetType().GetField(field, Any).SetValue(o, value); }
     static string SaveFile(string name) { return File.ReadAllText(Path.Combine(Application.persistentDataPath, name)); }
 
     // Job 26: the debug panel ranks up, shows its buttons, stops saving, and clears the save back to a new game.
@@ -94,7 +91,6 @@ public class SystemTests
         DebugText.DrowFlg(false);
         Assert.False(gui.enabled);
         Assert.False(textObj.transform.Find("BG").gameObject.activeSelf);
-        DebugText.DrowFlg(true);
     }
 
     // Job 26: debug-only, official-hidden and review-mode objects follow the build's mode flags.
@@ -158,7 +154,7 @@ public class SystemTests
         UserData.NowVirtuePositionsOnField[0] = new Vector2(120f, 300f);
         UserData.NowVirtuePositionsOnField[1] = new Vector2(-200.5f, 255f);
         PageFlowManager.Instance.Flow(new FlowLogic_ToCollection { NextScreenId = "Collection" }, PageFlowConst.PageFlowFadePattern.None, PageFlowConst.PageFlowPattern.Normal);
-        Assert.True(TestGame.RunUntil(() => !PageFlowManager.Instance.IsPageFlowExecute));
+        TestGame.WaitForFlow();
 
         TestGame.Boot(keepSave: true);
         Assert.Equal(2, UserData.WoodBuddhaQuantity[19]);

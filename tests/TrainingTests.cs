@@ -20,7 +20,6 @@ public class TrainingTests
         UserData.SaveAllUserData();
         SaveDataManager.Instance.SaveFieldVirtue(UserData.NowVirtueQuantityOnField);
         TestGame.Boot(keepSave: true);
-        Button_Fever.isFeverNow = SculptureManager.isBreatheLifeEffectAppear = false;
         return TestGame.Screen();
     }
 
@@ -32,16 +31,10 @@ public class TrainingTests
         return go;
     }
 
-    static void PutPrefab<T>(string path, Action<T> setup = null) where T : Component
-    {
-        T prefab = TestGame.Prefab<T>(path.Split('/').Last(), null, setup);
-        EngineHost.PutResource(path, prefab.gameObject);
-    }
-
     // The training screen's parts: UIParent/StageClear, TrainingManager (its ItemCatcher[0] the monk, a catcher box on the floor).
     static TrainingManager Training(GameObject screen, bool catcher = true)
     {
-        PutPrefab<VirtueItem>("Prefabs/Training/VirtueItem", v => v.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(60, 60));
+        TestGame.PutPrefab<VirtueItem>("Prefabs/Training/VirtueItem", v => v.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(60, 60));
         GameObject ui = Child(screen.transform, "UIParent");
         Child(ui.transform, "StageClear", false);
         Child(ui.transform, "VirtueText").AddComponent<Text>();
@@ -182,7 +175,7 @@ public class TrainingTests
         Assert.True(screen.transform.Find("UIParent/StageClear").gameObject.activeSelf);
 
         PageFlowManager.Instance.Flow(new FlowLogic_StageClear { NextScreenId = "Story" }, PageFlowConst.PageFlowFadePattern.None, PageFlowConst.PageFlowPattern.Normal);
-        Assert.True(TestGame.RunUntil(() => !PageFlowManager.Instance.IsPageFlowExecute));
+        TestGame.WaitForFlow();
         Assert.Equal("UI_Story", TestGame.Screen().name);
         Assert.False(UserData.IsTrainingFase);
         Assert.Equal(1, UserData.NowStoryMinorID);
@@ -216,7 +209,7 @@ public class TrainingTests
         EngineHost.Step();
         Assert.Equal(RankManager.Instance.GetData(1).rankName, rankUp.transform.Find("titleText").GetComponent<Text>().text);
         Assert.Same(RankManager.Instance.bonzeSprites[1], rankUp.transform.Find("bonzeImage").GetComponent<Image>().sprite);
-        Assert.True(SoundManager.Instance.IsPlayingSE(SoundManager.Instance.ConvertStringSEIdToInt("jg_soukai")));
+        Assert.True(TestGame.SePlaying("jg_soukai"));
     }
 
     // Job 16: back after more than a week, the welcome-back unleash shows; closing it starts fever.
@@ -228,7 +221,7 @@ public class TrainingTests
             UserData.NowVirtueQuantity = 4;
             UserData.LastActiveTime = DateTime.UtcNow.AddDays(-8);
         });
-        PutPrefab<BuddhaPowerUnleashController>("Prefabs/Training/BuddhaPowerUnleash", c => c.gameObject.AddComponent<BuddhaPowerUnleashManager>());
+        TestGame.PutPrefab<BuddhaPowerUnleashController>("Prefabs/Training/BuddhaPowerUnleash", c => c.gameObject.AddComponent<BuddhaPowerUnleashManager>());
         TestGame.Prefab<BuddhaPowerUnleashManager>(null, screen.transform);
         TrainingManager tm = Training(screen, catcher: false);
         EngineHost.Step();
@@ -268,7 +261,6 @@ public class TrainingTests
         UserData.NowStage = 0;
         DebugManager.Instance.isCannotClear = true;
         Assert.False(StageManager.CheckVirtueQuota(1e6f));
-        DebugManager.Instance.isCannotClear = false;
     }
 
     // Rule: the statue chosen on a new statue, over many seeds: ending 4, first life, id 13, all gold, wood then gold.
