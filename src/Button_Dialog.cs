@@ -118,6 +118,8 @@ public class Button_Dialog :Button_PopupCloseAnimation {
         if (isStaffRollDialog)
         {
             SingletonBehaviour<StaffRollManager>.Instance.isReviewDialogEnd = true;
+            Destroy(GameObject.Find("DialogPopup"));
+            PopupManager.isPopupCreated = false;
             SingletonBehaviour<StoryManager>.Instance.MoveToNextScene();
             UserData.neverShowStaffRollReviewDialog = true;
             SingletonBehaviour<SaveDataManager>.Instance.SaveNeverShowStaffRollReviewDialog(UserData.neverShowStaffRollReviewDialog);

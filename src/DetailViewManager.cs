@@ -29,6 +29,7 @@ public class DetailViewManager : SingletonBehaviour<DetailViewManager>
 
 	void Start ()
 	{
+		SingletonBehaviour<CommonUtil>.Instance.CallAnalyticsMethod(CommonUtil.UINameType.DetailView);
 		string imageName = SingletonBehaviour<BuddhaDataManager>.Instance.GetData(nowStatueID).imageName;
 		// 名前画像は画像名の末尾1文字を除いたもの(Button_Nyukonと同じ)
 		nameImage.sprite = SingletonBehaviour<BuddhaDataManager>.Instance.GetBuddhaNameSpriteFromImageName("GetNewBuddha_name" + imageName.Remove(imageName.Length - 1, 1));

@@ -92,6 +92,8 @@ public class FlowLogic_FromStory : FlowBaseLogic
 				&& UserData.NowStoryMinorID == 2){
 			UserData.isEndingShowed[EndingSelectManager.nowSelectingEndingID] = true;
 			SingletonBehaviour<SaveDataManager>.Instance.SaveIsEndingShowed(UserData.isEndingShowed);
+			UserData.lastExitFromNormalEnding = -1;
+			SingletonBehaviour<SaveDataManager>.Instance.SaveLastExitFromNormalEnding(UserData.lastExitFromNormalEnding);
 			UserData.isExitFromEndingSelect = false;
 			SingletonBehaviour<SaveDataManager>.Instance.SaveIsExitFromEndingSelect(UserData.isExitFromEndingSelect);
 			NextScreenId = "Training";

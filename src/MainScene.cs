@@ -35,6 +35,7 @@ public static class MainScene
 
         DebugManager debugManager = Add<DebugManager>("Manager");
         debugManager.debugConsole = Child(debugManager, "DebugConsole").AddComponent<ConsoleWindow>();
+        debugManager.selectedAdfuriBannerAd = DebugManager.AdType.ProductID;
 
         Add<CommonDataStorage>("CommonDataStorage").verNo = VerNo;
         Add<SaveDataManager>("SaveDataManager");
@@ -60,8 +61,10 @@ public static class MainScene
         Add<AdfurikunSample>("AdfurikunSample");
         Add<AmazonAdManager>("AmazonAdManager");
         Add<MyGameCenterManager>("MyGameCenterManager");
-        Add<ReviewMeManager>("ReviewMeManager");
+        Add<ReviewMeManager>("ReviewMeManager").googlePlayAppId = "com.example.app";
         Add<MainGameManager>("MainGameManager");
+        Add<StageManager>("StageManager");
+        Add<StatusInfoController>("StatusInfoController");
         Add<PageFlowManager>("PageFlowManager");
         Add<SoundManager>("SoundManager");
         Add<DelayActiveBase>("DelayActiveBase");

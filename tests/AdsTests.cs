@@ -28,12 +28,11 @@ public class AdsTests
 
     static float Volume(int source) { return SoundManager.Instance.GetComponents<AudioSource>()[source].volume; }
 
-    static void SelectAdNetworks(AdManager.AdMode mode = AdManager.AdMode.Normal)
+    // The debug selector adds Amazon to the scene's ad network; AdManager starts again on it.
+    static void SelectAmazonAd(AdManager.AdMode mode = AdManager.AdMode.Normal)
     {
         AmazonMobileAdsImpl.Instance = new AmazonMobileAdsImpl();
-        DebugManager debug = SingletonBehaviour<DebugManager>.Instance;
-        debug.selectedAmazonAd = (int)DebugManager.AppId.DORTEFEN_BUDDHA;
-        debug.selectedAdfuriBannerAd = DebugManager.AdType.ProductID;
+        SingletonBehaviour<DebugManager>.Instance.selectedAmazonAd = (int)DebugManager.AppId.DORTEFEN_BUDDHA;
         AdManager.Instance.adVisibleMode = mode;
         AdManager.Instance.Init();
     }
@@ -107,7 +106,6 @@ public class AdsTests
         new GameObject("VirtueText").AddComponent<Text>();
         SculptureManager sculpture = TestGame.Prefab<SculptureManager>("UI_Sculpture", Root("UIScreenParent"), s => s.buddhaPowerUnleashButtonObject.AddComponent<Image>());
         sculpture.gameObject.AddComponent<SculptureInputManager>();
-        sculpture.gameObject.AddComponent<StageManager>();
         sculpture.gameObject.AddComponent<BuddhaPowerUnleashManager>();
         EngineHost.Run(0.1f);
         UserData.NowStamina = 0;
@@ -159,26 +157,27 @@ public class AdsTests
         Assert.False(time.IsAdMovieAvailable());
     }
 
-    // Job 17: the footer banner goes on and off on the networks DebugManager's selectors choose
+    // Job 17: after boot the footer banner goes on and off on the scene's network (Adfurikun, AdMob), and on Amazon once the debug selector adds it
     [Fact]
     public void FooterBannerOnAndOffOnSelectedNetworks()
     {
         TestGame.Boot();
-        SelectAdNetworks();
-        AmazonMobileAdsImpl amazon = AmazonMobileAdsImpl.Instance;
-        Assert.True(amazon.Testing);
-        Assert.True(amazon.InterstitialReady);
-
         AdManager.Instance.EnableAd(AdManager.AdType.Footer);
         Assert.True(AdManager.isBannerAdShowing);
-        Assert.True(amazon.Banners.Single().Showing);
         Assert.Equal(0, SingletonBehaviour<AdfurikunSample>.Instance.ShowingBanner);
-
         int destroyed = AdMobManager.instance.BannerDestroyCount;
         AdManager.Instance.DisableAd(AdManager.AdType.Footer);
         Assert.False(AdManager.isBannerAdShowing);
-        Assert.False(amazon.Banners.Single().Showing);
         Assert.Equal(destroyed + 1, AdMobManager.instance.BannerDestroyCount);
+
+        SelectAmazonAd();
+        AmazonMobileAdsImpl amazon = AmazonMobileAdsImpl.Instance;
+        Assert.True(amazon.Testing);
+        Assert.True(amazon.InterstitialReady);
+        AdManager.Instance.EnableAd(AdManager.AdType.Footer);
+        Assert.True(amazon.Banners.Single().Showing);
+        AdManager.Instance.DisableAd(AdManager.AdType.Footer);
+        Assert.False(amazon.Banners.Single().Showing);
     }
 
     // Rule (job 17): interstitial pacing: one per 5 requests, on the real networks and in dummy mode
@@ -188,7 +187,7 @@ public class AdsTests
     public void InterstitialShowsOncePerFiveRequests(AdManager.AdMode mode)
     {
         TestGame.Boot();
-        SelectAdNetworks(mode);
+        SelectAmazonAd(mode);
         AdfurikunSample adfurikun = SingletonBehaviour<AdfurikunSample>.Instance;
         GameObject dummy = AdManager.Instance.dummyAdInterstitial;
         List<int> shown = new List<int>();
@@ -281,7 +280,6 @@ public class AdsTests
     public void ReviewButtonsSaveFlagOpenStoreAndClose()
     {
         TestGame.Boot();
-        SingletonBehaviour<ReviewMeManager>.Instance.googlePlayAppId = "com.example.game";
         TestGame.WaitForFlow();
         GameObject never = Popup("ReviewMePopup");
         CloseButton<Button_ReviewMe>(never).ReviewDisable();
@@ -294,7 +292,7 @@ public class AdsTests
         GameObject review = Popup("ReviewMePopup");
         CloseButton<Button_ReviewMe>(review).ReviewUrl();
         Assert.Equal(1, PlayerPrefs.GetInt("ReviewMeDisableFlg"));
-        Assert.Equal("market://details?id=com.example.game", EngineHost.LastOpenedUrl);
+        Assert.Equal("market://details?id=com.example.app", EngineHost.LastOpenedUrl);
         Assert.True(TestGame.RunUntil(() => review == null));
 
         GameObject dialog = Popup("DialogPopup");

@@ -64,7 +64,7 @@ public class CollectionTests
         Assert.True(Casual.Advertisements.AdManager.isBannerAdShowing);
     }
 
-    // Job 11: the detail view shows the statue's texts, saves it as seen, and its buttons change and save name, material, background
+    // Job 11: the detail view shows the statue's texts, saves it as seen, and its buttons change and save name, material, background; its share names the statue and grants the reward
     [Fact]
     public void DetailViewShowsStatueAndSavesItsSettings()
     {
@@ -109,9 +109,22 @@ public class CollectionTests
         Assert.Equal(1, UserData.lastCorrectionBackgroundImageID);
         Assert.Equal(1, PlayerPrefs.GetInt("LastCorrectionBackgroundImageID"));
         Assert.Equal("1", Get<Image>(view, "backgroundImage").sprite.name);
+
+        ShareOnTwitter(view.transform);
+        Assert.Equal(data.name + "なう。 #出家なう。 \n", SocialConnector.LastShare.Text);
+        Assert.Equal("event:Twitter/DetailView/Share", Dortefen.Analytics.SimpleGoogleAnalytics.Instance.Hits.FindLast(h => h.StartsWith("event:")));
+        Assert.Equal(15, PlayerPrefs.GetInt("VirtueCreateMax"));
     }
 
-    // Job 12: the oracle draws a weighted fortune and today's statue, saves it, and is not offered again the same day
+    // A share button on the screen, tapped for Twitter; runs until the share is handed over.
+    static void ShareOnTwitter(Transform screen)
+    {
+        int count = SocialConnector.ShareCount;
+        TestGame.Prefab<Button_Share>(null, screen).OpenTwitter();
+        Assert.True(TestGame.RunUntil(() => SocialConnector.ShareCount == count + 1, 3f));
+    }
+
+    // Job 12: the oracle draws a weighted fortune and today's statue, saves it, and is not offered again the same day; its share names the fortune and grants the reward
     [Fact]
     public void OracleDrawsFortuneOncePerDay()
     {
@@ -149,6 +162,10 @@ public class CollectionTests
         TimeManager.Instance.SaveOracleTime();
         Assert.False(TimeManager.Instance.IsOracleAvailable());
         Assert.Equal(UserData.LastOracleTime.ToString(), PlayerPrefs.GetString("LastOracleTime"));
+
+        ShareOnTwitter(oracle.transform);
+        Assert.Equal(OracleController.lastFortuneName + "なう。 #出家なう。 \n", SocialConnector.LastShare.Text);
+        Assert.Equal(15, PlayerPrefs.GetInt("VirtueCreateMax"));
     }
 
     // Rule (TimeManager): the oracle comes back on the next UTC day, not the same day
@@ -177,7 +194,7 @@ public class CollectionTests
         UserData.NowRank = 2;
         UserData.TransmigrationCount = 3;
         PutStatusPopup();
-        StatusInfoController controller = TestGame.Prefab<StatusInfoController>();
+        StatusInfoController controller = StatusInfoController.Instance;
         TestGame.Prefab<Button_Status>().ShowStatus();
         EngineHost.Step();
 
@@ -216,7 +233,7 @@ public class CollectionTests
         UserData.virtueCreateMax = max;
         UserData.lastShareRewardGetTime = DateTime.UtcNow.AddSeconds(secondsAgo);
         Assert.Equal(available, TimeManager.Instance.IsShareRewardAvailable());
-        TestGame.Prefab<StatusInfoController>().GetShareReward();
+        StatusInfoController.Instance.GetShareReward();
         Assert.Equal(available ? max + 5 : max, UserData.virtueCreateMax);
     }
 
@@ -225,7 +242,6 @@ public class CollectionTests
     public void ShareButtonsCaptureShareAndReward()
     {
         TestGame.Boot();
-        TestGame.Prefab<StatusInfoController>();
         Button_Share share = TestGame.Prefab<Button_Share>();
         string image = Application.persistentDataPath + "/image.png";
         int count = SocialConnector.ShareCount;
@@ -261,22 +277,11 @@ public class CollectionTests
         Assert.Equal(25, PlayerPrefs.GetInt("VirtueCreateMax"));
     }
 
-    // Job 14: the dialog's share closes the dialog and grants the reward; the result screen shares its 256x256 shot
+    // Job 14: the result screen shares its 256x256 shot
     [Fact]
-    public void DialogAndResultShare()
+    public void ResultSharesItsShot()
     {
         TestGame.Boot();
-        TestGame.Prefab<StatusInfoController>();
-        Assert.True(File.Exists(Application.persistentDataPath + "/share_image.png"));
-        GameObject dialog = PopupManager.CreatePopup("DialogPopup");
-        TestGame.Prefab<Button_Dialog>().ShareWithTwitter();
-        EngineHost.Step();
-        Assert.True(dialog == null);
-        Assert.False(PopupManager.isPopupCreated);
-        Assert.Equal(15, PlayerPrefs.GetInt("VirtueCreateMax"));
-        Assert.StartsWith("出家なう。", SocialConnector.LastShare.Text);
-        Assert.Equal(Application.persistentDataPath + "/share_image.png", SocialConnector.LastShare.ImagePath);
-
         GameObject shot = new GameObject("SocialScreenShot");
         shot.SetActive(false);
         shot.AddComponent<SocialScreenShot>().screenShotCamera = new GameObject("ScreenShotCamera").AddComponent<Camera>();

@@ -182,8 +182,9 @@ public class FlowTests
         EngineHost.SetKey(KeyCode.Escape, true);
         EngineHost.Step();
         EngineHost.SetKey(KeyCode.Escape, false);
-        Assert.True(TestGame.RunUntil(() => PopupRoot.childCount == 0));
+        EngineHost.Step();
         Assert.True(TestGame.SePlaying("se_close"));
+        Assert.True(TestGame.RunUntil(() => PopupRoot.childCount == 0));
         Assert.False(PopupManager.isPopupCreated);
 
         dialog = PopupManager.CreatePopup("DialogPopup").GetComponent<DialogPopup>();

@@ -131,9 +131,41 @@ public class StoryTests : IDisposable
         Assert.NotNull(GameObject.Find(major == 2 ? "ScrollView/FinishTutorialButton" : "ScrollView/NextSceneButton"));
     }
 
-    // Job 5: ending 4 opens story 5/4: white-out onto the last still, then the staff roll scrolls (faster while held), rings, asks for a review, and leaving goes to the logo with a rebirth.
+    // Job 14: the story's share page opens the share dialog; its share closes it, hands over the fixed image, grants the reward and turns the page.
     [Fact]
-    public void StaffRollScrollsThenReviewDialogThenNextScene()
+    public void StorySharePageSharesGrantsRewardAndTurnsThePage()
+    {
+        TestGame.Boot();
+        UserData.IsOpeningAlreadyShowed = true;
+        UserData.neverShowReviewDialog = true;
+        UserData.NowStoryMajorID = 3;
+        UserData.NowStoryMinorID = 12;
+        Flow(new FlowLogic_Game { NextScreenId = "Story" });
+        Story();
+        for (int taps = 0; taps < 5 && !PopupManager.isPopupCreated; taps++)
+        {
+            Tap();
+        }
+        Assert.Equal(DialogPopup.DialogFunctionKind.Share, DialogPopup.nowDialogFunctionKind);
+        GameObject dialog = GameObject.Find("DialogPopup");
+        int page = StoryManager.nowPage;
+
+        dialog.GetComponent<Button_Dialog>().ShareWithTwitter();
+        EngineHost.Step();
+        Assert.True(dialog == null);
+        Assert.False(PopupManager.isPopupCreated);
+        Assert.Equal(page + 1, StoryManager.nowPage);
+        Assert.StartsWith("出家なう。", SocialConnector.LastShare.Text);
+        Assert.Equal(Application.persistentDataPath + "/share_image.png", SocialConnector.LastShare.ImagePath);
+        Assert.True(System.IO.File.Exists(SocialConnector.LastShare.ImagePath));
+        Assert.Equal(15, PlayerPrefs.GetInt("VirtueCreateMax"));
+    }
+
+    // Job 5: ending 4 opens story 5/4: white-out onto the last still, then the staff roll scrolls (faster while held), rings, asks for a review; "review" or "never" closes the dialog and leaves for the logo with a rebirth.
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void StaffRollScrollsThenReviewDialogThenNextScene(bool never)
     {
         TestGame.Boot();
         UserData.IsOpeningAlreadyShowed = true;
@@ -167,13 +199,17 @@ public class StoryTests : IDisposable
         Assert.False(PopupManager.isPopupCreated);
         Assert.True(TestGame.RunUntil(() => !staff.isStaffRollMoving, 12f));
         Assert.True(roll.transform.Find("StaffRollText").localPosition.y > 1831);
-        EngineHost.Run(2.1f);
+        EngineHost.Run(0.6f);
         Assert.True(TestGame.SePlaying("se_clear"));
+        EngineHost.Run(1.5f);
 
         roll.GetComponent<Button_StaffRoll>().OnClickStaffRollButton();
         Assert.Equal(DialogPopup.DialogFunctionKind.StaffRollReview, DialogPopup.nowDialogFunctionKind);
-        GameObject.Find("DialogPopup").GetComponent<Button_Dialog>().DetectAndExecute();
+        Button_Dialog dialog = GameObject.Find("DialogPopup").GetComponent<Button_Dialog>();
+        if (never) dialog.NeverReview(); else dialog.DetectAndExecute();
         Assert.True(TestGame.RunUntil(() => TestGame.Screen().name == "UI_Logo" && !PageFlowManager.Instance.IsPageFlowExecute));
+        Assert.True(dialog == null);
+        Assert.False(PopupManager.isPopupCreated);
         Assert.Equal(1, PlayerPrefs.GetInt("NeverShowStaffRollReviewDialog"));
         Assert.True(Saved("IsEndingStoryShowed", 4));
         Assert.Equal(1, PlayerPrefs.GetInt("TransmigrationCount"));
@@ -302,7 +338,7 @@ public class StoryTests : IDisposable
     [InlineData(5, 3, MainGameManager.GameState.SelectedEnding, false, "Collection", "IsEndingStoryShowed", "NowEndingID=3")]
     [InlineData(5, 1, MainGameManager.GameState.SelectedEnding, false, "Story", "IsEndingStoryShowed", "NowEndingID=3,Story6=2")]
     [InlineData(5, 0, MainGameManager.GameState.SelectedEnding, true, "Story", "IsEndingStoryShowed", "NowEndingID=4,Story6=2")]
-    [InlineData(6, 2, MainGameManager.GameState.TrueEnding, false, "Training", "IsOtherStoryShowed", "IsExitFromEndingSelect=0,IsEndingShowed=1")]
+    [InlineData(6, 2, MainGameManager.GameState.TrueEnding, false, "Training", "IsOtherStoryShowed", "IsExitFromEndingSelect=0,IsEndingShowed=1,LastExitFromNormalEnding=-1")]
     [InlineData(4, 5, MainGameManager.GameState.BuddhaStory, false, "RankUp", "IsBuddhaStoryShowed", "")]
     [InlineData(3, 4, MainGameManager.GameState.StoryAfterRankUp, false, "Training", "IsStoryShowed", "IsTrainingFase=1,NowRank=2")]
     [InlineData(1, 1, MainGameManager.GameState.Start, false, "Training", "", "IsOpeningAlreadyShowed=1")]
@@ -316,6 +352,7 @@ public class StoryTests : IDisposable
         UserData.isEndingShowed = new[] { 0, 1, 2 }.Select(i => i != EndingSelectManager.nowSelectingEndingID).ToArray();
         UserData.isSpecialBuddhaGetRouteShowed = special;
         UserData.isExitFromEndingSelect = true;
+        UserData.lastExitFromNormalEnding = EndingSelectManager.nowSelectingEndingID;
         UserData.SaveAllUserData();
         UserData.NowRank = 2;
         MainGameManager.NowGameState = state;

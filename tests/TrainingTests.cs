@@ -85,7 +85,7 @@ public class TrainingTests
         Assert.Equal(10f, UserData.TotalVirtueQuantity);
     }
 
-    // Job 7: fever drops 5 waves of 20 items behind the input guard.
+    // Job 7: fever drops 5 waves of 20 items behind the input guard; after its jingle the training theme plays again.
     [Fact]
     public void FeverDropsFiveWavesOfTwenty()
     {
@@ -102,6 +102,8 @@ public class TrainingTests
         Assert.Equal(100, seen.Count);
         Assert.Equal(5, Button_Fever.nowVirtueCreateCount);
         Assert.False(tm.inputGuardObject.activeSelf);
+        Assert.False(TestGame.SePlaying("se_lottoku"));
+        Assert.True(TestGame.RunUntil(() => SoundManager.Instance.GetPlayingBGMID() == SoundManager.Instance.ConvertStringBgmIdToInt("bg_maintheme_toku"), 6f));
     }
 
     // The sculpture screen's parts: UIParent/WoodParticle, the wood, the chisel, SculptureManager and its input.
@@ -132,13 +134,22 @@ public class TrainingTests
         EngineHost.Step();
     }
 
-    // Job 8: each stroke costs a stamina point and carves once; the wood changes at 20 and 40, life is breathed at 60; stamina comes back.
+    // Job 8: resumed straight into carving, the time away heals stamina and the quota shows; each stroke costs a stamina point and carves once; the wood changes at 20 and 40, life is breathed at 60; stamina comes back.
     [Fact]
     public void CarvingCostsStaminaAndStepsTheWood()
     {
-        GameObject screen = BootInto(false, () => UserData.NowSculpCount = 19);
+        GameObject screen = BootInto(false, () =>
+        {
+            UserData.NowSculpCount = 19;
+            UserData.NowStamina = 21;
+            UserData.LastActiveTime = DateTime.UtcNow.AddSeconds(-95);
+        });
         SculptureManager sm = Sculpture(screen);
         Transform parts = sm.transform;
+        Assert.DoesNotContain(TestGame.Log, l => l.StartsWith("Exception"));
+        Assert.Equal(MainGameManager.GameState.Sculpture, MainGameManager.NowGameState);
+        Assert.Equal(30, UserData.NowStamina);
+        Assert.Equal("10 / 10", GameObject.Find("VirtueText").GetComponent<Text>().text);
 
         Stroke();
         Assert.Equal(20, UserData.NowSculpCount);
