@@ -141,7 +141,6 @@ public class StoryTests : IDisposable
         UserData.NowStoryMajorID = 3;
         UserData.NowStoryMinorID = 12;
         Flow(new FlowLogic_Game { NextScreenId = "Story" });
-        Story();
         for (int taps = 0; taps < 5 && !PopupManager.isPopupCreated; taps++)
         {
             Tap();
