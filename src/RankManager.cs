@@ -256,6 +256,7 @@ public class RankManager : SingletonBehaviour<RankManager>
         {
             //木だけの仏像
             UserData.WoodBuddhaQuantity[UserData.lastGetStatueID]++;
+            UserData.lastGetStatueMaterialID = 0;
         }else
         if (UserData.WoodBuddhaQuantity[UserData.lastGetStatueID] > 0)
         {

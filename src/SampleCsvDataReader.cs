@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using Casual;
 
@@ -54,9 +55,8 @@ public class SampleCsvDataReader : SingletonBehaviour<SampleCsvDataReader>
 
 				tmpData.name = cur[indexRowCnt++];
 				tmpData.level = int.Parse(cur[indexRowCnt++]);
-				// float.Parse follows the current culture, so a comma-decimal locale can reject a
-				// value like 1.5.
-				tmpData.fast = float.Parse(cur[indexRowCnt++]);
+				// The file writes decimals with a dot whatever the device's locale.
+				tmpData.fast = float.Parse(cur[indexRowCnt++], CultureInfo.InvariantCulture);
 
 				dataList.Add(tmpData);
 			}

@@ -45,6 +45,9 @@ public class SaveDataManager : SingletonBehaviour<SaveDataManager>
 		UserData.NowStamina = PlayerPrefs.GetInt("NowStamina", UserData.NowStamina);
 		UserData.NowRank = PlayerPrefs.GetInt("NowRank", UserData.NowRank);
 		UserData.NowStage = PlayerPrefs.GetInt("NowStage", UserData.NowStage);
+		UserData.NowStoryMajorID = PlayerPrefs.GetInt("NowStoryMajorID", UserData.NowStoryMajorID);
+		UserData.NowStoryMinorID = PlayerPrefs.GetInt("NowStoryMinorID", UserData.NowStoryMinorID);
+		UserData.NowStoryPageID = PlayerPrefs.GetInt("NowStoryPageID", UserData.NowStoryPageID);
 		UserData.LastActiveTime = GetDate("LastActiveTime", UserData.LastActiveTime);
 		UserData.IsTrainingFase = GetBool("IsTrainingFase", UserData.IsTrainingFase);
 		UserData.IsOpeningAlreadyShowed = GetBool("IsOpeningAlreadyShowed", UserData.IsOpeningAlreadyShowed);
@@ -59,6 +62,7 @@ public class SaveDataManager : SingletonBehaviour<SaveDataManager>
 		UserData.isEndingShowed = GetArray("IsEndingShowed", UserData.isEndingShowed, bool.Parse);
 		UserData.isSpecialBuddhaGetRouteShowed = GetBool("IsSpecialBuddhaGetRouteShowed", UserData.isSpecialBuddhaGetRouteShowed);
 		UserData.lastGetStatueID = PlayerPrefs.GetInt("LastGetStatueID", UserData.lastGetStatueID);
+		UserData.lastGetStatueMaterialID = PlayerPrefs.GetInt("LastGetStatueMaterialID", UserData.lastGetStatueMaterialID);
 		UserData.isIllegalExitFromGetBuddha = GetBool("IsIllegalExitFromGetBuddha", UserData.isIllegalExitFromGetBuddha);
 		UserData.isExitFromEndingSelect = GetBool("IsExitFromEndingSelect", UserData.isExitFromEndingSelect);
 		UserData.nowEndingID = PlayerPrefs.GetInt("NowEndingID", UserData.nowEndingID);
@@ -105,6 +109,9 @@ public class SaveDataManager : SingletonBehaviour<SaveDataManager>
 	public void SaveNowStamina(int value) { SetInt("NowStamina", value); }
 	public void SaveNowRank(int value) { SetInt("NowRank", value); }
 	public void SaveNowStage(int value) { SetInt("NowStage", value); }
+	public void SaveNowStoryMajorID(int value) { SetInt("NowStoryMajorID", value); }
+	public void SaveNowStoryMinorID(int value) { SetInt("NowStoryMinorID", value); }
+	public void SaveNowStoryPageID(int value) { SetInt("NowStoryPageID", value); }
 	public void SaveNowSculpCount(int value) { SetInt("NowSculpCount", value); }
 	public void SaveLastActiveTime(string value) { SetString("LastActiveTime", value); }
 	public void SaveIsTrainingFase(bool value) { SetBool("IsTrainingFase", value); }
@@ -119,6 +126,7 @@ public class SaveDataManager : SingletonBehaviour<SaveDataManager>
 	public void SaveIsEndingShowed(bool[] values) { SetArray("IsEndingShowed", values); }
 	public void SaveIsSpecialBuddhaGetRouteShowed(bool value) { SetBool("IsSpecialBuddhaGetRouteShowed", value); }
 	public void SaveLastGetStatueID(int value) { SetInt("LastGetStatueID", value); }
+	public void SaveLastGetStatueMaterialID(int value) { SetInt("LastGetStatueMaterialID", value); }
 	public void SaveIsIllegalExitFromGetBuddha(bool value) { SetBool("IsIllegalExitFromGetBuddha", value); }
 	public void SaveIsExitFromEndingSelect(bool value) { SetBool("IsExitFromEndingSelect", value); }
 	public void SaveNowEndingID(int value) { SetInt("NowEndingID", value); }

@@ -663,7 +663,8 @@ public class StoryManager : SingletonBehaviour<StoryManager>
 		}
 		else
 		{
-
+			// The tutorial's reused balloon may still be mirrored from a right-speaker page.
+			newBalloonObj.transform.Find("Image").localScale = Vector3.one;
 			foreach (Image image in rightCharaImages)
 			{
 				image.color = new Color(OLD_BALLOON_COLOR, OLD_BALLOON_COLOR, OLD_BALLOON_COLOR, image.color.a);

@@ -312,6 +312,9 @@ public class UserData : MonoBehaviour {
 		SingletonBehaviour<SaveDataManager>.Instance.SaveNowStamina(NowStamina);
 		SingletonBehaviour<SaveDataManager>.Instance.SaveNowRank(NowRank);
 		SingletonBehaviour<SaveDataManager>.Instance.SaveNowStage(NowStage);
+		SingletonBehaviour<SaveDataManager>.Instance.SaveNowStoryMajorID(NowStoryMajorID);
+		SingletonBehaviour<SaveDataManager>.Instance.SaveNowStoryMinorID(NowStoryMinorID);
+		SingletonBehaviour<SaveDataManager>.Instance.SaveNowStoryPageID(NowStoryPageID);
 		// DateTime.ToString depends on the current culture, so loading must parse the value back
 		// with the same format.
 		SingletonBehaviour<SaveDataManager>.Instance.SaveLastActiveTime(LastActiveTime.ToString());
@@ -338,6 +341,7 @@ public class UserData : MonoBehaviour {
 
         SingletonBehaviour<SaveDataManager>.Instance.SaveIsSpecialBuddhaGetRouteShowed(isSpecialBuddhaGetRouteShowed);
         SingletonBehaviour<SaveDataManager>.Instance.SaveLastGetStatueID(lastGetStatueID);
+        SingletonBehaviour<SaveDataManager>.Instance.SaveLastGetStatueMaterialID(lastGetStatueMaterialID);
         SingletonBehaviour<SaveDataManager>.Instance.SaveIsIllegalExitFromGetBuddha(isIllegalExitFromGetBuddha);
         SingletonBehaviour<SaveDataManager>.Instance.SaveIsExitFromEndingSelect(isExitFromEndingSelect);
         SingletonBehaviour<SaveDataManager>.Instance.SaveNowEndingID(nowEndingID);

@@ -16,10 +16,15 @@ public class BootTests
         UserData.IsOpeningAlreadyShowed = true;
         UserData.NowRank = 3;
         UserData.TotalVirtueQuantity = 1234f;
+        UserData.NowStoryMajorID = 3;
+        UserData.NowStoryMinorID = 6;
+        UserData.NowStoryPageID = 2;
+        UserData.lastGetStatueMaterialID = 1;
         UserData.SaveAllUserData();
         TestGame.Boot(keepSave: true);
         Assert.Equal(3, UserData.NowRank);
         Assert.Equal(1234f, UserData.TotalVirtueQuantity);
+        Assert.Equal(new[] { 3, 6, 2, 1 }, new[] { UserData.NowStoryMajorID, UserData.NowStoryMinorID, UserData.NowStoryPageID, UserData.lastGetStatueMaterialID });
         Assert.Equal("UI_Training", TestGame.Screen().name);
     }
 }

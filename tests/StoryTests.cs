@@ -252,6 +252,27 @@ public class StoryTests : IDisposable
         Assert.Equal(MainGameManager.GameState.Start, MainGameManager.NowGameState);
     }
 
+    // Job 21 rule: the tutorial's one balloon turns to each page's speaker, right then left.
+    [Fact]
+    public void TutorialBalloonTurnsToEachSpeaker()
+    {
+        TestGame.Boot();
+        try
+        {
+            EngineHost.PutResource(StoryManager.STORY_DATA_FILE_PATH, new TextAsset("2,1,1,右,true,,,,,,,,,\n2,1,2,左,false,,,,,,,,,\n"));
+            TestGame.Prefab<TutorialManager>().StartTutorial(1);
+            Idle();
+            Transform image = Get<GameObject>(Story(), "contentObj").transform.GetChild(0).Find("Image");
+            Assert.Equal(-1f, image.localScale.x);
+            Tap();
+            Assert.Equal(1f, image.localScale.x);
+        }
+        finally
+        {
+            EngineHost.PutResource(StoryManager.STORY_DATA_FILE_PATH, null);
+        }
+    }
+
     // Job 22: the ending select shows seen endings; choosing one confirms, plays its effect and its ending story; not all seen → story 6/1, whose end is the rebirth (collection kept, count +1) into story 1/1.
     [Fact]
     public void EndingSelectPlaysEndingThenRebirth()

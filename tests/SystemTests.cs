@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using Casual;
 using Dortefen.DebugConsole;
@@ -193,13 +194,14 @@ public class SystemTests
         Assert.Null(reader.GetData(9));
     }
 
-    // Job 27 rule: quoted fields keep commas and doubled quotes; a bad row drops itself and every row after it; an open quote fails.
+    // Job 27 rule: quoted fields keep commas and doubled quotes; a dot decimal reads the same on a comma-decimal device; a bad row drops itself and every row after it; an open quote fails.
     [Fact]
     public void CsvQuotingAndBadRows()
     {
         TestGame.Boot();
         string path = SampleCsvDataReader.DATA_FILE_PATH;
         SampleCsvDataReader reader = TestGame.Prefab<SampleCsvDataReader>();
+        CultureInfo culture = CultureInfo.CurrentCulture;
         try
         {
             EngineHost.PutResource(path, new TextAsset(" \"a, \"\"b\"\"\" x,1,1.5\r\nplain , 2 ,2\nbad,x,3\nlate,4,4\n"));
@@ -207,8 +209,10 @@ public class SystemTests
             Assert.Equal(4, rows.Count);
             Assert.Equal(new[] { "a, \"b\"", "1", "1.5" }, rows[0]);
             Assert.Equal(new[] { "plain", "2", "2" }, rows[1]);
+            CultureInfo.CurrentCulture = new CultureInfo("fr-FR"); // a device whose decimals take a comma
             reader.Init();
             Assert.Equal("a, \"b\"", reader.GetData(1).name);
+            Assert.Equal(1.5f, reader.GetData(1).fast);
             Assert.NotNull(reader.GetData(2));
             Assert.Null(reader.GetData(3));
             Assert.Null(reader.GetData(4));
@@ -219,6 +223,7 @@ public class SystemTests
         }
         finally
         {
+            CultureInfo.CurrentCulture = culture;
             EngineHost.PutResource(path, null);
         }
     }
