@@ -117,7 +117,7 @@ public class BuddhaPowerUnleashManager : SingletonBehaviour<BuddhaPowerUnleashMa
         if (SingletonBehaviour<DebugManager>.Instance.IsDebugVisibleMode())
         {
             var testObj = GameObject.Find("DummyAdMoviePopup");
-            if (testObj.gameObject)
+            if (testObj)
             {
                 Destroy(GameObject.Find("DummyAdMoviePopup").gameObject);
             }

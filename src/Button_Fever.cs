@@ -40,12 +40,15 @@ public class Button_Fever : Button_PopupCloseAnimation
     }
 
     /// <summary>
-    /// Each enable records the current spot as the target, jumps the button to (-800, -118) and
-    /// slides it back over 1.5 seconds after a 0.1-second delay.
+    /// The first enable records the current spot as the target; each enable jumps the button to
+    /// (-800, -118) and slides it back over 1.5 seconds after a 0.1-second delay.
     /// </summary>
     void OnEnable()
     {
-        destPos = new Vector3(gameObject.transform.localPosition.x, gameObject.transform.localPosition.y);
+        if (destPos.x == 0.0f)
+        {
+            destPos = new Vector3(gameObject.transform.localPosition.x, gameObject.transform.localPosition.y);
+        }
         gameObject.transform.localPosition = new Vector3(-800f, -118f,0);
 
         Debug.Log("destPos:" + destPos.ToString());

@@ -68,8 +68,7 @@ public class Button_Share : MonoBehaviour {
 		Debug.Log("OpenLine");
 		Dortefen.Analytics.SimpleGoogleAnalytics.Instance.TrackEvent("LINE", CommonUtil.nowUIName, "Share");
 		
-		// No File.Delete here, so an old image.png can satisfy the poll straight away and the
-		// previous screenshot may be shared.
+		File.Delete(imagePath);
 		ApplyMessageTextFromUIName();
 
 		StartCoroutine("WaitSSForLine");

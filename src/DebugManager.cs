@@ -309,11 +309,12 @@ public class DebugManager : SingletonBehaviour <DebugManager>
 		}
 
 		if (isNotSaveMode) {
-			// These changes are made on the shared style and are never reset, so later labels
-			// drawn with this style inherit them.
+			// The shared style is put back after this label, so the info lines keep theirs.
 			style.alignment = TextAnchor.UpperRight;
 			style.normal.textColor = Color.red;
 			GUI.Label (new Rect(0, 0, Screen.width, 100), "セーブ無効モードです。", style);
+			style.alignment = TextAnchor.UpperLeft;
+			style.normal.textColor = Color.white;
 		}
 	}
 

@@ -64,14 +64,17 @@ public static class PopupManager  {
      * ポップアップを指定して削除
      */
     static public void ClearPopup(string popupName) {
+        bool isOtherPopup = false;
         foreach(Transform childObj in GameObjectManager.GetUiPopupParentObj().transform) {
             if(childObj.name == popupName) {
                 Object.Destroy(childObj.gameObject);
+            } else {
+                isOtherPopup = true;
             }
         }
 
-        // The flag is cleared even if other popups are still on the parent.
-        isPopupCreated = false;
+        // Cleared only when no other popup is left on the parent.
+        isPopupCreated = isOtherPopup;
     }
 
     /**

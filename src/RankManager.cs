@@ -124,9 +124,9 @@ public class RankManager : SingletonBehaviour<RankManager>
     {
         int idBuf = 0;
 
-        // Exclusive upper bound, so only the first two of the stage's three ids can come up: stage
-        // 2 gives 6 or 7.
-        idBuf = Random.Range(UserData.NowStage * 3, UserData.NowStage * 3 + 2);
+        // Exclusive upper bound, so any of the stage's three ids can come up: stage 2 gives 6, 7
+        // or 8.
+        idBuf = Random.Range(UserData.NowStage * 3, UserData.NowStage * 3 + 3);
 
         
         // Clamped to 20, so the quantity arrays must hold at least 21 entries.

@@ -262,7 +262,9 @@ public class StatusPopup : SingletonBehaviour<StatusPopup>
         else if (TimeManager.Instance.IsShareRewardAvailable())
         {
             // 朱印を押せる場合は、テキストを通常テキストへ変更
+            stampTextObject.text = string.Empty;
             stampTextImageObjects[0].SetActive(true);
+            stampTextImageObjects[1].SetActive(false);
         }
         else
         {

@@ -153,6 +153,7 @@ public class StoryManager : SingletonBehaviour<StoryManager>
 		isAdjusted = true;
 		nowPage = 1;
 		isBalloonDestroyed = false;
+		isWhiteOuted = false;
 
 		Init();
 		// Shows the first page straight away, so the screen never opens empty.
@@ -386,12 +387,14 @@ public class StoryManager : SingletonBehaviour<StoryManager>
 			{  // 真っ白状態から、画面をフェードインさせる。
 				Debug.Log("WhiteIn");
 				// The remainder after removing the marker is used as the background name, e.g.
-				// "WhiteInX" shows background "X". The change is written into the cached row, so
-				// the marker is gone if this page is shown again.
+				// "WhiteInX" shows background "X". The cached row gets its marker back afterwards,
+				// so the page fades in again when it is shown again.
+				string markedImage = data.backgroundImage;
 				string whiteImage = data.backgroundImage.Replace("WhiteIn", string.Empty);
 				data.backgroundImage = whiteImage;
 				StartWhiteIn();
 				ApplyImages(data);
+				data.backgroundImage = markedImage;
 				nowPage++;
 				return;
 			}

@@ -138,11 +138,10 @@ public class TimeManager : SingletonBehaviour<TimeManager> {
 	public void SaveOracleTime () {
 
 		// 保存時にチェック
-		DateTime tempTime = UserData.LastActiveTime;
-		// This guard tests LastActiveTime, not LastOracleTime, so the fortune time is refused
-		// whenever the last active time is in the future.
+		DateTime tempTime = UserData.LastOracleTime;
+		// A stored fortune time later than now is left as it is, as SaveNowTime does.
 		if(tempTime.CompareTo(DateTime.UtcNow) > 0) {
-			DebugManager.DebugLogWithColor("illegal LastActiveTime:" + ConvertJPNTime(UserData.LastOracleTime).ToString(), "#ff0000ff");
+			DebugManager.DebugLogWithColor("illegal LastOracleTime:" + ConvertJPNTime(UserData.LastOracleTime).ToString(), "#ff0000ff");
 			return;
 		}
 

@@ -284,9 +284,9 @@ public class TrainingManager : SingletonBehaviour<TrainingManager>
             {
                 addCount = inactiveSpan / VIRTUE_CREATE_INTERVAL;
             }
-            Debug.Log("inactiveSpan:" + inactiveSpan + ", createCount:" + createCount + "\n");
+            Debug.Log("inactiveSpan:" + inactiveSpan + ", addCount:" + addCount + "\n");
 
-            SingletonBehaviour<DebugManager>.Instance.debugOnGUIText5 = "非アクティブ時間:" + inactiveSpan + "秒, 生成された徳:" + createCount + "\n";
+            SingletonBehaviour<DebugManager>.Instance.debugOnGUIText5 = "非アクティブ時間:" + inactiveSpan + "秒, 生成された徳:" + addCount + "\n";
 
             if (UserData.NowRank != 0 || UserData.NowVirtueQuantity != 0)
             {

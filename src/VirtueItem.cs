@@ -323,8 +323,8 @@ public class VirtueItem : MonoBehaviour {
 	/// Removes the nearest VirtueItem object up the hierarchy as well as this one.
 	/// </summary>
 	public void DestroyThis() {
-		if(this.gameObject.GetComponentInParent<VirtueItem>() != null) {
-			Destroy(this.gameObject.GetComponentInParent<VirtueItem>().gameObject);
+		if(this.transform.parent.gameObject.GetComponentInParent<VirtueItem>() != null) {
+			Destroy(this.transform.parent.gameObject.GetComponentInParent<VirtueItem>().gameObject);
 		}
 		Destroy(this.gameObject);
 	}

@@ -150,7 +150,7 @@ public class FlowTests
         EngineHost.Step();
         Assert.Equal("OraclePopup", PopupRoot.GetChild(0).name);
         Assert.Equal(1, PopupRoot.childCount);
-        Assert.False(PopupManager.isPopupCreated);
+        Assert.True(PopupManager.isPopupCreated);
         PopupManager.ClearPopup();
         EngineHost.Step();
         Assert.Equal(0, PopupRoot.childCount);
