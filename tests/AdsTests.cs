@@ -43,7 +43,7 @@ public class AdsTests
         TestGame.PutPrefab<BuddhaPowerUnleashController>("Prefabs/Training/BuddhaPowerUnleash", c => c.gameObject.AddComponent<BuddhaPowerUnleashManager>(), 4);
     }
 
-    // Job 15: rewarded ad: ready turns the charge button on; the ad gives the oracle, its decline the unleash, whose tap starts fever; reward flag saved
+    // Rewarded ad: ready turns the charge button on; the ad gives the oracle, its decline the unleash, whose tap starts fever; reward flag saved
     [Fact]
     public void RewardedAdGivesOracleThenUnleashFever()
     {
@@ -92,7 +92,7 @@ public class AdsTests
         Assert.DoesNotContain(TestGame.Log, l => l.StartsWith("Exception"));
     }
 
-    // Job 15 (sculpture, debug-visible): at zero stamina ready turns the unleash button on; the dummy ad popup stands in for the ad; with the oracle used today its close gives the unleash, whose tap refills stamina
+    // Sculpture, debug-visible: at zero stamina ready turns the unleash button on; the dummy ad popup stands in for the ad; with the oracle used today its close gives the unleash, whose tap refills stamina
     [Fact]
     public void DummyAdInSculptureRefillsStamina()
     {
@@ -132,7 +132,7 @@ public class AdsTests
         Assert.DoesNotContain(TestGame.Log, l => l.StartsWith("Exception"));
     }
 
-    // Rule (job 15): the ad-movie cooldown: the first ad of a rank is free, then 3 minutes must pass, never counted from a future time
+    // Rule: the ad-movie cooldown: the first ad of a rank is free, then 3 minutes must pass, never counted from a future time
     [Fact]
     public void AdMovieCooldownIsThreeMinutes()
     {
@@ -157,7 +157,7 @@ public class AdsTests
         Assert.False(time.IsAdMovieAvailable());
     }
 
-    // Job 17: after boot the footer banner goes on and off on the scene's network (Adfurikun, AdMob), and on Amazon once the debug selector adds it
+    // After boot the footer banner goes on and off on the scene's network (Adfurikun, AdMob), and on Amazon once the debug selector adds it
     [Fact]
     public void FooterBannerOnAndOffOnSelectedNetworks()
     {
@@ -180,7 +180,7 @@ public class AdsTests
         Assert.False(amazon.Banners.Single().Showing);
     }
 
-    // Rule (job 17): interstitial pacing: one per 5 requests, on the real networks and in dummy mode
+    // Rule: interstitial pacing: one per 5 requests, on the real networks and in dummy mode
     [Theory]
     [InlineData(AdManager.AdMode.Normal)]
     [InlineData(AdManager.AdMode.Dummy)]
@@ -205,7 +205,7 @@ public class AdsTests
         Assert.Equal(mode == AdManager.AdMode.Normal ? 3 : 0, AmazonMobileAdsImpl.Instance.InterstitialsShown);
     }
 
-    // Job 18: settings: the popup's sliders and the view's toggles mute BGM and SE, saved; the popup closes; support link; mute survives a restart
+    // Settings: the popup's sliders and the view's toggles mute BGM and SE, saved; the popup closes; support link; mute survives a restart
     [Fact]
     public void SettingsMuteSavedAndSurviveRestart()
     {
@@ -251,7 +251,7 @@ public class AdsTests
         Assert.Equal(0f, Volume(1));
     }
 
-    // Job 19: reminders at 1/7/31 days (and New Year) scheduled on pause and on destroy, by phase; cancelled on resume
+    // Reminders at 1/7/31 days (and New Year) scheduled on pause and on destroy, by phase; cancelled on resume
     [Fact]
     public void RemindersScheduledOnPauseCancelledOnResume()
     {
@@ -275,7 +275,7 @@ public class AdsTests
         Assert.Equal(2678400, scheduled[2].Seconds);
     }
 
-    // Job 20: review request: "never" and "review" buttons save the flag, the store opens, the popup closes; the dialog's review button too
+    // Review request: "never" and "review" buttons save the flag, the store opens, the popup closes; the dialog's review button too
     [Fact]
     public void ReviewButtonsSaveFlagOpenStoreAndClose()
     {
@@ -305,7 +305,7 @@ public class AdsTests
         Assert.True(dialog == null);
     }
 
-    // Job 23: boot releases pending achievements; the virtue total goes to the leaderboard, which is shown; achievements reset
+    // Boot releases pending achievements; the virtue total goes to the leaderboard, which is shown; achievements reset
     [Fact]
     public void LeaderboardGetsTotalVirtueAndAchievementsReset()
     {

@@ -2,7 +2,7 @@ using Xunit;
 
 public class BootTests
 {
-    // Job 1: the start loads the tables, creates a save, and runs the first flow; a restart
+    // The start loads the tables, creates a save, and runs the first flow; a restart
     // reads the save back into UserData.
     [Fact]
     public void BootCreatesSaveThenRestartLoadsIt()

@@ -24,7 +24,7 @@ public class CollectionTests
         });
     }
 
-    // Job 10: the shelf lights owned statues, silhouettes the others, marks unread ones new, sets the notices
+    // The shelf lights owned statues, silhouettes the others, marks unread ones new, sets the notices
     [Fact]
     public void CollectionShelfLightsOwnedAndDarkensOthers()
     {
@@ -64,7 +64,7 @@ public class CollectionTests
         Assert.True(Casual.Advertisements.AdManager.isBannerAdShowing);
     }
 
-    // Job 11: the detail view shows the statue's texts, saves it as seen, and its buttons change and save name, material, background; its share names the statue and grants the reward
+    // The detail view shows the statue's texts, saves it as seen, and its buttons change and save name, material, background; its share names the statue and grants the reward
     [Fact]
     public void DetailViewShowsStatueAndSavesItsSettings()
     {
@@ -124,7 +124,7 @@ public class CollectionTests
         Assert.True(TestGame.RunUntil(() => SocialConnector.ShareCount == count + 1, 3f));
     }
 
-    // Job 12: the oracle draws a weighted fortune and today's statue, saves it, and is not offered again the same day; its share names the fortune and grants the reward
+    // The oracle draws a weighted fortune and today's statue, saves it, and is not offered again the same day; its share names the fortune and grants the reward
     [Fact]
     public void OracleDrawsFortuneOncePerDay()
     {
@@ -185,7 +185,7 @@ public class CollectionTests
         Assert.Equal(available, TimeManager.Instance.IsOracleAvailable());
     }
 
-    // Job 13 and slip 9.2: the status popup shows the totals; the share reward raises the virtue cap once per cooldown up to 30; Close closes
+    // The status popup shows the totals; the share reward raises the virtue cap once per cooldown up to 30; Close closes
     [Fact]
     public void StatusPopupShowsTotalsGrantsShareRewardAndCloses()
     {
@@ -237,7 +237,7 @@ public class CollectionTests
         Assert.Equal(available ? max + 5 : max, UserData.virtueCreateMax);
     }
 
-    // Job 14: Twitter, LINE and Facebook capture the screen, hand the share over and grant the reward (on the status popup, after its tap)
+    // Twitter, LINE and Facebook capture the screen, hand the share over and grant the reward (on the status popup, after its tap)
     [Fact]
     public void ShareButtonsCaptureShareAndReward()
     {
@@ -277,7 +277,7 @@ public class CollectionTests
         Assert.Equal(25, PlayerPrefs.GetInt("VirtueCreateMax"));
     }
 
-    // Job 14: the result screen shares its 256x256 shot
+    // The result screen shares its 256x256 shot
     [Fact]
     public void ResultSharesItsShot()
     {

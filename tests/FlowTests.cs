@@ -16,7 +16,7 @@ public class FlowTests
     static SoundManager Sm { get { return SoundManager.Instance; } }
     static TextAsset Asset(string name) { TextAsset a = new TextAsset(); a.name = name; return a; }
 
-    // Job 2: a restart after leaving during a statue get replays the rank-up story once, then resumes training.
+    // A restart after leaving during a statue get replays the rank-up story once, then resumes training.
     [Fact]
     public void RestartAfterIllegalExitReplaysRankUpStoryOnce()
     {
@@ -39,7 +39,7 @@ public class FlowTests
         Assert.True(AdManager.isBannerAdShowing);
     }
 
-    // Job 2 rule: FlowLogic_GameStart's branches in priority order (screen, game state, footer, story ids).
+    // Rule: FlowLogic_GameStart's branches in priority order (screen, game state, footer, story ids).
     [Theory]
     [InlineData(2, true, true, true, 1, "Story", State.SelectedEnding, false, 5, 2)]
     [InlineData(-1, true, true, true, 1, "EndingSelect", State.SelectedEnding, false, 2, 7)]
@@ -77,7 +77,7 @@ public class FlowTests
         Assert.Equal(screen == "Logo" ? 0 : 3, PlayerPrefs.GetInt("NowRank"));
     }
 
-    // Job 3: a flow button swaps the screen under the screen root, with each flow logic's footer rule.
+    // A flow button swaps the screen under the screen root, with each flow logic's footer rule.
     [Theory]
     [InlineData("FlowLogic_Common", "Training", "UI_Training", false, true, null, 0)]
     [InlineData("FlowLogic_Common", "Story", "UI_Story", true, true, null, 0)]
@@ -109,7 +109,7 @@ public class FlowTests
         }
     }
 
-    // Job 3: CheckTransition takes the lock; while held a second check and a flow are refused; released a frame later.
+    // CheckTransition takes the lock; while held a second check and a flow are refused; released a frame later.
     [Fact]
     public void CheckTransitionHoldsLockUntilReleased()
     {
@@ -132,7 +132,7 @@ public class FlowTests
         Assert.Equal("UI_Training", TestGame.Screen().name);
     }
 
-    // Job 24: popups go under the popup root one at a time; ClearPopup by name or all.
+    // Popups go under the popup root one at a time; ClearPopup by name or all.
     [Fact]
     public void PopupsOneAtATimeUnderPopupRoot()
     {
@@ -156,7 +156,7 @@ public class FlowTests
         Assert.Equal(0, PopupRoot.childCount);
     }
 
-    // Job 24: a dialog shows its kind's buttons; the back key closes it; Play on a memory dialog closes it and flows to the story.
+    // A dialog shows its kind's buttons; the back key closes it; Play on a memory dialog closes it and flows to the story.
     [Fact]
     public void DialogShowsButtonsClosesAndFlowsToStory()
     {
@@ -206,7 +206,7 @@ public class FlowTests
         Assert.False(AdManager.isBannerAdShowing);
     }
 
-    // Job 24: the ending-select dialog's button closes the dialog and shows the chosen ending's effect.
+    // The ending-select dialog's button closes the dialog and shows the chosen ending's effect.
     [Fact]
     public void SelectEndingDialogClosesAndShowsEffect()
     {
@@ -226,7 +226,7 @@ public class FlowTests
         Assert.Equal(0, PopupRoot.childCount);
     }
 
-    // Job 24: pause and detail stop time with their popup; closing runs the close callback once and time resumes.
+    // Pause and detail stop time with their popup; closing runs the close callback once and time resumes.
     [Fact]
     public void PauseAndDetailStopTimeUntilClosed()
     {
@@ -258,7 +258,7 @@ public class FlowTests
         Assert.True(TestGame.RunUntil(() => Time.timeScale == 1f && PopupRoot.childCount == 0, 2f));
     }
 
-    // Job 25: the logo plays its SE after 0.1 s and completes once after the viewing time; the scaler fits logo and background.
+    // The logo plays its SE after 0.1 s and completes once after the viewing time; the scaler fits logo and background.
     [Fact]
     public void LogoPlaysSeThenCompletesOnce()
     {
@@ -290,7 +290,7 @@ public class FlowTests
         Assert.Equal(2048f / 1136f * 0.9f, landscape.logoObj.transform.localScale.y, 3);
     }
 
-    // Job 28: BGM by id after its delay, the fever jingle stops BGM, SEs play, mute sets every volume to 0.
+    // BGM by id after its delay, the fever jingle stops BGM, SEs play, mute sets every volume to 0.
     [Fact]
     public void SoundPlaysBgmAndSeAndMutes()
     {

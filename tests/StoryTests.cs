@@ -68,7 +68,7 @@ public class StoryTests : IDisposable
         }
     }
 
-    // Job 4: after training, FlowLogic_ToStory opens story 3/(rank*2+1); its page, portrait, background and BGM show; the tap after the last page brings the scene button; leaving saves the read flag and routes to sculpture.
+    // After training, FlowLogic_ToStory opens story 3/(rank*2+1); its page, portrait, background and BGM show; the tap after the last page brings the scene button; leaving saves the read flag and routes to sculpture.
     [Fact]
     public void StoryAfterTrainingPlaysThenRoutesToSculpture()
     {
@@ -106,7 +106,7 @@ public class StoryTests : IDisposable
         Assert.Equal(UserData.MaxStamina, PlayerPrefs.GetInt("NowStamina"));
     }
 
-    // Issue 7 / job 4: one story of each major plays from its first page to its last (command pages Review, Share, Flash included).
+    // One story of each major plays from its first page to its last (command pages Review, Share, Flash included).
     [Theory]
     [InlineData(1, 1, 1, 1, 0)]
     [InlineData(2, 4, 4, 1, 0)]
@@ -131,7 +131,7 @@ public class StoryTests : IDisposable
         Assert.NotNull(GameObject.Find(major == 2 ? "ScrollView/FinishTutorialButton" : "ScrollView/NextSceneButton"));
     }
 
-    // Job 14: the story's share page opens the share dialog; its share closes it, hands over the fixed image, grants the reward and turns the page.
+    // The story's share page opens the share dialog; its share closes it, hands over the fixed image, grants the reward and turns the page.
     [Fact]
     public void StorySharePageSharesGrantsRewardAndTurnsThePage()
     {
@@ -160,7 +160,7 @@ public class StoryTests : IDisposable
         Assert.Equal(15, PlayerPrefs.GetInt("VirtueCreateMax"));
     }
 
-    // Job 5: ending 4 opens story 5/4: white-out onto the last still, then the staff roll scrolls (faster while held), rings, asks for a review; "review" or "never" closes the dialog and leaves for the logo with a rebirth.
+    // Ending 4 opens story 5/4: white-out onto the last still, then the staff roll scrolls (faster while held), rings, asks for a review; "review" or "never" closes the dialog and leaves for the logo with a rebirth.
     [Theory]
     [InlineData(false)]
     [InlineData(true)]
@@ -216,7 +216,7 @@ public class StoryTests : IDisposable
         Assert.Equal("1", PlayerPrefs.GetString("WoodBuddhaQuantity").Split(',')[19]);
     }
 
-    // Job 21: StartTutorial shows tutorial story 2/minor over the screen in one balloon with its arrow; finishing marks the training, then the sculpture tutorial; the tutorial popup's close starts the game.
+    // StartTutorial shows tutorial story 2/minor over the screen in one balloon with its arrow; finishing marks the training, then the sculpture tutorial; the tutorial popup's close starts the game.
     [Fact]
     public void TutorialPlaysWithArrowThenFinishSavesFlags()
     {
@@ -252,7 +252,7 @@ public class StoryTests : IDisposable
         Assert.Equal(MainGameManager.GameState.Start, MainGameManager.NowGameState);
     }
 
-    // Job 21 rule: the tutorial's one balloon turns to each page's speaker, right then left.
+    // Rule: the tutorial's one balloon turns to each page's speaker, right then left.
     [Fact]
     public void TutorialBalloonTurnsToEachSpeaker()
     {
@@ -273,7 +273,7 @@ public class StoryTests : IDisposable
         }
     }
 
-    // Job 22: the ending select shows seen endings; choosing one confirms, plays its effect and its ending story; not all seen → story 6/1, whose end is the rebirth (collection kept, count +1) into story 1/1.
+    // The ending select shows seen endings; choosing one confirms, plays its effect and its ending story; not all seen → story 6/1, whose end is the rebirth (collection kept, count +1) into story 1/1.
     [Fact]
     public void EndingSelectPlaysEndingThenRebirth()
     {
@@ -322,7 +322,7 @@ public class StoryTests : IDisposable
         Assert.Equal(FirstText(1, 1), GameObject.Find("Balloon").GetComponentInChildren<Text>().text);
     }
 
-    // Job 22: memory replay from the detail view confirms, plays the statue's story 4/id and returns to the detail view without touching progress.
+    // Memory replay from the detail view confirms, plays the statue's story 4/id and returns to the detail view without touching progress.
     [Fact]
     public void MemoryReplaysStatueStoryThenBackToDetailView()
     {

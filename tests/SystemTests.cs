@@ -15,7 +15,7 @@ public class SystemTests
 {
     static string SaveFile(string name) { return File.ReadAllText(Path.Combine(Application.persistentDataPath, name)); }
 
-    // Job 26: the debug panel ranks up, shows its buttons, stops saving, and clears the save back to a new game.
+    // The debug panel ranks up, shows its buttons, stops saving, and clears the save back to a new game.
     [Fact]
     public void DebugPanelRanksUpStopsSavingAndClearsSave()
     {
@@ -55,7 +55,7 @@ public class SystemTests
         Assert.Equal("UI_Logo", TestGame.Screen().name);
     }
 
-    // Job 26: in debug mode the console keeps the log lines and shows/hides; the FPS text reads a number.
+    // In debug mode the console keeps the log lines and shows/hides; the FPS text reads a number.
     [Fact]
     public void DebugModeConsoleKeepsLogsAndFpsTextReads()
     {
@@ -94,7 +94,7 @@ public class SystemTests
         Assert.False(textObj.transform.Find("BG").gameObject.activeSelf);
     }
 
-    // Job 26: debug-only, official-hidden and review-mode objects follow the build's mode flags.
+    // Debug-only, official-hidden and review-mode objects follow the build's mode flags.
     [Theory]
     [InlineData(false)]
     [InlineData(true)]
@@ -171,7 +171,7 @@ public class SystemTests
         Assert.Equal(new Vector2(-200.5f, 255f), UserData.NowVirtuePositionsOnField[1]);
     }
 
-    // Job 27: loads are cached until the cache is cleared; the sample table finds its row by level.
+    // Loads are cached until the cache is cleared; the sample table finds its row by level.
     [Fact]
     public void ResourceCacheAndSampleTable()
     {
@@ -194,7 +194,7 @@ public class SystemTests
         Assert.Null(reader.GetData(9));
     }
 
-    // Job 27 rule: quoted fields keep commas and doubled quotes; a dot decimal reads the same on a comma-decimal device; a bad row drops itself and every row after it; an open quote fails.
+    // Rule: quoted fields keep commas and doubled quotes; a dot decimal reads the same on a comma-decimal device; a bad row drops itself and every row after it; an open quote fails.
     [Fact]
     public void CsvQuotingAndBadRows()
     {
@@ -228,7 +228,7 @@ public class SystemTests
         }
     }
 
-    // Job 27 rule: a missing path throws "File Not Found!!" (or gives null when told not to throw); a missing table reads as no rows.
+    // Rule: a missing path throws "File Not Found!!" (or gives null when told not to throw); a missing table reads as no rows.
     [Fact]
     public void MissingPathsFailAsTheirLoadersSay()
     {
@@ -241,7 +241,7 @@ public class SystemTests
         Assert.Empty(CSVReader.ReadCsv("Csv/NoSuchTable"));
     }
 
-    // Job 29: Gradient colours vertices bottom to top, SortingLayer sets every renderer, CubeControl turns its target.
+    // Gradient colours vertices bottom to top, SortingLayer sets every renderer, CubeControl turns its target.
     [Fact]
     public void GradientSortingLayerAndCube()
     {
@@ -280,7 +280,7 @@ public class SystemTests
         Assert.Equal(expected.x, target.localRotation.x, 4);
     }
 
-    // Job 29: ShakeObject shakes on enable (or only from the second enable) and settles; the intensive lines shake without end.
+    // ShakeObject shakes on enable (or only from the second enable) and settles; the intensive lines shake without end.
     [Fact]
     public void ShakesOnEnableAndLinesShakeForever()
     {
@@ -307,7 +307,7 @@ public class SystemTests
         Assert.NotEqual(new Vector3(-10, -10), p);
     }
 
-    // Job 29: DelayDestroy, DelayInActive and DelayActive (woken through DelayActiveBase) act after their delay.
+    // DelayDestroy, DelayInActive and DelayActive (woken through DelayActiveBase) act after their delay.
     [Fact]
     public void DelayedDestroyInactiveAndActive()
     {
@@ -339,7 +339,7 @@ public class SystemTests
         Assert.False(sleepers[1].gameObject.activeSelf);
     }
 
-    // Job 29: OnEnableEvent fires on every enable; Button_HideButtons hides and shows the detail view's buttons.
+    // OnEnableEvent fires on every enable; Button_HideButtons hides and shows the detail view's buttons.
     [Fact]
     public void OnEnableEventAndHideButtons()
     {

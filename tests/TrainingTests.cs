@@ -50,7 +50,7 @@ public class TrainingTests
 
     static VirtueItem[] Items() { return UnityEngine.Object.FindObjectsOfType<VirtueItem>(); }
 
-    // Job 6: items appear over time, a drag drops them, the monk catches them, the quota clears the stage.
+    // Items appear over time, a drag drops them, the monk catches them, the quota clears the stage.
     [Fact]
     public void VirtueAppearsDropsIsCaughtAndClearsTheStage()
     {
@@ -85,7 +85,7 @@ public class TrainingTests
         Assert.Equal(10f, UserData.TotalVirtueQuantity);
     }
 
-    // Job 7: fever drops 5 waves of 20 items behind the input guard; after its jingle the training theme plays again.
+    // Fever drops 5 waves of 20 items behind the input guard; after its jingle the training theme plays again.
     [Fact]
     public void FeverDropsFiveWavesOfTwenty()
     {
@@ -134,7 +134,7 @@ public class TrainingTests
         EngineHost.Step();
     }
 
-    // Job 8: resumed straight into carving, the time away heals stamina and the quota shows; each stroke costs a stamina point and carves once; the wood changes at 20 and 40, life is breathed at 60; stamina comes back.
+    // Resumed straight into carving, the time away heals stamina and the quota shows; each stroke costs a stamina point and carves once; the wood changes at 20 and 40, life is breathed at 60; stamina comes back.
     [Fact]
     public void CarvingCostsStaminaAndStepsTheWood()
     {
@@ -176,7 +176,7 @@ public class TrainingTests
         Assert.Equal(60, PlayerPrefs.GetInt("NowSculpCount"));
     }
 
-    // Job 9: stage clear leads on to carving; breathing life picks the statue, ranks up and saves; the rank-up screen shows the new rank.
+    // Stage clear leads on to carving; breathing life picks the statue, ranks up and saves; the rank-up screen shows the new rank.
     [Fact]
     public void StageClearThenNewStatueRanksUp()
     {
@@ -223,7 +223,7 @@ public class TrainingTests
         Assert.True(TestGame.SePlaying("jg_soukai"));
     }
 
-    // Job 16: back after more than a week, the welcome-back unleash shows; closing it starts fever.
+    // Back after more than a week, the welcome-back unleash shows; closing it starts fever.
     [Fact]
     public void LongAbsenceShowsWelcomeBackThenFever()
     {
