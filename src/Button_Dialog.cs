@@ -89,7 +89,7 @@ public class Button_Dialog :Button_PopupCloseAnimation {
             //スタッフロールを次に進める
             SingletonBehaviour<StoryManager>.Instance.MoveToNextScene();
         }
-        else if(CommonUtil.nowUIName == CommonUtil.UINames[7])
+        else if(CommonUtil.nowUIName == CommonUtil.UINames[(int)CommonUtil.UINameType.Training])
         {
             TrainingManager.isGetRewardByReview = true;
             //ガチャを作成
@@ -143,12 +143,12 @@ public class Button_Dialog :Button_PopupCloseAnimation {
         {
             case DialogPopup.DialogFunctionKind.Memory:
                 MainGameManager.NowGameState = MainGameManager.GameState.Memory;
-                UserData.NowStoryMajorID = 4;
+                UserData.NowStoryMajorID = (int)StoryData.STORY_MAJOR_ID.BUDDHA_STORY;
                 UserData.NowStoryMinorID = DetailViewManager.nowStatueID;
                 break;
             case DialogPopup.DialogFunctionKind.SelectEnding:
                 MainGameManager.NowGameState = MainGameManager.GameState.SelectedEnding;
-                UserData.NowStoryMajorID = 5;
+                UserData.NowStoryMajorID = (int)StoryData.STORY_MAJOR_ID.ENDING;
                 UserData.NowStoryMinorID = EndingSelectManager.nowSelectingEndingID;
 
                 UserData.lastExitFromNormalEnding = EndingSelectManager.nowSelectingEndingID;
@@ -156,16 +156,16 @@ public class Button_Dialog :Button_PopupCloseAnimation {
                 break;
         }
 
-        AbstractFlowLogic flowLogic_ = null;
+        AbstractFlowLogic nextFlowLogic = null;
         if (flowLogic != null)
         {
-            flowLogic_ = (AbstractFlowLogic)Activator.CreateInstance(Type.GetType(flowLogic.name));
+            nextFlowLogic = (AbstractFlowLogic)Activator.CreateInstance(Type.GetType(flowLogic.name));
 
-            if (flowLogic_ != null)
+            if (nextFlowLogic != null)
             {
-                flowLogic_.NextScreenId = "Story";
-                flowLogic_.IsVisibleCommonHeader = true;
-                flowLogic_.IsVisibleCommonMenu = true;
+                nextFlowLogic.NextScreenId = "Story";
+                nextFlowLogic.IsVisibleCommonHeader = true;
+                nextFlowLogic.IsVisibleCommonMenu = true;
 
                 Casual.Advertisements.AdManager.Instance.DisableAd(Casual.Advertisements.AdManager.AdType.Footer);
             }
@@ -175,10 +175,10 @@ public class Button_Dialog :Button_PopupCloseAnimation {
         }
 
         PageFlowManager.Instance.IsPageFlowExecute = false;
-        PageFlowManager.Instance.Flow(flowLogic_, PageFlowConst.PageFlowFadePattern.MenuFade, PageFlowConst.PageFlowPattern.Normal);
+        PageFlowManager.Instance.Flow(nextFlowLogic, PageFlowConst.PageFlowFadePattern.MenuFade, PageFlowConst.PageFlowPattern.Normal);
     }
 
-    private void ShowSelectEndingEffect(int srcValue)
+    private void ShowSelectEndingEffect(int endingId)
     {
         if(!CheckTransition()) {
             return;
@@ -189,7 +189,7 @@ public class Button_Dialog :Button_PopupCloseAnimation {
         Destroy(GameObject.Find("DialogPopup"));
         PopupManager.isPopupCreated = false;
         SingletonBehaviour<SoundPlayManager>.Instance.PlayCommonButton();
-        SingletonBehaviour<EndingSelectManager>.Instance.ShowEndingSelectEffect(srcValue);
+        SingletonBehaviour<EndingSelectManager>.Instance.ShowEndingSelectEffect(endingId);
     }
 
     /// <summary>

@@ -5,8 +5,6 @@ using UnityEngine;
 public class Button_PopupCloseTutorial : Button_PopupCloseAnimation
 {
 
-	static Button_PopupCloseAnimation.CloseAfterEvent wg;
-
 	void Awake ()
 	{
 		// Adds to the base class's callBack rather than replacing it, so the game starts only

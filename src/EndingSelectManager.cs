@@ -82,7 +82,7 @@ public class EndingSelectManager : SingletonBehaviour<EndingSelectManager>
     private void ApplyFinishButtonState()
     {
         // 結末フラグを元に結末を見るボタンの表示を切り替える
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < UserData.ENDING_KIND_NUM; i++)
         {
             if (UserData.isEndingShowed[i])
             {
@@ -96,15 +96,15 @@ public class EndingSelectManager : SingletonBehaviour<EndingSelectManager>
     }
 
     /// <summary>
-    /// Sets all three flags to srcValue, but always marks both tutorials shown, even when srcValue
+    /// Sets all three flags to isShowed, but always marks both tutorials shown, even when isShowed
     /// is false.
     /// </summary>
-    public void SetEndingReadStatus(bool srcValue)
+    public void SetEndingReadStatus(bool isShowed)
     {
         // 結末シーン閲覧情報を更新
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < UserData.ENDING_KIND_NUM; i++)
         {
-            UserData.isEndingShowed[i] = srcValue;
+            UserData.isEndingShowed[i] = isShowed;
         }
         SingletonBehaviour<SaveDataManager>.Instance.SaveIsEndingShowed(UserData.isEndingShowed);
 
@@ -116,15 +116,15 @@ public class EndingSelectManager : SingletonBehaviour<EndingSelectManager>
         ApplyFinishButtonState();
     }
 
-    public void ShowEndingSelectEffect(int srcValue)
+    public void ShowEndingSelectEffect(int endingId)
     {
         foreach (var curButton in endingSelectButtons)
         {
             curButton.enabled = false;
         }
 
-        // srcValue indexes selectEndingEffectObjects. The buttons stay disabled until Start runs
+        // endingId indexes selectEndingEffectObjects. The buttons stay disabled until Start runs
         // again, so only one ending can be picked.
-        selectEndingEffectObjects[srcValue].SetActive(true);
+        selectEndingEffectObjects[endingId].SetActive(true);
     }
 }

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Tweenings = DG.Tweening;
 
 public class ScrollViewController : MonoBehaviour
 {

@@ -26,7 +26,7 @@ public class StaffRollManager : SingletonBehaviour <StaffRollManager> {
 
 	//コールバック
 	float timer = 0;
-	bool isBellPLayed;
+	bool isBellPlayed;
 	bool isBellEffectEnd;
 
 	private const float PLAY_SPEED_DEFAULT = 1f;
@@ -70,12 +70,12 @@ public class StaffRollManager : SingletonBehaviour <StaffRollManager> {
 			// The timer is reset to 0 when the bell rings. The effect therefore ends 0.5 + 1.0 =
 			// 1.5 s after the bell, which is 2 s after the roll stops.
 			timer += Time.deltaTime;
-			if (isBellPLayed == false && timer > WAIT_BEFORE_RING_BELL) {
+			if (isBellPlayed == false && timer > WAIT_BEFORE_RING_BELL) {
 				SoundManager.Instance.PlaySE ("se_clear");
-				isBellPLayed = true;
+				isBellPlayed = true;
 				timer = 0;
 			}
-			if (isBellPLayed == true && timer > WAIT_BEFORE_RING_BELL + WAIT_AFTER_RING_BELL) {
+			if (isBellPlayed == true && timer > WAIT_BEFORE_RING_BELL + WAIT_AFTER_RING_BELL) {
 				isBellEffectEnd = true;
 			}
 		}
@@ -122,7 +122,7 @@ public class StaffRollManager : SingletonBehaviour <StaffRollManager> {
 		Debug.Log ("[EndMoveStaffRoll]");
 		isStaffRollAllEnd = true;
 		isBellEffectEnd = false;
-		isBellPLayed = false;
+		isBellPlayed = false;
 	}
 
 	public void StaffRollButton() {

@@ -52,22 +52,22 @@ public class StoryData
     /// </summary>
     public override string ToString()
     {
-        string _r = string.Empty;
-        _r += "majorID:" + this.majorID;
-        _r += ", minorID:" + this.minorID;
-        _r += ", pageID:" + this.pageID;
-        _r += ", text:" + this.text;
-        _r += ", isLeftTalking:" + this.isRightTalking;
-        _r += ", leftHeadImage:" + this.leftHeadImage;
-        _r += ", leftBodyImage:" + this.leftBodyImage;
-        _r += ", rightHeadImage:" + this.rightHeadImage;
-        _r += ", rightBodyImage:" + this.rightBodyImage;
-        _r += ", backgroundImage:" + this.backgroundImage;
-        _r += ", isShout:" + this.isShout;
-        _r += ", useEscape:" + this.useEscape;
-        _r += ", useTackle:" + this.useTackle;
-        _r += ", bgmName:" + this.bgmName;
-        return _r;
+        string result = string.Empty;
+        result += "majorID:" + this.majorID;
+        result += ", minorID:" + this.minorID;
+        result += ", pageID:" + this.pageID;
+        result += ", text:" + this.text;
+        result += ", isLeftTalking:" + this.isRightTalking;
+        result += ", leftHeadImage:" + this.leftHeadImage;
+        result += ", leftBodyImage:" + this.leftBodyImage;
+        result += ", rightHeadImage:" + this.rightHeadImage;
+        result += ", rightBodyImage:" + this.rightBodyImage;
+        result += ", backgroundImage:" + this.backgroundImage;
+        result += ", isShout:" + this.isShout;
+        result += ", useEscape:" + this.useEscape;
+        result += ", useTackle:" + this.useTackle;
+        result += ", bgmName:" + this.bgmName;
+        return result;
     }
 
 

@@ -132,11 +132,11 @@ public class StoryManager : SingletonBehaviour<StoryManager>
 	private int ignoreInputIgnoreCount = 0;
 
 	/// <summary>
-	/// White-out state: iswhiteOuting while the fade rises, isWhiteOuted once the screen is fully
+	/// White-out state: isWhiteOuting while the fade rises, isWhiteOuted once the screen is fully
 	/// white, and isWhiteIning while it clears. Taps are ignored during either fade.
 	/// </summary>
 	private static bool isWhiteOuted = false;
-	private static bool iswhiteOuting = false;
+	private static bool isWhiteOuting = false;
 	private static bool isWhiteIning = false;
 
 	[SerializeField]
@@ -169,9 +169,9 @@ public class StoryManager : SingletonBehaviour<StoryManager>
 
 		// The tutorial story (major 2) leaves the music alone. Other stories pick a theme by major
 		// ID, and the ending themes are chosen by minor ID.
-		if(UserData.NowStoryMajorID != 2)
+		if(UserData.NowStoryMajorID != (int)StoryData.STORY_MAJOR_ID.TUTORIAL)
 		{
-			if(UserData.NowStoryMajorID == 5)
+			if(UserData.NowStoryMajorID == (int)StoryData.STORY_MAJOR_ID.ENDING)
 			{
 				Dortefen.PageFlow.SoundManager.Instance.StopBGM();
 				switch(UserData.NowStoryMinorID)
@@ -187,7 +187,7 @@ public class StoryManager : SingletonBehaviour<StoryManager>
 						break;
 				}
 			}
-			else if(UserData.NowStoryMajorID == 6)
+			else if(UserData.NowStoryMajorID == (int)StoryData.STORY_MAJOR_ID.OTHER)
 			{
 				// Restarts the ending theme only if it is not already playing, so it carries on
 				// without a break across scenes.
@@ -202,7 +202,7 @@ public class StoryManager : SingletonBehaviour<StoryManager>
 			{
 				Dortefen.PageFlow.SoundManager.Instance.StopBGM();
 			}
-			else if(UserData.NowStoryMajorID == 4)
+			else if(UserData.NowStoryMajorID == (int)StoryData.STORY_MAJOR_ID.BUDDHA_STORY)
 			{
 				if(Dortefen.PageFlow.SoundManager.Instance.GetPlayingBGMID() != Dortefen.PageFlow.SoundManager.Instance.ConvertStringBgmIdToInt(
 					"bg_maintheme_story2"))
@@ -278,7 +278,7 @@ public class StoryManager : SingletonBehaviour<StoryManager>
 			return;
 		}
 
-		if (iswhiteOuting)
+		if (isWhiteOuting)
 		{
 			return;
 		}
@@ -348,7 +348,7 @@ public class StoryManager : SingletonBehaviour<StoryManager>
 				CheckAndShowSkipButton(data);
 			}
 
-			if(UserData.NowStoryMajorID == 2)
+			if(UserData.NowStoryMajorID == (int)StoryData.STORY_MAJOR_ID.TUTORIAL)
 			{
 				CheckAndShowTutorialArrow(data);
 			}
@@ -363,7 +363,7 @@ public class StoryManager : SingletonBehaviour<StoryManager>
 			}
 
 			// Fixed page where the balloon history is cleared before that page is shown.
-			if(UserData.NowStoryMajorID == 5 && UserData.NowStoryMinorID == 0 && nowPage == 6)
+			if(UserData.NowStoryMajorID == (int)StoryData.STORY_MAJOR_ID.ENDING && UserData.NowStoryMinorID == 0 && nowPage == 6)
 			{
 				ClearAllBalloons();
 			}
@@ -390,8 +390,7 @@ public class StoryManager : SingletonBehaviour<StoryManager>
 				// "WhiteInX" shows background "X". The cached row gets its marker back afterwards,
 				// so the page fades in again when it is shown again.
 				string markedImage = data.backgroundImage;
-				string whiteImage = data.backgroundImage.Replace("WhiteIn", string.Empty);
-				data.backgroundImage = whiteImage;
+				data.backgroundImage = data.backgroundImage.Replace("WhiteIn", string.Empty);
 				StartWhiteIn();
 				ApplyImages(data);
 				data.backgroundImage = markedImage;
@@ -487,18 +486,18 @@ public class StoryManager : SingletonBehaviour<StoryManager>
 	/// <returns>ストーリーページ内容</returns>
 	public StoryData GetData(int major, int minor, int page)
 	{
-		StoryData tmpData = null;
+		StoryData foundData = null;
 		// Linear search that returns the first row matching all three IDs, or null when there is
 		// none. A null is how the end of a story is detected.
 		foreach (StoryData data in dataList)
 		{
 			if (major == data.majorID && minor == data.minorID && page == data.pageID)
 			{
-				tmpData = data;
+				foundData = data;
 				break;
 			}
 		}
-		return tmpData;
+		return foundData;
 	}
 
 	/// <summary>
@@ -518,78 +517,78 @@ public class StoryManager : SingletonBehaviour<StoryManager>
 		try
 		{
 			List<List<string>> csvList = CSVReader.ReadCsv(filePath);
-			foreach(List<string> dataString in csvList)
+			foreach(List<string> fields in csvList)
 			{
 				int i = 0;
 				line++;
-				lineStr = string.Join(",", dataString.ToArray());
+				lineStr = string.Join(",", fields.ToArray());
 
-				StoryData tmpData = new StoryData();
+				StoryData row = new StoryData();
 
-				tmpData.majorID = Int32.Parse(dataString[i++]);
-				tmpData.minorID = Int32.Parse(dataString[i++]);
-				tmpData.pageID = Int32.Parse(dataString[i++]);
-				tmpData.text = CommonUtil.ParseLinebreak(dataString[i++]);
+				row.majorID = Int32.Parse(fields[i++]);
+				row.minorID = Int32.Parse(fields[i++]);
+				row.pageID = Int32.Parse(fields[i++]);
+				row.text = CommonUtil.ParseLinebreak(fields[i++]);
 				// Each optional column advances i only when it is non-null. The three boolean
 				// columns further down always advance, reading empty as false.
-				if (dataString[i] != null)
+				if (fields[i] != null)
 				{
-					tmpData.isRightTalking = Boolean.Parse(dataString[i++]);
+					row.isRightTalking = Boolean.Parse(fields[i++]);
 				}
-				if (dataString[i] != null)
+				if (fields[i] != null)
 				{
-					tmpData.leftHeadImage = dataString[i++];
+					row.leftHeadImage = fields[i++];
 				}
-				if (dataString[i] != null)
+				if (fields[i] != null)
 				{
-					tmpData.leftBodyImage = dataString[i++];
+					row.leftBodyImage = fields[i++];
 				}
-				if (dataString[i] != null)
+				if (fields[i] != null)
 				{
-					tmpData.rightHeadImage = dataString[i++];
+					row.rightHeadImage = fields[i++];
 				}
-				if(dataString[i] != null)
+				if(fields[i] != null)
 				{
-					tmpData.rightBodyImage = dataString[i++];
+					row.rightBodyImage = fields[i++];
 				}
-				if(dataString[i]!=null)
+				if(fields[i]!=null)
 				{
-					tmpData.backgroundImage = dataString[i++];
+					row.backgroundImage = fields[i++];
 				}
-				if (dataString[i] != null && dataString[i].Length > 0)
+				if (fields[i] != null && fields[i].Length > 0)
 				{
 					// Boolean.Parse accepts only true/false text, case-insensitive. Anything else
 					// throws and ends the load.
-					tmpData.isShout = Boolean.Parse(dataString[i++]);
+					row.isShout = Boolean.Parse(fields[i++]);
 				}
 				else
 				{
-					tmpData.isShout = false;
+					row.isShout = false;
 					i++;
 				}
-				if (dataString[i] != null && dataString[i].Length > 0)
+				if (fields[i] != null && fields[i].Length > 0)
 				{
-					tmpData.useEscape = Boolean.Parse(dataString[i++]);
+					row.useEscape = Boolean.Parse(fields[i++]);
 				}
 				else
 				{
-					tmpData.useEscape = false;
+					row.useEscape = false;
 					i++;
 				}
-				if (dataString[i] != null && dataString[i].Length > 0)
+				if (fields[i] != null && fields[i].Length > 0)
 				{
-					tmpData.useTackle = Boolean.Parse(dataString[i++]);
+					row.useTackle = Boolean.Parse(fields[i++]);
 				}
 				else
 				{
-					tmpData.useTackle = false;
+					row.useTackle = false;
 					i++;
 				}
-				if(dataString[i]!=null)
+				if(fields[i]!=null)
 				{
-					tmpData.bgmName = dataString[i++];
+					row.bgmName = fields[i++];
 				}
-				storyData.Add(tmpData);
+				storyData.Add(row);
 			}
 		}
 		catch(Exception exception)
@@ -616,7 +615,7 @@ public class StoryManager : SingletonBehaviour<StoryManager>
 		#region 吹き出しを新規に生成or既存のものを再利用
 		// The tutorial reuses one balloon and replaces its text. Other stories dim the last
 		// balloon and add a new one under it.
-		if (UserData.NowStoryMajorID == 2) {
+		if (UserData.NowStoryMajorID == (int)StoryData.STORY_MAJOR_ID.TUTORIAL) {
 			//Balloon
 			if (newBalloonObj == null) {
 				//NormalBalloon
@@ -734,8 +733,8 @@ public class StoryManager : SingletonBehaviour<StoryManager>
 		// default of 1.
 		if(newBalloonObj != null)
 		{
-			Color tmpColor = newBalloonObj.GetComponentInChildren<Image>().color;
-			newBalloonObj.GetComponentInChildren<Image>().color= new Color(tmpColor.r* OLD_BALLOON_COLOR,tmpColor.g* OLD_BALLOON_COLOR,tmpColor.b* OLD_BALLOON_COLOR);
+			Color balloonColor = newBalloonObj.GetComponentInChildren<Image>().color;
+			newBalloonObj.GetComponentInChildren<Image>().color= new Color(balloonColor.r* OLD_BALLOON_COLOR,balloonColor.g* OLD_BALLOON_COLOR,balloonColor.b* OLD_BALLOON_COLOR);
 			newBalloonObj.name = "OldBalloon";
 		}
 
@@ -788,7 +787,7 @@ public class StoryManager : SingletonBehaviour<StoryManager>
 		}
 
 		// ほとけモード開始時の特別パートに来たは吹き出し変更
-		if (data.majorID == 3 &&
+		if (data.majorID == (int)StoryData.STORY_MAJOR_ID.STORY &&
 			data.minorID == 2 &&
 			nowPage == 32)
 		{
@@ -879,7 +878,7 @@ public class StoryManager : SingletonBehaviour<StoryManager>
 		
 		// The tutorial ends with its own finish buttons. The same-named button exists under both
 		// the footer and the scroll view, and both are shown.
-		if (UserData.NowStoryMajorID == 2)
+		if (UserData.NowStoryMajorID == (int)StoryData.STORY_MAJOR_ID.TUTORIAL)
 		{
 			buttonObject = GameObject.Find("UIScreenParent/UI_Story/UIParent/Button");
 			buttonObject.transform.Find("FinishTutorialButton").gameObject.SetActive(true);
@@ -970,7 +969,7 @@ public class StoryManager : SingletonBehaviour<StoryManager>
 	/// </summary>
 	private void StartWhiteOut()
 	{
-		iswhiteOuting = true;
+		isWhiteOuting = true;
 		float flashTime = 4;
 		fadeObject.SetActive(true);
 		// Rises to white over 2 s (4 × 0.5) and never fades out. Fading out is left to
@@ -997,7 +996,7 @@ public class StoryManager : SingletonBehaviour<StoryManager>
 	/// </summary>
 	private void EndWhiteOut()
 	{
-		iswhiteOuting = false;
+		isWhiteOuting = false;
 		isWhiteOuted = true;
 		// With no page after the WhiteOut page, the scene ends under the white screen.
 		if(GetData(UserData.NowStoryMajorID, UserData.NowStoryMinorID, nowPage + 1) == null)
@@ -1051,13 +1050,13 @@ public class StoryManager : SingletonBehaviour<StoryManager>
 	/// <summary>
 	/// スプライト用ファイルから、画像名で指定した画像の情報だけ抜き出す。
 	/// </summary>
-	/// <param name="srcString"></param>
+	/// <param name="imageName"></param>
 	/// <returns></returns>
-	private Sprite GetStoryTalkerSpriteFromImageName(string srcString)
+	private Sprite GetStoryTalkerSpriteFromImageName(string imageName)
 	{
 		foreach (Sprite sprite in storyTalkerSprites)
 		{
-			if (srcString == sprite.name)
+			if (imageName == sprite.name)
 			{
 				return sprite;
 			}
@@ -1068,13 +1067,13 @@ public class StoryManager : SingletonBehaviour<StoryManager>
 	/// <summary>
 	/// スプライト用ファイルから、画像名で指定した画像の情報だけ抜き出す。
 	/// </summary>
-	/// <param name="srcString"></param>
+	/// <param name="imageName"></param>
 	/// <returns></returns>
-	private Sprite GetStoryBackgroundSpriteFromImageName(string srcString)
+	private Sprite GetStoryBackgroundSpriteFromImageName(string imageName)
 	{
 		foreach (Sprite sprite in storyBackgroundSprites)
 		{
-			if (srcString == sprite.name)
+			if (imageName == sprite.name)
 			{
 				return sprite;
 			}
@@ -1224,10 +1223,10 @@ public class StoryManager : SingletonBehaviour<StoryManager>
 
 		switch (data.majorID)
 		{
-			case 2:
+			case (int)StoryData.STORY_MAJOR_ID.TUTORIAL:
 				showSkipButton = false;
 				break;
-			case 3:
+			case (int)StoryData.STORY_MAJOR_ID.STORY:
 				Debug.Log(""+UserData.NowStoryMinorID +", :" + UserData.isStoryShowed.Length);
 				// Indexed by minor ID. A story not yet seen hides the button, and an empty array
 				// leaves the earlier result.
@@ -1236,7 +1235,7 @@ public class StoryManager : SingletonBehaviour<StoryManager>
 					showSkipButton = false;
 				}
 				break;
-			case 4:
+			case (int)StoryData.STORY_MAJOR_ID.BUDDHA_STORY:
 				if (UserData.isBuddhaStoryShowed.Length > 0)
 				{
 					if (UserData.isBuddhaStoryShowed[UserData.NowStoryMinorID] == false)
@@ -1251,14 +1250,14 @@ public class StoryManager : SingletonBehaviour<StoryManager>
 					}
 				}
 				break;
-			case 5:
+			case (int)StoryData.STORY_MAJOR_ID.ENDING:
 				Debug.Log("" + UserData.NowStoryMinorID + ", :" + UserData.isEndingStoryShowed.Length);
 				if (UserData.isEndingStoryShowed.Length > 0 && UserData.isEndingStoryShowed[UserData.NowStoryMinorID] == false)
 				{
 					showSkipButton = false;
 				}
 				break;
-			case 6:
+			case (int)StoryData.STORY_MAJOR_ID.OTHER:
 				if (UserData.isOtherStoryShowed.Length > 0 && UserData.isOtherStoryShowed[UserData.NowStoryMinorID] == false)
 				{
 					showSkipButton = false;

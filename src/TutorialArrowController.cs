@@ -18,7 +18,7 @@ public class TutorialArrowController : MonoBehaviour
 	{
 		// The arrow animates only in story 2; minor 2 slides sideways, every other minor pulses in
 		// scale.
-		if (UserData.NowStoryMajorID == 2)
+		if (UserData.NowStoryMajorID == (int)StoryData.STORY_MAJOR_ID.TUTORIAL)
 		{
 			if (UserData.NowStoryMinorID == 2)
 			{

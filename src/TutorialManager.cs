@@ -22,7 +22,7 @@ public class TutorialManager : SingletonBehaviour<TutorialManager> {
     public void StartTutorial(int minorId)
     {
         Debug.Log("チュートリアル:" + minorId);
-        UserData.NowStoryMajorID = 2;
+        UserData.NowStoryMajorID = (int)StoryData.STORY_MAJOR_ID.TUTORIAL;
         UserData.NowStoryMinorID = minorId;
 
         GameObject prefab = (GameObject)Resources.Load("Screen/UI/UI_Story");
