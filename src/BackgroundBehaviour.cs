@@ -80,22 +80,22 @@ public class BackgroundBehaviour : SingletonBehaviour<BackgroundBehaviour>
 
     public void MoveBackGround(float moveTime = 1.0f)
     {
-        float moveTo = 0;
+        float targetY = 0;
 
         switch (UserData.NowRank)
         {
             case 3:
                 // Rank 3 also drops 64 as it scrolls; other ranks keep y at 0.
-                moveTo = -64;
+                targetY = -64;
                 break;
             case 5:
-                moveTo = 0;
+                targetY = 0;
                 break;
         }
 
         // Slides left by 852, then SwapBackground snaps the parent back to the origin so the
         // scroll seems endless.
-        iTween.MoveTo(backGroundParentObjects[0].gameObject, iTween.Hash("position", new Vector3(-852, moveTo), "easeType", iTween.EaseType.easeInOutQuad, "time", moveTime, "loopType", iTween.LoopType.none,
+        iTween.MoveTo(backGroundParentObjects[0].gameObject, iTween.Hash("position", new Vector3(-852, targetY), "easeType", iTween.EaseType.easeInOutQuad, "time", moveTime, "loopType", iTween.LoopType.none,
             "islocal", true, "oncomplete", "SwapBackground", "oncompletetarget", this.gameObject)
             );
     }

@@ -61,9 +61,9 @@ public class BuddhaPowerUnleashManager : SingletonBehaviour<BuddhaPowerUnleashMa
 
     public void ShowBuddhaPowerUnleash()
     {
-        GameObject obj = SingletonBehaviour<ResourcesLoadManager>.Instance.getGameObj("Prefabs/Training/BuddhaPowerUnleash", false);
+        GameObject prefab = SingletonBehaviour<ResourcesLoadManager>.Instance.getGameObj("Prefabs/Training/BuddhaPowerUnleash", false);
 
-        GameObject _this = InstantiateManager.Instantiate(GameObjectManager.GetUiScreenParentObj(), obj);
+        GameObject popupObj = InstantiateManager.Instantiate(GameObjectManager.GetUiScreenParentObj(), prefab);
 
         BuddhaPowerUnleashController controller = SingletonBehaviour<BuddhaPowerUnleashController>.Instance;
 
@@ -116,8 +116,8 @@ public class BuddhaPowerUnleashManager : SingletonBehaviour<BuddhaPowerUnleashMa
         // given.
         if (SingletonBehaviour<DebugManager>.Instance.IsDebugVisibleMode())
         {
-            var testObj = GameObject.Find("DummyAdMoviePopup");
-            if (testObj)
+            var dummyPopupObj = GameObject.Find("DummyAdMoviePopup");
+            if (dummyPopupObj)
             {
                 Destroy(GameObject.Find("DummyAdMoviePopup").gameObject);
             }

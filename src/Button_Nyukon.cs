@@ -38,7 +38,6 @@ public class Button_Nyukon : Button_PopupCloseAnimation {
             SingletonBehaviour<BuddhaDataManager>.Instance.GetBuddhaNameSpriteFromImageName(nameImageName);
 
         //仏像名画像の下に表示する文字を変更
-        GameObject uiparent = GameObject.Find("UI_Sculpture/UIParent");
 
         // Material 0 counts wood statues, any other id counts gold; a count of exactly 1 means
         // this is the first of its kind, so the new label shows.

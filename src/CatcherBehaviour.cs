@@ -1,6 +1,5 @@
 using UnityEngine;
 using DG.Tweening;
-using Tweenings = DG.Tweening;
 using Casual.Advertisements;
 
 /// <summary>
@@ -32,8 +31,7 @@ public class CatcherBehaviour : SingletonBehaviour<CatcherBehaviour>
     {
         // Only rank 1 has the edge checks; its moves come from animation events through
         // CatcherFunction.
-        int thisStage = UserData.NowRank;
-        if (thisStage != 1)
+        if (UserData.NowRank != 1)
             return;
             
         Vector3 nowPos = gameObject.transform.localPosition;

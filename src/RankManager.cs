@@ -122,25 +122,25 @@ public class RankManager : SingletonBehaviour<RankManager>
     //--大体のランクアップ処理はここに-----
     public static void RankUp()
     {
-        int idBuf = 0;
+        int statueId = 0;
 
         // Exclusive upper bound, so any of the stage's three ids can come up: stage 2 gives 6, 7
         // or 8.
-        idBuf = Random.Range(UserData.NowStage * 3, UserData.NowStage * 3 + 3);
+        statueId = Random.Range(UserData.NowStage * 3, UserData.NowStage * 3 + 3);
 
         
         // Clamped to 20, so the quantity arrays must hold at least 21 entries.
-        idBuf = Mathf.Clamp(idBuf, 0 , 20);
-        Debug.Log("get:" + idBuf);
+        statueId = Mathf.Clamp(statueId, 0 , 20);
+        Debug.Log("get:" + statueId);
 
         // The first copy of a statue is wood; later copies count as gold.
-        if(UserData.WoodBuddhaQuantity[idBuf] > 0)
+        if(UserData.WoodBuddhaQuantity[statueId] > 0)
         {
-            UserData.GoldBuddhaQuantity[idBuf]++;
+            UserData.GoldBuddhaQuantity[statueId]++;
         }
         else
         {
-            UserData.WoodBuddhaQuantity[idBuf]++;
+            UserData.WoodBuddhaQuantity[statueId]++;
         }
 
         UserData.NowRank++;
@@ -149,7 +149,7 @@ public class RankManager : SingletonBehaviour<RankManager>
 
         // -1 is assigned to the field virtue after a rank-up.
         UserData.NowVirtueQuantityOnField = -1;
-        UserData.NowStoryMinorID = idBuf;
+        UserData.NowStoryMinorID = statueId;
 
     }
 
@@ -158,7 +158,7 @@ public class RankManager : SingletonBehaviour<RankManager>
 
     public static void DataUpdateForGetNewBuddha()
     {
-        int idBuf = 0;
+        int statueId = 0;
 
         
         if(UserData.nowEndingID == 4)
@@ -197,53 +197,53 @@ public class RankManager : SingletonBehaviour<RankManager>
             if (candidateList.Count > 0)
             {
                 Debug.Log("Count:" + candidateList.Count);
-                int tempInt = 0;
-                tempInt = Random.Range(0, candidateList.Count);
-                Debug.Log("rand:" + tempInt);
+                int randomIndex = 0;
+                randomIndex = Random.Range(0, candidateList.Count);
+                Debug.Log("rand:" + randomIndex);
 
-                idBuf = candidateList[tempInt];
+                statueId = candidateList[randomIndex];
 
 
                 //釣鐘処理
-                bool findFlag = false;
+                bool hasBellCandidate = false;
                 foreach (int i in candidateList)
                 {
                     if (i == 13)
                     {
-                        findFlag = true;
+                        hasBellCandidate = true;
                     }
                 }
 
 
                 // If 13 is a candidate and ids 3, 4 and 8 all lack wood copies, 13 replaces the
                 // random pick.
-                if (findFlag)
+                if (hasBellCandidate)
                 {
                     //もう一回チャレンジ
                     if (UserData.WoodBuddhaQuantity[3] == 0 &&
                         UserData.WoodBuddhaQuantity[4] == 0 &&
                         UserData.WoodBuddhaQuantity[8] == 0)
                     {
-                        idBuf = 13;
+                        statueId = 13;
                     }
                 }
 
-                Debug.Log("tempID:" + idBuf);
+                Debug.Log("tempID:" + statueId);
             }
             else
             {
                 // With every candidate already gold, any of the stage's three ids may be picked,
                 // clamped to 20.
-                idBuf = Random.Range(UserData.NowStage * 3, UserData.NowStage * 3 + 3);
+                statueId = Random.Range(UserData.NowStage * 3, UserData.NowStage * 3 + 3);
 
 
-                idBuf = Mathf.Clamp(idBuf, 0, 20);
-                Debug.Log("tempID:" + idBuf);
+                statueId = Mathf.Clamp(statueId, 0, 20);
+                Debug.Log("tempID:" + statueId);
 
 
             }
 
-            UserData.lastGetStatueID = idBuf;
+            UserData.lastGetStatueID = statueId;
         }
         
 

@@ -96,8 +96,8 @@ public class SculptureInputManager : SingletonBehaviour<SculptureInputManager> {
 			IsDragNow = true;
 		
 			// スクリーン座標をワールド座標に変換
-			var tapPoint_ = new Vector2(Input.mousePosition.x - 20, Input.mousePosition.y + 20); // 座標ずれているのを補正
-			TapPoint = Camera.main.ScreenToWorldPoint (tapPoint_);
+			var adjustedScreenPoint = new Vector2(Input.mousePosition.x - 20, Input.mousePosition.y + 20); // 座標ずれているのを補正
+			TapPoint = Camera.main.ScreenToWorldPoint (adjustedScreenPoint);
 			
 			// 移動先座標にゲームオブジェクトの有無を検索
 			Collider2D[] touches = Physics2D.OverlapPointAll (TapPoint);
@@ -155,9 +155,9 @@ public class SculptureInputManager : SingletonBehaviour<SculptureInputManager> {
 	public static bool IsMoved (float distance = 0) {
 		// Compares the x+y (Manhattan) distance moved this frame; the default 0 means any
 		// movement.
-		float tempValueint;
-		tempValueint = Mathf.Abs(MovedDistance.x) + Mathf.Abs(MovedDistance.y);
-		if(tempValueint > distance) {
+		float movedAmount;
+		movedAmount = Mathf.Abs(MovedDistance.x) + Mathf.Abs(MovedDistance.y);
+		if(movedAmount > distance) {
 			return true;
 		}
 		return false;

@@ -58,7 +58,7 @@ public class SculptureManager : SingletonBehaviour<SculptureManager> {
         SingletonBehaviour<CommonUtil>.Instance.CallAnalyticsMethod(CommonUtil.UINameType.Sculpture);
         ApplyNoticeIconActive();
 
-        if (UserData.NowRank == 6) {
+        if (UserData.NowRank == RankManager.RANK_MAX) {
             virtueText.text = "悟";
         } else {
             virtueText.text = "徳";
@@ -267,14 +267,12 @@ public class SculptureManager : SingletonBehaviour<SculptureManager> {
             return;
         }
 
-        GameObject now = hitObj.transform.gameObject;
-
         // Only objects whose name contains "Wood" count as carvable.
-        if (!now.name.Contains("Wood")) {
+        if (!hitObj.name.Contains("Wood")) {
             return;
         }
 
-        if (now.name.Contains("Wood")) {
+        if (hitObj.name.Contains("Wood")) {
             //木なら当たり状態を更新
             isHitNowFrame = true;
             isHitPreFrame = true;
@@ -397,7 +395,7 @@ public class SculptureManager : SingletonBehaviour<SculptureManager> {
             visualStep = 0;
         }
 
-        WoodBisualChange(visualStep);
+        WoodVisualChange(visualStep);
 
     }
 
@@ -408,7 +406,7 @@ public class SculptureManager : SingletonBehaviour<SculptureManager> {
     /// 木の見た目を更新します
     /// </summary>
     /// <param name="step"></param>
-    void WoodBisualChange(int step) {
+    void WoodVisualChange(int step) {
         //完成エフェクト表示済みなら完成状態を表示する
         if (isBreatheLifeEffectAppear) {
             woodObjs[0].SetActive(false);
@@ -418,12 +416,12 @@ public class SculptureManager : SingletonBehaviour<SculptureManager> {
         }
 
         if (woodObjs == null) {
-            Debug.Log("[WoodBisualChange] null Init");
+            Debug.Log("[WoodVisualChange] null Init");
             Init();
         }
 
         if (woodObjs[0] == null) {
-            Debug.Log("[WoodBisualChange] return");
+            Debug.Log("[WoodVisualChange] return");
             return;
         }
 
@@ -585,7 +583,7 @@ public class SculptureManager : SingletonBehaviour<SculptureManager> {
 
         // Checks the first 20 buddha kinds; the chisel notice lights if any owned one hasn't had
         // its info shown.
-        for (int i = 0; i < 20; i++) {
+        for (int i = 0; i < BuddhaData.BUDDHA_ID_MAX; i++) {
             if (UserData.WoodBuddhaQuantity[i] > 0 && !UserData.isBuddhaInformationShowed[i]) {
                 noticeObjects[0].SetActive(true);
             }
@@ -593,7 +591,7 @@ public class SculptureManager : SingletonBehaviour<SculptureManager> {
 
         // Virtue notice: at a limit of exactly 10, or when the share reward is ready and the limit
         // is under its cap of 30.
-        if (UserData.virtueCreateMax == 10 || (SingletonBehaviour<TimeManager>.Instance.IsShareRewardAvailable() && UserData.virtueCreateMax < 30)) {
+        if (UserData.virtueCreateMax == TrainingManager.VIRTUE_CREATE_MAX_DEFAULT || (SingletonBehaviour<TimeManager>.Instance.IsShareRewardAvailable() && UserData.virtueCreateMax < TrainingManager.VIRTUE_CREATE_MAX_LIMIT)) {
             noticeObjects[1].SetActive(true);
         }
 

@@ -4,19 +4,19 @@ public class ShakeObject : MonoBehaviour {
 
 	public float shakeTime = 0.5f;
 	public float magnitude = 0.1f;
-	private bool enabledFlg = false;
+	private bool hasShaken = false;
 	public bool onEnabled = true;
 
 	void Awake() {
 		// With onEnabled false the first enable is skipped. OnDisable then clears the flag, so
 		// later enables shake anyway.
-		enabledFlg = !onEnabled;		// onEnabled が true だと enabledFlg が false のままだから
+		hasShaken = !onEnabled;		// onEnabled が true だと hasShaken が false のままだから
 	}
 
 	void OnEnable()
 	{
 
-		if (!enabledFlg)
+		if (!hasShaken)
 		{
 			Shake();
 		}
@@ -24,7 +24,7 @@ public class ShakeObject : MonoBehaviour {
 
 	void OnDisable()
 	{
-		enabledFlg = false;
+		hasShaken = false;
 	}
 
 	public void Shake()
@@ -37,6 +37,6 @@ public class ShakeObject : MonoBehaviour {
 				"time", shakeTime
 			)
 		);
-		enabledFlg = true;
+		hasShaken = true;
 	}
 }

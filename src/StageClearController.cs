@@ -1,7 +1,6 @@
 using DG.Tweening;
 using UnityEngine;
 using Casual.Advertisements;
-using Tweenings = DG.Tweening;
 
 public class StageClearController : MonoBehaviour
 {

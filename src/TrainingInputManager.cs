@@ -1,7 +1,6 @@
 using UnityEngine;
 using Casual.Advertisements;
 using UnityEngine.UI;
-using Tweenings = DG.Tweening;
 
 public class TrainingInputManager : MonoBehaviour 
 {

@@ -189,7 +189,7 @@ public class TrainingManager : SingletonBehaviour<TrainingManager>
 
                 Button_Fever.nowVirtueCreateCount++;
 
-                if (Button_Fever.nowVirtueCreateCount >= 5)
+                if (Button_Fever.nowVirtueCreateCount >= Button_Fever.BONUS_VIRTUE_SPLIT_QUANTITY)
                 {
                     Button_Fever.isFeverNow = false;
 
@@ -236,7 +236,7 @@ public class TrainingManager : SingletonBehaviour<TrainingManager>
 
     void Init()
     {
-        if (UserData.NowRank == 6)
+        if (UserData.NowRank == RankManager.RANK_MAX)
         {
             virtueText.text = "悟";
         }
@@ -290,7 +290,7 @@ public class TrainingManager : SingletonBehaviour<TrainingManager>
 
             if (UserData.NowRank != 0 || UserData.NowVirtueQuantity != 0)
             {
-                Debug.Log("inactiveSpan:" + inactiveSpan + ", GET_REWARD_INACTIVE_TIME:" + 604800);
+                Debug.Log("inactiveSpan:" + inactiveSpan + ", GET_REWARD_INACTIVE_TIME:" + LevelDesignConst.GET_REWARD_INACTIVE_TIME);
                 if (SingletonBehaviour<DebugManager>.Instance.isNotificationFastMode)
                 {
                     if (TimeManager.GetInactiveSpan() > 120)
@@ -299,7 +299,7 @@ public class TrainingManager : SingletonBehaviour<TrainingManager>
                     }
                 }
                 else {
-                    if (TimeManager.GetInactiveSpan() > 604800)
+                    if (TimeManager.GetInactiveSpan() > LevelDesignConst.GET_REWARD_INACTIVE_TIME)
                     {
                         isGetRewardByInactiveTime = true;
                     }
@@ -309,7 +309,7 @@ public class TrainingManager : SingletonBehaviour<TrainingManager>
 
         createCount = Mathf.Min(UserData.virtueCreateMax, addCount + lastVirtueQuantityOnField);
 
-        if (UserData.NowRank == 6)
+        if (UserData.NowRank == RankManager.RANK_MAX)
         {
             createCount = 1;
         }
@@ -371,7 +371,7 @@ public class TrainingManager : SingletonBehaviour<TrainingManager>
     public void CreateVirtueItemObj(int tx = 0, int ty = 0)
     {
         //清の段で、徳または悟の所持数が1の場合、生成しない
-        if (UserData.NowRank == 6 && UserData.NowVirtueQuantityOnField >= 1)
+        if (UserData.NowRank == RankManager.RANK_MAX && UserData.NowVirtueQuantityOnField >= 1)
         {
             return;
         }
@@ -423,7 +423,7 @@ public class TrainingManager : SingletonBehaviour<TrainingManager>
         ty = Mathf.Max(VIRTUE_ITEM_MIN_POS_Y, ty);
         ty = Mathf.Min(VIRTUE_ITEM_MAX_POS_Y, ty);
 
-        if (UserData.NowRank == 6) {
+        if (UserData.NowRank == RankManager.RANK_MAX) {
             tx = 0;
         }
 
@@ -477,7 +477,7 @@ public class TrainingManager : SingletonBehaviour<TrainingManager>
         noticeObjects[0].SetActive(false);
         noticeObjects[1].SetActive(false);
 
-        for (int i = 0; i < 20; i++)
+        for (int i = 0; i < BuddhaData.BUDDHA_ID_MAX; i++)
         {
             if (UserData.WoodBuddhaQuantity[i] > 0 && UserData.isBuddhaInformationShowed[i] == false)
             {

@@ -48,7 +48,7 @@ public class VirtueBarManager : MonoBehaviour
 
         // The fill is the share of the stage quota earned, for example 30 of 120 gives 0.25.
         // Setting visibleValue here keeps the first smooth update from animating from zero.
-        visibleValue = (float)UserData.NowVirtueQuantity / StageManager.virtueQuota[UserData.NowStage];
+        visibleValue = UserData.NowVirtueQuantity / StageManager.virtueQuota[UserData.NowStage];
         slider.value = visibleValue;
 
     }
@@ -66,7 +66,7 @@ public class VirtueBarManager : MonoBehaviour
             return;
         }
 
-        nowValue = (float)UserData.NowVirtueQuantity / StageManager.virtueQuota[UserData.NowStage];
+        nowValue = UserData.NowVirtueQuantity / StageManager.virtueQuota[UserData.NowStage];
 
         // Moves at most 0.03 per frame toward the target and clamps so it never overshoots. Speed
         // depends on frame rate.

@@ -63,7 +63,7 @@ public class VirtueItem : MonoBehaviour {
 		isITweenFalling = false;  
 		startPosY = this.gameObject.transform.localPosition.y;
 
-		if(UserData.NowRank == 6) {
+		if(UserData.NowRank == RankManager.RANK_MAX) {
 			virtueImage.sprite = lastStageVirtueSprite;
 		}
 
@@ -74,16 +74,16 @@ public class VirtueItem : MonoBehaviour {
 		if(!isFeverItem) {
 			switch(UserData.TransmigrationCount) {
 				case 0:
-					addVirtueValue = 2;
+					addVirtueValue = LevelDesignConst.ADD_VIRTUE_BONUS_VALUE_FIRST;
 					break;
 				case 1:
-					addVirtueValue = 3;
+					addVirtueValue = LevelDesignConst.ADD_VIRTUE_BONUS_VALUE_SECOND;
 					break;
 				case 2:
-					addVirtueValue = 4;
+					addVirtueValue = LevelDesignConst.ADD_VIRTUE_BONUS_VALUE_THIRD;
 					break;
 				default:
-					addVirtueValue = 5;
+					addVirtueValue = LevelDesignConst.ADD_VIRTUE_BONUS_VALUE_FOURTH_OVER;
 					break;
 			}
 		}
@@ -127,20 +127,20 @@ public class VirtueItem : MonoBehaviour {
 			float veryGoodVirtueValue = 0;
 			switch(UserData.TransmigrationCount) {
 				case 0:
-					veryGoodVirtueValue = 2;
+					veryGoodVirtueValue = LevelDesignConst.ADD_VIRTUE_BONUS_VALUE_FIRST;
 					break;
 				case 1:
-					veryGoodVirtueValue = 3;
+					veryGoodVirtueValue = LevelDesignConst.ADD_VIRTUE_BONUS_VALUE_SECOND;
 					break;
 				case 2:
-					veryGoodVirtueValue = 4;
+					veryGoodVirtueValue = LevelDesignConst.ADD_VIRTUE_BONUS_VALUE_THIRD;
 					break;
 				default:
-					veryGoodVirtueValue = 5;
+					veryGoodVirtueValue = LevelDesignConst.ADD_VIRTUE_BONUS_VALUE_FOURTH_OVER;
 					break;
 			}
 
-			if(UserData.NowRank == 6) {
+			if(UserData.NowRank == RankManager.RANK_MAX) {
 				hotokeGoodEffectObject.SetActive(true);
 				SingletonBehaviour<SoundPlayManager>.Instance.PlaySeTokuCatchJika();
 			}
@@ -184,7 +184,7 @@ public class VirtueItem : MonoBehaviour {
 			if(UserData.NowVirtueQuantityOnField <= 0) {
 
 				// Ranks 6 and 0 get no charge button.
-				if(UserData.NowRank != 6 && UserData.NowRank != 0 && AdfurikunManager.isAdMovieCanPlay && SingletonBehaviour<TimeManager>.Instance.IsAdMovieAvailable()) {
+				if(UserData.NowRank != RankManager.RANK_MAX && UserData.NowRank != 0 && AdfurikunManager.isAdMovieCanPlay && SingletonBehaviour<TimeManager>.Instance.IsAdMovieAvailable()) {
 					SingletonBehaviour<TrainingManager>.Instance.SetActiveChargeButton(true);
 					if(!UserData.isTutorialShowed[4]) {
 						SingletonBehaviour<TutorialManager>.Instance.StartTutorial(4);
@@ -201,16 +201,16 @@ public class VirtueItem : MonoBehaviour {
 		isFeverItem = true;
 		switch(UserData.TransmigrationCount) {
 			case 0:
-				addVirtueValue = 1f;
+				addVirtueValue = LevelDesignConst.ADD_VIRTUE_FEVER_VALUE_FISRT;
 				break;
 			case 1:
-				addVirtueValue = 2f;
+				addVirtueValue = LevelDesignConst.ADD_VIRTUE_FEVER_VALUE_SECOND;
 				break;
 			case 2:
-				addVirtueValue = 2f;
+				addVirtueValue = LevelDesignConst.ADD_VIRTUE_FEVER_VALUE_THIRD;
 				break;
 			default:
-				addVirtueValue = 3f;
+				addVirtueValue = LevelDesignConst.ADD_VIRTUE_FEVER_VALUE_FOURTH_OVER;
 				break;
 		}
 	}
@@ -224,16 +224,16 @@ public class VirtueItem : MonoBehaviour {
 		if(!isFeverItem) {
 			switch(UserData.TransmigrationCount) {
 				case 0:
-					addVirtueValue = 1f;
+					addVirtueValue = LevelDesignConst.ADD_VIRTUE_DEFAULT_VALUE_FIRST;
 					break;
 				case 1:
-					addVirtueValue = 1f;
+					addVirtueValue = LevelDesignConst.ADD_VIRTUE_DEFAULT_VALUE_SECOND;
 					break;
 				case 2:
-					addVirtueValue = 2f;
+					addVirtueValue = LevelDesignConst.ADD_VIRTUE_DEFAULT_VALUE_THIRD;
 					break;
 				default:
-					addVirtueValue = 2f;
+					addVirtueValue = LevelDesignConst.ADD_VIRTUE_DEFAULT_VALUE_FOURTH_OVER;
 					break;
 			}
 		}
@@ -251,21 +251,21 @@ public class VirtueItem : MonoBehaviour {
 		float veryGoodVirtueValue = 0;
 		switch(UserData.TransmigrationCount) {
 			case 0:
-				veryGoodVirtueValue = 2;
+				veryGoodVirtueValue = LevelDesignConst.ADD_VIRTUE_BONUS_VALUE_FIRST;
 				break;
 			case 1:
-				veryGoodVirtueValue = 3;
+				veryGoodVirtueValue = LevelDesignConst.ADD_VIRTUE_BONUS_VALUE_SECOND;
 				break;
 			case 2:
-				veryGoodVirtueValue = 4;
+				veryGoodVirtueValue = LevelDesignConst.ADD_VIRTUE_BONUS_VALUE_THIRD;
 				break;
 			default:
-				veryGoodVirtueValue = 5;
+				veryGoodVirtueValue = LevelDesignConst.ADD_VIRTUE_BONUS_VALUE_FOURTH_OVER;
 				break;
 		}
 		
 		// On rank 6 every catch is worth 1 and spawns a replacement until the quota is met.
-		if(UserData.NowRank == 6) {
+		if(UserData.NowRank == RankManager.RANK_MAX) {
 			addVirtueValue = 1;
 
 			if(!StageManager.CheckVirtueQuota(UserData.NowVirtueQuantity)) {
@@ -336,7 +336,7 @@ public class VirtueItem : MonoBehaviour {
 		else{
 			effectObject.sprite = goodSprite;
 		}
-		if(isFeverItem || UserData.NowRank == 6) {
+		if(isFeverItem || UserData.NowRank == RankManager.RANK_MAX) {
 			effectObject.sprite = hotokeSprite;
 		}
 		effectObject.SetNativeSize();
@@ -375,16 +375,16 @@ public class VirtueItem : MonoBehaviour {
 		bool isAdd = false;
 		switch(UserData.TransmigrationCount) {
 			case 0:
-				if(addVirtueValue == 1) isAdd = true;
+				if(addVirtueValue == LevelDesignConst.ADD_VIRTUE_DEFAULT_VALUE_FIRST) isAdd = true;
 				break;
 			case 1:
-				if(addVirtueValue == 1) isAdd = true;
+				if(addVirtueValue == LevelDesignConst.ADD_VIRTUE_DEFAULT_VALUE_SECOND) isAdd = true;
 				break;
 			case 2:
-				if(addVirtueValue == 2) isAdd = true;
+				if(addVirtueValue == LevelDesignConst.ADD_VIRTUE_DEFAULT_VALUE_THIRD) isAdd = true;
 				break;
 			default:
-				if(addVirtueValue == 2) isAdd = true;
+				if(addVirtueValue == LevelDesignConst.ADD_VIRTUE_DEFAULT_VALUE_FOURTH_OVER) isAdd = true;
 				break;
 		}
 
