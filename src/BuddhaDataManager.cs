@@ -38,17 +38,17 @@ public class BuddhaDataManager : SingletonBehaviour<BuddhaDataManager>
         }
 
         // Returns null when no row matches. With duplicate ids, the first match wins.
-        BuddhaData _ret = null;
+        BuddhaData found = null;
 
         foreach (BuddhaData cur in dataList)
         {
             if (id == cur.id)
             {
-                _ret = cur;
+                found = cur;
                 break;
             }
         }
-        return _ret;
+        return found;
     }
 
     /// <summary>
@@ -66,21 +66,21 @@ public class BuddhaDataManager : SingletonBehaviour<BuddhaDataManager>
             List<List<string>> tmpLineList = CSVReader.ReadCsv(filePath);
             foreach (List<string> cur in tmpLineList)
             {
-                int indexRowCnt = 0;
+                int columnIndex = 0;
                 tmpLine++;
                 tmpLineStr = string.Join(",", cur.ToArray());
 
-                BuddhaData tmpData = new BuddhaData();
+                BuddhaData buddhaData = new BuddhaData();
                 // int.Parse throws on a non-numeric id, such as a header row, which ends the load.
-                tmpData.id = int.Parse(cur[indexRowCnt++]);
-                tmpData.imageName = CommonUtil.ParseLinebreak(cur[indexRowCnt++]);
-                tmpData.name = CommonUtil.ParseLinebreak(cur[indexRowCnt++]);
+                buddhaData.id = int.Parse(cur[columnIndex++]);
+                buddhaData.imageName = CommonUtil.ParseLinebreak(cur[columnIndex++]);
+                buddhaData.name = CommonUtil.ParseLinebreak(cur[columnIndex++]);
 
-                tmpData.spelling = CommonUtil.ParseLinebreak( cur[indexRowCnt++] );
+                buddhaData.spelling = CommonUtil.ParseLinebreak( cur[columnIndex++] );
 
-                tmpData.benefit = CommonUtil.ParseLinebreak(cur[indexRowCnt++]);
-                tmpData.explain = CommonUtil.ParseLinebreak(cur[indexRowCnt++]);
-                dataList.Add(tmpData);
+                buddhaData.benefit = CommonUtil.ParseLinebreak(cur[columnIndex++]);
+                buddhaData.explain = CommonUtil.ParseLinebreak(cur[columnIndex++]);
+                dataList.Add(buddhaData);
             }
         }
         catch (Exception ex)

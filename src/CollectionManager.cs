@@ -172,15 +172,15 @@ public class CollectionManager : SingletonBehaviour<CollectionManager>
 	/// </summary>
 	public void ApplyMaterial ()
 	{
-		for (int j = 0; j < 20; j++)
+		for (int j = 0; j < BuddhaData.BUDDHA_ID_MAX; j++)
 		{
-			int k = 0;
-			k = shelfsBuddhaHeightAdjust [j];
+			int heightAdjust = 0;
+			heightAdjust = shelfsBuddhaHeightAdjust [j];
 			
 			buttons [j].SetActive (true);
 			
 			buttons [j].transform.localPosition = new Vector2 (defaultPosition [j].x, 
-                                                               defaultPosition [j].y + k);
+                                                               defaultPosition [j].y + heightAdjust);
 			//Color
 			buttons [j].GetComponent<Image>().color = new Color (1,1,1,1);//Enableにしておく
 			buttons [j].GetComponent<Button>().enabled = true;
@@ -293,7 +293,7 @@ public class CollectionManager : SingletonBehaviour<CollectionManager>
 		noticeObjects[0].SetActive(false);
 		noticeObjects[1].SetActive(false);
 		
-		for(int i=0; i<20; i++)
+		for(int i=0; i<BuddhaData.BUDDHA_ID_MAX; i++)
 		{
 			if(UserData.WoodBuddhaQuantity[i] > 0 && UserData.isBuddhaInformationShowed[i] == false)
 			{
@@ -303,7 +303,7 @@ public class CollectionManager : SingletonBehaviour<CollectionManager>
 		
 		// The second notice shows when virtueCreateMax is exactly 10, or when a share reward is
 		// available and the max is below 30.
-		if(UserData.virtueCreateMax == 10 || (SingletonBehaviour<TimeManager>.Instance.IsShareRewardAvailable() && UserData.virtueCreateMax < 30))
+		if(UserData.virtueCreateMax == TrainingManager.VIRTUE_CREATE_MAX_DEFAULT || (SingletonBehaviour<TimeManager>.Instance.IsShareRewardAvailable() && UserData.virtueCreateMax < TrainingManager.VIRTUE_CREATE_MAX_LIMIT))
 		{
 			noticeObjects[1].SetActive(true);
 		}
@@ -311,7 +311,7 @@ public class CollectionManager : SingletonBehaviour<CollectionManager>
     
 	public void ApplyNewIconActive()
 	{
-		for(int i=0; i<20; i++)
+		for(int i=0; i<BuddhaData.BUDDHA_ID_MAX; i++)
 		{
 			if (UserData.WoodBuddhaQuantity[i] > 0 && UserData.isBuddhaInformationShowed[i] == false)
 			{

@@ -107,8 +107,7 @@ public class OracleController : SingletonBehaviour<OracleController> {
     {
         int fortuneNameId;
         fortuneNameId = GetRandomFortuneNameIdFromIncidence();
-        // Marks the UI at index 9 of UINames as current.
-        CommonUtil.nowUIName = CommonUtil.UINames[9];
+        CommonUtil.nowUIName = CommonUtil.UINames[(int)CommonUtil.UINameType.OraclePopup];
 
 
         // Sprite name is the fortune id plus one after "OracleText_0": id 0 gives "OracleText_01".
@@ -190,25 +189,24 @@ public class OracleController : SingletonBehaviour<OracleController> {
 
     public void GetRandomBuddhaFromIncidence()
     {
-        int tempRand;
+        int buddhaId;
         do
         {
             // Redraws until the id differs from the last one, so two readings in a row never show
             // the same statue. The exclusive upper bound gives 0 to 17.
-            tempRand = Random.Range(0, 18);
-        } while (tempRand == UserData.LastOracleBuddhaId);
+            buddhaId = Random.Range(0, 18);
+        } while (buddhaId == UserData.LastOracleBuddhaId);
 
 
-        UserData.LastOracleBuddhaId = tempRand;
+        UserData.LastOracleBuddhaId = buddhaId;
 
         BuddhaData data = SingletonBehaviour<BuddhaDataManager>.Instance.GetData(UserData.LastOracleBuddhaId);
 
         todaysBuddhaText.text = data.name;
         todaysBuddhaSpell.text = data.spelling;
 
-        string tempString = GetRandomAdvice();
 
-        todaysAdviceText.text = CommonUtil.TextForming(tempString, todaysAdviceText, true);
+        todaysAdviceText.text = CommonUtil.TextForming(GetRandomAdvice(), todaysAdviceText, true);
 
         int materialRandom = Random.Range(0, 2);
 

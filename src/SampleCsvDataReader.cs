@@ -47,18 +47,18 @@ public class SampleCsvDataReader : SingletonBehaviour<SampleCsvDataReader>
 		try{
 			List<List<string>> tmpLineList = CSVReader.ReadCsv(DATA_FILE_PATH);
 			foreach(List<string> cur in tmpLineList){
-				int indexRowCnt = 0;
+				int columnIndex = 0;
 				tmpLine ++;
 				tmpLineStr = string.Join(",",cur.ToArray());
 
-            	SampleCsvData tmpData = new SampleCsvData();
+            	SampleCsvData sampleData = new SampleCsvData();
 
-				tmpData.name = cur[indexRowCnt++];
-				tmpData.level = int.Parse(cur[indexRowCnt++]);
+				sampleData.name = cur[columnIndex++];
+				sampleData.level = int.Parse(cur[columnIndex++]);
 				// The file writes decimals with a dot whatever the device's locale.
-				tmpData.fast = float.Parse(cur[indexRowCnt++], CultureInfo.InvariantCulture);
+				sampleData.fast = float.Parse(cur[columnIndex++], CultureInfo.InvariantCulture);
 
-				dataList.Add(tmpData);
+				dataList.Add(sampleData);
 			}
 		}catch(Exception ex){
 			Debug.LogError("loadData:line=[" + tmpLine + "], lineStr=[" + tmpLineStr + "], stackTrace=[" + ex.StackTrace + "]");

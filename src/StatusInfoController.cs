@@ -74,9 +74,9 @@ public class StatusInfoController : SingletonBehaviour<StatusInfoController> {
 
     public static void InitStaminaText() {
         if (staminaText == null) {
-            GameObject obj = GameObject.Find("StaminaText");
-            if (obj != null)
-                staminaText = obj.GetComponent<Text>();
+            GameObject staminaTextObj = GameObject.Find("StaminaText");
+            if (staminaTextObj != null)
+                staminaText = staminaTextObj.GetComponent<Text>();
         }
     }
 
@@ -95,8 +95,7 @@ public class StatusInfoController : SingletonBehaviour<StatusInfoController> {
         // Refused while the reward isn't available; the log shows the time 24 hours after the last
         // claim.
         if (!SingletonBehaviour<TimeManager>.Instance.IsShareRewardAvailable()) {
-            System.DateTime resetTime = UserData.lastShareRewardGetTime;
-            Debug.Log(resetTime.AddHours(24) + "までシェア報酬受け取り不可");
+            Debug.Log(UserData.lastShareRewardGetTime.AddHours(24) + "までシェア報酬受け取り不可");
             return;
         }
 
@@ -104,10 +103,10 @@ public class StatusInfoController : SingletonBehaviour<StatusInfoController> {
 
         // Each claim raises the virtue limit by 5, capped at 30; from 10 it takes four claims to
         // reach 30.
-        UserData.virtueCreateMax += 5;
+        UserData.virtueCreateMax += TrainingManager.VIRTUE_CREATE_ADD_VALUE;
 
-        if (UserData.virtueCreateMax >= 30) {
-            UserData.virtueCreateMax = 30;
+        if (UserData.virtueCreateMax >= TrainingManager.VIRTUE_CREATE_MAX_LIMIT) {
+            UserData.virtueCreateMax = TrainingManager.VIRTUE_CREATE_MAX_LIMIT;
         }
 
         SingletonBehaviour<SaveDataManager>.Instance.SaveVirtueCreateMax(UserData.virtueCreateMax);

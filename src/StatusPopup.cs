@@ -132,9 +132,8 @@ public class StatusPopup : SingletonBehaviour<StatusPopup>
     public void ApplyStatusData()
     {
         // 徳の個数を反映
-        int vertueTotalNumberSpace = Mathf.FloorToInt(UserData.TotalVirtueQuantity);
         // Floors the fractional total before formatting, so 1234.9 shows as "1,234 徳".
-        totalVirtueText.text = string.Format("{0:#,0} 徳", vertueTotalNumberSpace);
+        totalVirtueText.text = string.Format("{0:#,0} 徳", Mathf.FloorToInt(UserData.TotalVirtueQuantity));
 
         // 現在のランクを反映
         nowRankText.text = SingletonBehaviour<RankManager>.Instance.GetData(UserData.NowRank).rankName;
@@ -187,7 +186,7 @@ public class StatusPopup : SingletonBehaviour<StatusPopup>
         noticeObjects[1].SetActive(false);
 
         // 新しく獲得できる仏像があるならアイコン表示
-        for (int n = 0; n < 20; n++)
+        for (int n = 0; n < BuddhaData.BUDDHA_ID_MAX; n++)
         {
             // WoodBuddhaQuantity and isBuddhaInformationShowed need at least 20 entries.
             if (UserData.WoodBuddhaQuantity[n] > 0 && !UserData.isBuddhaInformationShowed[n])
@@ -235,17 +234,17 @@ public class StatusPopup : SingletonBehaviour<StatusPopup>
     {
         // Resets the Update timer so a manual refresh also restarts the one-minute cycle.
         timer = 0;
-        int seikai = 0;
+        int stampCount = 0;
         // One seal per 5 above the base of 10: 10 gives 0, 20 gives 2, 30 gives 4; stampObjects
         // needs at least that many entries.
-        seikai = (UserData.virtueCreateMax - 10)/5;
+        stampCount = (UserData.virtueCreateMax - TrainingManager.VIRTUE_CREATE_MAX_DEFAULT)/TrainingManager.VIRTUE_CREATE_ADD_VALUE;
 
         foreach (var item in stampObjects)
         {
             item.SetActive(false);
         }
 
-        for (int n = 0; n < seikai; n++)
+        for (int n = 0; n < stampCount; n++)
         {
             stampObjects[n].SetActive(true);
         }

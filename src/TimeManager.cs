@@ -70,8 +70,7 @@ public class TimeManager : SingletonBehaviour<TimeManager> {
 
 	// 日本時間に変換
 	public static DateTime ConvertJPNTime (DateTime time) {
-		DateTime jpnTime = time + timeDifferenceJPN; // UTCは日本時間の9時間前
-		return jpnTime;
+		return time + timeDifferenceJPN; // UTCは日本時間の9時間前
 	}
 
 	// 外からの異常な書き換えに対応
@@ -118,10 +117,9 @@ public class TimeManager : SingletonBehaviour<TimeManager> {
 	public static void SaveNowTime () {
 
 		// 保存時にチェック
-		DateTime tempTime = UserData.LastActiveTime;
 		// A stored time later than now is left as it is and not overwritten, so a forward-set
 		// clock cannot move the saved time back to the real one.
-		if(tempTime.CompareTo(DateTime.UtcNow) > 0) {
+		if(UserData.LastActiveTime.CompareTo(DateTime.UtcNow) > 0) {
 			DebugManager.DebugLogWithColor("illegal LastActiveTime:" + ConvertJPNTime(UserData.LastActiveTime).ToString(), "#ff0000ff");
 			return;
 		}
@@ -138,9 +136,8 @@ public class TimeManager : SingletonBehaviour<TimeManager> {
 	public void SaveOracleTime () {
 
 		// 保存時にチェック
-		DateTime tempTime = UserData.LastOracleTime;
 		// A stored fortune time later than now is left as it is, as SaveNowTime does.
-		if(tempTime.CompareTo(DateTime.UtcNow) > 0) {
+		if(UserData.LastOracleTime.CompareTo(DateTime.UtcNow) > 0) {
 			DebugManager.DebugLogWithColor("illegal LastOracleTime:" + ConvertJPNTime(UserData.LastOracleTime).ToString(), "#ff0000ff");
 			return;
 		}
@@ -246,7 +243,7 @@ public class TimeManager : SingletonBehaviour<TimeManager> {
     // 新年週間化
 	public bool IsNewYearWeek () {
         System.DateTime jstNow;
-        jstNow = System.DateTime.UtcNow + new System.TimeSpan(9, 0, 0);
+        jstNow = System.DateTime.UtcNow + timeDifferenceJPN;
         // True from January 1 to 7 in Japan time, taken from UTC plus nine hours.
         if(jstNow.Month == 1 && jstNow.Day >= 1 && jstNow.Day <= 7) {
             return true;
@@ -268,9 +265,8 @@ public class TimeManager : SingletonBehaviour<TimeManager> {
     
     // 徳の発生タイマーを開始してから、何秒経過したか？
 	public int GetTimeSpanFromVirtueCureStartTime () {
-        var spaSec = (System.DateTime.UtcNow - UserData.virtueCureStartTime).TotalSeconds;
         // Truncated to whole seconds; negative if the start time is in the future.
-        return (int)spaSec;
+        return (int)(System.DateTime.UtcNow - UserData.virtueCureStartTime).TotalSeconds;
     }
 
     
@@ -284,7 +280,7 @@ public class TimeManager : SingletonBehaviour<TimeManager> {
 
         var createCount = 0;
         // One item for every 10 full seconds. Example: 35 s gives 3.
-        createCount = GetTimeSpanFromVirtueCureStartTime() / 10;
+        createCount = GetTimeSpanFromVirtueCureStartTime() / TrainingManager.VIRTUE_CREATE_INTERVAL;
 
         // Returns before the timer is reset, so the time keeps building while the field is full.
         if(UserData.NowVirtueQuantityOnField >= UserData.virtueCreateMax) {
@@ -309,16 +305,15 @@ public class TimeManager : SingletonBehaviour<TimeManager> {
             }
 
             // 作った分の時間を減算
-            var restTimeSpan = (int)GetTimeSpanFromVirtueCureStartTime() % 10;
-            var tempTimeSpan = new System.TimeSpan(0, 0, restTimeSpan);
-            UserData.virtueCureStartTime = System.DateTime.UtcNow - tempTimeSpan;
+            var restSeconds = GetTimeSpanFromVirtueCureStartTime() % TrainingManager.VIRTUE_CREATE_INTERVAL;
+            var restSpan = new System.TimeSpan(0, 0, restSeconds);
+            UserData.virtueCureStartTime = System.DateTime.UtcNow - restSpan;
             SaveDataManager.Instance.SaveVirtueCureStartTime(UserData.virtueCureStartTime.ToString());
-            Debug.Log("TM 326 restTimeSpan:"+ restTimeSpan + ", UtcNow:"+ DateTime.UtcNow + ", tempTimeSpan:"+ tempTimeSpan + ", virtueCureStartTime:"+ UserData.virtueCureStartTime);
+            Debug.Log("TM 326 restTimeSpan:"+ restSeconds + ", UtcNow:"+ DateTime.UtcNow + ", tempTimeSpan:"+ restSpan + ", virtueCureStartTime:"+ UserData.virtueCureStartTime);
         }
 
         // デバッグ表示
-        var baseTime = UserData.virtueCureStartTime + new System.TimeSpan(0, 0, 10);
         var timeSpan = DateTime.UtcNow - UserData.virtueCureStartTime;
-        SingletonBehaviour<DebugManager>.Instance.debugOnGUIText4 = "UtcNow:" + DateTime.UtcNow + ", 開始:" + UserData.virtueCureStartTime.ToString() + ", あと" + (10 - timeSpan.TotalSeconds).ToString("F1") + "秒";
+        SingletonBehaviour<DebugManager>.Instance.debugOnGUIText4 = "UtcNow:" + DateTime.UtcNow + ", 開始:" + UserData.virtueCureStartTime.ToString() + ", あと" + (TrainingManager.VIRTUE_CREATE_INTERVAL - timeSpan.TotalSeconds).ToString("F1") + "秒";
     }
 }

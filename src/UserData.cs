@@ -137,9 +137,7 @@ public class UserData : MonoBehaviour {
         TotalVirtueQuantity = 0;
         NowStage = 0;
         IsTrainingFase = true;
-        // The value 30 is written directly here rather than taken from
-        // LevelDesignConst.DEFAULT_MAX_STAMINA.
-        MaxStamina = 30;
+        MaxStamina = LevelDesignConst.DEFAULT_MAX_STAMINA;
         // Stamina starts full, so MaxStamina must be set before this line.
         NowStamina = MaxStamina;
         NowSculpCount = 0;
@@ -169,9 +167,8 @@ public class UserData : MonoBehaviour {
 		LastOracleTime = LastOracleTime.AddDays(-1);
 		TransmigrationCount = 0;
 
-        // The size 3 matches ENDING_KIND_NUM but is written as a literal.
-        isEndingShowed = new bool[3];
-		for (int i = 0; i < 3; i++)
+        isEndingShowed = new bool[UserData.ENDING_KIND_NUM];
+		for (int i = 0; i < UserData.ENDING_KIND_NUM; i++)
 			isEndingShowed [i] = false;
 
 		/*旧BadEndingでは上記を次の設定で使用していたためInitではその値を参照してゲーム状態と連動させます*/
@@ -195,7 +192,7 @@ public class UserData : MonoBehaviour {
             lastBuddhaMaterial [i] = 0;
         }
         lastCorrectionBackgroundImageID = 0;
-        virtueCreateMax = 10;
+        virtueCreateMax = TrainingManager.VIRTUE_CREATE_MAX_DEFAULT;
 
         // The array has one more entry than TUTORIAL_KIND_NUM, so tutorial ids from 0 to 5 can all
         // be used as indexes.
@@ -259,7 +256,7 @@ public class UserData : MonoBehaviour {
         NowVirtueQuantityOnField = -1;
         NowStage = 0;
         IsTrainingFase = true;
-        MaxStamina = 30;
+        MaxStamina = LevelDesignConst.DEFAULT_MAX_STAMINA;
         NowStamina = MaxStamina;
         NowSculpCount = 0;
 
