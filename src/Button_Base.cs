@@ -11,7 +11,7 @@ public class Button_Base : MonoBehaviour {
     /// nothing; otherwise it takes the lock and asks the flow manager to release it after the given
     /// time.
     /// </summary>
-    public bool CheckTransition(float transitionStateReleaceTime = Button_Base.TransitionStateReleaceTime) {
+    public bool CheckTransition(float transitionStateReleaseTime = Button_Base.TransitionStateReleaceTime) {
         if(PageFlowManager.Instance.IsPageFlowExecute) {
             return false;
         }
@@ -19,7 +19,7 @@ public class Button_Base : MonoBehaviour {
         // The flag must be set before TransitionReleace is called, or a repeated tap could slip
         // through.
         PageFlowManager.Instance.IsPageFlowExecute = true;
-        PageFlowManager.Instance.TransitionReleace( transitionStateReleaceTime );
+        PageFlowManager.Instance.TransitionReleace( transitionStateReleaseTime );
 
         return true;
     }

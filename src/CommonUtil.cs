@@ -51,7 +51,7 @@ public class CommonUtil : SingletonBehaviour<CommonUtil> {
 
     public static ScreenOrientation nowScreenOrientation;
 
-    static bool isBannerAdShowing = false;
+    static bool wasBannerAdShowing = false;
     /// <summary>
     /// Awake関数
     /// </summary>
@@ -67,10 +67,10 @@ public class CommonUtil : SingletonBehaviour<CommonUtil> {
         nowUIName = string.Empty;
 
         //シェアイメージを生成
-        Sprite commonsprite = Resources.Load<Sprite>("Sprite/Social/share_image");
+        Sprite shareSprite = Resources.Load<Sprite>("Sprite/Social/share_image");
         // EncodeToPNG works only when the sprite's texture is readable. The PNG is written into
         // persistentDataPath, so it sits at a fixed file path on the device.
-        Texture2D tex = commonsprite.texture;
+        Texture2D tex = shareSprite.texture;
         byte[] data = tex.EncodeToPNG();
         File.WriteAllBytes(Application.persistentDataPath + "/share_image.png", data);
 	}
@@ -157,27 +157,27 @@ public class CommonUtil : SingletonBehaviour<CommonUtil> {
     /// <param name="flowLogic"></param>
     public static void BackWithFlowLogic(TextAsset flowLogic , GameObject obj)
     {
-        AbstractFlowLogic fl = null;
+        AbstractFlowLogic flowLogicObj = null;
 
         if(flowLogic != null)
         {
             // The TextAsset's name is used as a type name. The type must be findable by
             // Type.GetType and have a parameterless constructor.
-            fl = (AbstractFlowLogic)System.Activator.CreateInstance(System.Type.GetType(flowLogic.name));
+            flowLogicObj = (AbstractFlowLogic)System.Activator.CreateInstance(System.Type.GetType(flowLogic.name));
             
-            if(fl != null)
+            if(flowLogicObj != null)
             {
                 // The back target is always the Collection screen, with the common header and menu
                 // shown.
-                fl.NextScreenId = "Collection";
-                fl.IsVisibleCommonHeader = true;
-                fl.IsVisibleCommonMenu = true;
-                fl.ButtonObject = obj;
+                flowLogicObj.NextScreenId = "Collection";
+                flowLogicObj.IsVisibleCommonHeader = true;
+                flowLogicObj.IsVisibleCommonMenu = true;
+                flowLogicObj.ButtonObject = obj;
             }
         }
 
         //遷移処理
-        PageFlowManager.Instance.Flow(fl, Dortefen.PageFlow.PageFlowConst.PageFlowFadePattern.AllFade, Dortefen.PageFlow.PageFlowConst.PageFlowPattern.BackScreenDontDestroy);            
+        PageFlowManager.Instance.Flow(flowLogicObj, Dortefen.PageFlow.PageFlowConst.PageFlowFadePattern.AllFade, Dortefen.PageFlow.PageFlowConst.PageFlowPattern.BackScreenDontDestroy);            
     }
 
     /// <summary>
@@ -190,39 +190,38 @@ public class CommonUtil : SingletonBehaviour<CommonUtil> {
         // The UINames array is indexed by the enum value, so the two must stay in the same order.
         nowUIName = UINames[(int)uiName];//現在のUIを記憶
 
-        string analyzeStatuary = string.Empty;
+        string screenViewName = string.Empty;
         // The prefix groups the transmigration count into three buckets: 0 gives "0_", 1 gives
         // "1_", and anything 2 or above gives "2_".
-        int wallNumber = UserData.TransmigrationCount;
 
         //TransmigrationCountの値が0,1の場合は、返却する文字を変えています。
-        switch (wallNumber)
+        switch (UserData.TransmigrationCount)
         {
             case 0:
-                analyzeStatuary += "0_";
+                screenViewName += "0_";
                 break;
             case 1:
-                analyzeStatuary += "1_";
+                screenViewName += "1_";
                 break;
                default:
-                analyzeStatuary += "2_";
+                screenViewName += "2_";
                 break;
         }
-        analyzeStatuary += UINames[(int)uiName];
+        screenViewName += UINames[(int)uiName];
         //「彫刻」「しごき」に入った時はランク数値を付加します
         if (uiName == UINameType.Sculpture || uiName == UINameType.Training)
         {
             // As an example, Sculpture at rank 3 on the second life gives "1_Sculpture_3".
-            analyzeStatuary += "_" + UserData.NowRank;
+            screenViewName += "_" + UserData.NowRank;
         }
         //ストーリーに入った場合は章と話を付加します
         else if (uiName == UINameType.Story)
         {
             // As an example, Story in chapter 2, episode 5 on the first life gives "0_Story_2_5".
-            analyzeStatuary = analyzeStatuary + "_" + UserData.NowStoryMajorID.ToString() + "_" + UserData.NowStoryMinorID.ToString();
+            screenViewName = screenViewName + "_" + UserData.NowStoryMajorID.ToString() + "_" + UserData.NowStoryMinorID.ToString();
         }
         //ログを送信します
-        SimpleGoogleAnalytics.Instance.TrackScreenview(analyzeStatuary);
+        SimpleGoogleAnalytics.Instance.TrackScreenview(screenViewName);
     }
 
 
@@ -239,11 +238,10 @@ public class CommonUtil : SingletonBehaviour<CommonUtil> {
         // finds the new popup.
         PopupManager.CreatePopup(PrefabConst.PopupPrefabName_Dialog, true);
         //メソッドを判別できるように文字列を取得
-        string reviewDialogString = CommonConst.ShowReviewDialogText;
 
         SingletonBehaviour<DialogPopup>.Instance.ShowDialog(DialogPopup.DialogButtonKind.Review,
                                                             DialogPopup.DialogFunctionKind.Review,
-                                                            reviewDialogString,
+                                                            CommonConst.ShowReviewDialogText,
                                                             string.Empty,
                                                             false,
                                                             false);
@@ -257,11 +255,10 @@ public class CommonUtil : SingletonBehaviour<CommonUtil> {
         // The same order applies here: create the popup first, then get the DialogPopup instance.
         PopupManager.CreatePopup(PrefabConst.PopupPrefabName_Dialog, true);
         //メソッドを判別できるように文字列を取得
-        string storyShareString = CommonConst.ShowStoryShareText;
 
         SingletonBehaviour<DialogPopup>.Instance.ShowDialog(DialogPopup.DialogButtonKind.Share,
                                                             DialogPopup.DialogFunctionKind.Share,
-                                                            storyShareString,
+                                                            CommonConst.ShowStoryShareText,
                                                             string.Empty,
                                                             true,
                                                             false);
@@ -295,7 +292,7 @@ public class CommonUtil : SingletonBehaviour<CommonUtil> {
         }
 
         //バナー広告表示確認
-        isBannerAdShowing = AdManager.isBannerAdShowing;
+        wasBannerAdShowing = AdManager.isBannerAdShowing;
 
         //バナー広告非表示
         AdManager.Instance.DisableAd(AdManager.AdType.Footer);
@@ -312,12 +309,12 @@ public class CommonUtil : SingletonBehaviour<CommonUtil> {
     
     /// <summary>
     /// This should be called after ShowBoseLogo, because it relies on logoObject and
-    /// isBannerAdShowing, which were set there.
+    /// wasBannerAdShowing, which were set there.
     /// </summary>
     public void DestroyBoseLogo(){
         Destroy(logoObject);
         
-        if(isBannerAdShowing){
+        if(wasBannerAdShowing){
             AdManager.Instance.EnableAd(AdManager.AdType.Footer);
         }
 

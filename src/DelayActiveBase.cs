@@ -21,13 +21,13 @@ public class DelayActiveBase : MonoBehaviour
 
 
     /**	@brief	処理が反映されないオブジェクトを有効化する。
-        @param		DelayActive da	遅延して有効化するオブジェクト
+        @param		DelayActive delayActive	遅延して有効化するオブジェクト
         @return		無し
     */
-    public void wakeUp(DelayActive da)
+    public void wakeUp(DelayActive delayActive)
     {
-        // Runs on this host, so the wait does not depend on da's own object being active.
-        StartCoroutine(da.delayWakeUp());
+        // Runs on this host, so the wait does not depend on delayActive's own object being active.
+        StartCoroutine(delayActive.delayWakeUp());
     }
 
     /// <summary>

@@ -32,19 +32,19 @@ public class FlowLogic_FromStory : FlowBaseLogic
 		// value indexes the seen-flag array of that major ID.
 		if(UserData.NowStoryMinorID>= 0){
 			switch(UserData.NowStoryMajorID){
-				case 3:
+				case (int)StoryData.STORY_MAJOR_ID.STORY:
 					UserData.isStoryShowed[UserData.NowStoryMinorID] = true;
 					SingletonBehaviour<SaveDataManager>.Instance.SaveIsStoryShowed(UserData.isStoryShowed);
 					break;
-				case 4:
+				case (int)StoryData.STORY_MAJOR_ID.BUDDHA_STORY:
 					UserData.isBuddhaStoryShowed[UserData.NowStoryMinorID] = true;
 					SingletonBehaviour<SaveDataManager>.Instance.SaveIsBuddhaStoryShowed(UserData.isBuddhaStoryShowed);
 					break;
-				case 5:
+				case (int)StoryData.STORY_MAJOR_ID.ENDING:
 					UserData.isEndingStoryShowed[UserData.NowStoryMinorID] = true;
 					SingletonBehaviour<SaveDataManager>.Instance.SaveIsEndingStoryShowed(UserData.isEndingStoryShowed);
 					break;
-				case 6:
+				case (int)StoryData.STORY_MAJOR_ID.OTHER:
 					UserData.isOtherStoryShowed[UserData.NowStoryMinorID] = true;
 					SingletonBehaviour<SaveDataManager>.Instance.SaveIsOtherStoryShowed(UserData.isOtherStoryShowed);
 					break;
@@ -52,17 +52,17 @@ public class FlowLogic_FromStory : FlowBaseLogic
 		}
 		// Special story pairs are tested before the general major-5 branch, so order matters: 5/3
 		// and 5/4 must stay ahead of the plain major-5 case.
-		if(UserData.NowStoryMajorID == 3 
+		if(UserData.NowStoryMajorID == (int)StoryData.STORY_MAJOR_ID.STORY 
 			&& UserData.NowStoryMinorID == 12){ //エンディング選択画面へ
 			NextScreenId = "EndingSelect";
 			AdManager.Instance.DisableAd(AdManager.AdType.Footer);
-		}else if(UserData.NowStoryMajorID == 5 
+		}else if(UserData.NowStoryMajorID == (int)StoryData.STORY_MAJOR_ID.ENDING 
 				&& UserData.NowStoryMinorID == 4){ 
 			AdManager.Instance.DisableAd(AdManager.AdType.Footer);
 			// Resetting the special-route flag and the three ending flags starts a fresh cycle, so
 			// JudgeTrueEnding has to see all three endings again.
 			UserData.isSpecialBuddhaGetRouteShowed = false;
-			for(int i=0; i<3; i++){
+			for(int i=0; i<UserData.ENDING_KIND_NUM; i++){
 				UserData.isEndingShowed[i] = false;
 			}
 			// Grants the statue from the last get before InitForAfterEnding runs, and everything
@@ -73,7 +73,7 @@ public class FlowLogic_FromStory : FlowBaseLogic
 			UserData.SaveAllUserData();
 			SoundManager.Instance.StopBGM();
 			NextScreenId = "Logo";
-		}else if(UserData.NowStoryMajorID == 6 
+		}else if(UserData.NowStoryMajorID == (int)StoryData.STORY_MAJOR_ID.OTHER 
 				&& UserData.NowStoryMinorID == 1){ 
 			// The ending chosen on the select screen is marked seen here; only the 6/2 branch also
 			// saves the ending flags on its own.
@@ -84,11 +84,11 @@ public class FlowLogic_FromStory : FlowBaseLogic
 			AdManager.Instance.DisableAd(AdManager.AdType.Footer);
 			// Restarts the story at 1/1 after the ending, with progress reset by
 			// InitForAfterEnding and then saved.
-			UserData.NowStoryMajorID = 1;
+			UserData.NowStoryMajorID = (int)StoryData.STORY_MAJOR_ID.OPENING;
 			UserData.NowStoryMinorID = 1;
 			UserData.InitForAfterEnding();
 			UserData.SaveAllUserData();
-		}else if(UserData.NowStoryMajorID == 6 
+		}else if(UserData.NowStoryMajorID == (int)StoryData.STORY_MAJOR_ID.OTHER 
 				&& UserData.NowStoryMinorID == 2){
 			UserData.isEndingShowed[EndingSelectManager.nowSelectingEndingID] = true;
 			SingletonBehaviour<SaveDataManager>.Instance.SaveIsEndingShowed(UserData.isEndingShowed);
@@ -98,7 +98,7 @@ public class FlowLogic_FromStory : FlowBaseLogic
 			SingletonBehaviour<SaveDataManager>.Instance.SaveIsExitFromEndingSelect(UserData.isExitFromEndingSelect);
 			NextScreenId = "Training";
 			AdManager.Instance.EnableAd(AdManager.AdType.Footer);
-		}else if(UserData.NowStoryMajorID == 5 
+		}else if(UserData.NowStoryMajorID == (int)StoryData.STORY_MAJOR_ID.ENDING 
 				&& UserData.NowStoryMinorID == 3){
 			NextScreenId = "Collection";
 			AdManager.Instance.DisableAd(AdManager.AdType.Footer);
@@ -108,7 +108,7 @@ public class FlowLogic_FromStory : FlowBaseLogic
 			// FlowLogic_StageClear sends ID 3 to story 5/3.
 			UserData.nowEndingID = 3;
 			SingletonBehaviour<SaveDataManager>.Instance.SaveNowEndingID(UserData.nowEndingID);
-		}else if(UserData.NowStoryMajorID == 5){
+		}else if(UserData.NowStoryMajorID == (int)StoryData.STORY_MAJOR_ID.ENDING){
 			// Cleared first so that only JudgeTrueEnding can set it again; if it stays -1, the
 			// screen and ad choices JudgeTrueEnding made still apply.
 			UserData.nowEndingID = -1;
@@ -233,7 +233,7 @@ public class FlowLogic_FromStory : FlowBaseLogic
 		
 		NextScreenId = "Story";
 		AdManager.Instance.DisableAd(AdManager.AdType.Footer);
-		UserData.NowStoryMajorID = 6;
+		UserData.NowStoryMajorID = (int)StoryData.STORY_MAJOR_ID.OTHER;
 		bool isAllEndingCleared = false;
 		if(UserData.isEndingShowed[0] && UserData.isEndingShowed[1] && UserData.isEndingShowed[2]){
 			isAllEndingCleared = true;
@@ -250,7 +250,7 @@ public class FlowLogic_FromStory : FlowBaseLogic
 
 		if(isAllEndingCleared){
 			UserData.NowStage = 6;
-			UserData.NowRank = 6;
+			UserData.NowRank = RankManager.RANK_MAX;
 			// The first full clear gives ending 3; once the special route has been shown, it gives
 			// ending 4.
 			if(UserData.isSpecialBuddhaGetRouteShowed == false){

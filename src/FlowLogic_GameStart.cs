@@ -33,21 +33,20 @@ public class FlowLogic_GameStart : FlowBaseLogic
 			// pattern4 train, scu, ex, ex, ex
 
 
-			string tempString = string.Empty;
-			tempString = tempString + "UserData.lastExitFromNormalEnding:" + UserData.lastExitFromNormalEnding
+			string exitStateLog = "UserData.lastExitFromNormalEnding:" + UserData.lastExitFromNormalEnding
 														+ ", UserData.isExitFromEndingSelect:" + UserData.isExitFromEndingSelect 
 														+ ", UserData.isIllegalExitFromGetBuddha:" + UserData.isIllegalExitFromGetBuddha
 														+ ", UserData.IsOpeningAlreadyShowed:" + UserData.IsOpeningAlreadyShowed 
 														+ ", UserData.IsTrainingFase:" + UserData.IsTrainingFase
 														+ ", UserData.TransmigrationCount:" + UserData.TransmigrationCount; 
 										
-			Debug.Log(tempString);
+			Debug.Log(exitStateLog);
 
 			// Resume checks go in priority order: an exit in the middle of an ending, the ending
 			// select screen, an interrupted statue get, normal play, a replay after
 			// transmigration, and a brand-new game.
 			if (UserData.lastExitFromNormalEnding != -1) {
-                UserData.NowStoryMajorID = 5;
+                UserData.NowStoryMajorID = (int)StoryData.STORY_MAJOR_ID.ENDING;
 				// The saved value is the minor ID of the interrupted major-5 ending story; -1
 				// means there is none.
 				UserData.NowStoryMinorID = UserData.lastExitFromNormalEnding;
@@ -62,7 +61,7 @@ public class FlowLogic_GameStart : FlowBaseLogic
                 NextScreenId = "Story";
 				AdManager.Instance.DisableAd(AdManager.AdType.Footer);
 				MainGameManager.NowGameState = MainGameManager.GameState.StoryAfterRankUp;
-                UserData.NowStoryMajorID = 3;
+                UserData.NowStoryMajorID = (int)StoryData.STORY_MAJOR_ID.STORY;
                 // Replays the story after rank-up, where story index = rank * 2; rank 2 gives 3/4.
                 UserData.NowStoryMinorID = UserData.NowRank * 2;
 				// Cleared and saved at once, so a second restart does not replay that story.

@@ -31,19 +31,19 @@ public class FlowLogic_StageClear : FlowBaseLogic
 		switch(UserData.nowEndingID){
 			case 3: //本当のエンディング確認画面
 				NextScreenId = "Story";
-				UserData.NowStoryMajorID = 5;
+				UserData.NowStoryMajorID = (int)StoryData.STORY_MAJOR_ID.ENDING;
 				UserData.NowStoryMinorID = 3;
 				break;
 			case 4: //喋らないエンディング&簡易エンディング
 				NextScreenId = "Story";
-				UserData.NowStoryMajorID = 3;
+				UserData.NowStoryMajorID = (int)StoryData.STORY_MAJOR_ID.STORY;
 				UserData.NowStoryMinorID = 13;
 				break;
 			default:
 				UserData.IsTrainingFase = false;
 				UserData.isMovieRewardGot [UserData.NowRank] = false;
 				SingletonBehaviour<SaveDataManager>.Instance.SaveIsMovieRewardGot (UserData.isMovieRewardGot);
-				UserData.NowStoryMajorID = 3;
+				UserData.NowStoryMajorID = (int)StoryData.STORY_MAJOR_ID.STORY;
 				// Story index after training is rank * 2 + 1; rank 2 gives 3/5, the odd index next
 				// to the even rank-up story.
 				UserData.NowStoryMinorID = UserData.NowRank * 2 + 1;

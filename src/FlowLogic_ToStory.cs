@@ -34,16 +34,16 @@ public class FlowLogic_ToStory : FlowBaseLogic
 		// goes to the logo.
 		if(UserData.nowEndingID == 4){ //本当のエンディング確認画面
 			NextScreenId = "Story";
-			UserData.NowStoryMajorID = 5;
+			UserData.NowStoryMajorID = (int)StoryData.STORY_MAJOR_ID.ENDING;
 			UserData.NowStoryMinorID = 4;
 		}else if(UserData.nowEndingID == 3){ //喋らないエンディングと S_E_C_R_E_T ルートスタート
 			NextScreenId = "Story";
-			UserData.NowStoryMajorID = 1;
+			UserData.NowStoryMajorID = (int)StoryData.STORY_MAJOR_ID.OPENING;
 			UserData.NowStoryMinorID = 1;
 			// Marking the special route as shown makes the next full clear give ending 4 instead
 			// of 3.
 			UserData.isSpecialBuddhaGetRouteShowed = true;
-			for(int i=0; i<3; i++){
+			for(int i=0; i<UserData.ENDING_KIND_NUM; i++){
 				UserData.isEndingShowed[i] = false;
 			}
 			UserData.WoodBuddhaQuantity[UserData.lastGetStatueID]++;
@@ -63,29 +63,28 @@ public class FlowLogic_ToStory : FlowBaseLogic
 
 	#region private method
 	private void DefaultProcess(){
-		var ggsType = MainGameManager.NowGameState;
-		switch(ggsType){
+		switch(MainGameManager.NowGameState){
 			case MainGameManager.GameState.Training:
 				MainGameManager.NowGameState = MainGameManager.GameState.StoryAfterTraining;
-				UserData.NowStoryMajorID = 3;
+				UserData.NowStoryMajorID = (int)StoryData.STORY_MAJOR_ID.STORY;
 				// Same odd-index rule as in stage clear: rank * 2 + 1.
 				UserData.NowStoryMinorID = UserData.NowRank * 2 + 1;
 				break;
 			case MainGameManager.GameState.Sculpture:
 				MainGameManager.NowGameState = MainGameManager.GameState.BuddhaStory;
 				// The minor ID is kept as already set, so it picks which story is shown.
-				UserData.NowStoryMajorID = 4;
+				UserData.NowStoryMajorID = (int)StoryData.STORY_MAJOR_ID.BUDDHA_STORY;
 				break;
 			case MainGameManager.GameState.RankUp:
 				MainGameManager.NowGameState = MainGameManager.GameState.StoryAfterRankUp;
-				UserData.NowStoryMajorID = 3;
+				UserData.NowStoryMajorID = (int)StoryData.STORY_MAJOR_ID.STORY;
 				UserData.NowStoryMinorID = UserData.NowRank * 2;
 				UserData.isIllegalExitFromGetBuddha = false;
 				SingletonBehaviour<SaveDataManager>.Instance.SaveIsIllegalExitFromGetBuddha(UserData.isIllegalExitFromGetBuddha);
 				break;
 			case MainGameManager.GameState.DetailView:
 				MainGameManager.NowGameState = MainGameManager.GameState.Memory;
-				UserData.NowStoryMajorID = 4;
+				UserData.NowStoryMajorID = (int)StoryData.STORY_MAJOR_ID.BUDDHA_STORY;
 				break;
 			case MainGameManager.GameState.Start:
 				// StartGame keeps the major ID and sets the minor ID to 1.

@@ -33,10 +33,10 @@ public class ResourcesLoadManager : SingletonBehaviour<ResourcesLoadManager> {
 	// ゲームオブジェクトを呼び出す
 	private GameObject getGameObj(string objName, bool isCache, bool isThrowException) {
 		// Cache is checked first; Resources.Load runs only on a miss.
-		GameObject tempObj = (GameObject)gameObjHash[objName];
-		if(tempObj == null) {
-			tempObj = (GameObject)Resources.Load(objName);
-			if(tempObj == null) {
+		GameObject loadedObj = (GameObject)gameObjHash[objName];
+		if(loadedObj == null) {
+			loadedObj = (GameObject)Resources.Load(objName);
+			if(loadedObj == null) {
 				if(isThrowException) {
 					// With isThrowException false, a missing resource returns null and nothing is
 					// cached, so the next call tries again.
@@ -46,11 +46,11 @@ public class ResourcesLoadManager : SingletonBehaviour<ResourcesLoadManager> {
 				if(isCache) {
 					// Add is reached only after a miss, so a key already in the table is never
 					// added twice.
-					gameObjHash.Add(objName, tempObj);
+					gameObjHash.Add(objName, loadedObj);
 				}
 			}
 		}
-		return tempObj;
+		return loadedObj;
 	}
 	
 	/** ゲームオブジェクトハッシュ削除 */
@@ -72,20 +72,20 @@ public class ResourcesLoadManager : SingletonBehaviour<ResourcesLoadManager> {
 	private Object getCommonObj(string objName, bool isCache, bool isThrowException) {
 		// The "as" cast gives null for an entry of the wrong type, causing a reload; the Add after
 		// it would then throw on the duplicate key.
-		Object tempObj = commonObjHash[objName] as Object;
-		if(tempObj == null) {
-			tempObj = Resources.Load(objName);
-			if(tempObj == null) {
+		Object loadedObj = commonObjHash[objName] as Object;
+		if(loadedObj == null) {
+			loadedObj = Resources.Load(objName);
+			if(loadedObj == null) {
 				if(isThrowException) {
 					throw new System.Exception("File Not Found!! [File Name] -> " + objName);
 				}
 			}else {
 				if(isCache) {
-					commonObjHash.Add(objName, tempObj);
+					commonObjHash.Add(objName, loadedObj);
 				}
 			}
 		}
-		return tempObj;
+		return loadedObj;
 	}
 	
 	/** コモンオブジェクトハッシュ削除 */
@@ -105,22 +105,22 @@ public class ResourcesLoadManager : SingletonBehaviour<ResourcesLoadManager> {
 	
 	// テクスチャオブジェクトを呼び出す
 	private Texture getTextureObj(string objName, bool isCache, bool isThrowException) {
-		Texture tempObj = textureObjHash[objName] as Texture;
-		if(tempObj == null) {
+		Texture loadedObj = textureObjHash[objName] as Texture;
+		if(loadedObj == null) {
 			// A direct cast: a found asset that is not a Texture throws InvalidCastException
 			// instead of returning null.
-			tempObj = (Texture)Resources.Load(objName);
-			if(tempObj == null) {
+			loadedObj = (Texture)Resources.Load(objName);
+			if(loadedObj == null) {
 				if(isThrowException) {
 					throw new System.Exception("File Not Found!! [File Name] -> " + objName);
 				}
 			}else {
 				if(isCache) {
-					textureObjHash.Add(objName, tempObj);
+					textureObjHash.Add(objName, loadedObj);
 				}
 			}
 		}
-		return tempObj;
+		return loadedObj;
 	}
 	
 	/** テクスチャオブジェクトハッシュ削除 */
@@ -140,23 +140,23 @@ public class ResourcesLoadManager : SingletonBehaviour<ResourcesLoadManager> {
 	
 	// スプライトオブジェクトを呼び出す
 	private Sprite getSpriteObj(string objName, bool isCache, bool isThrowException) {
-		Sprite tempObj = spriteObjHash[objName] as Sprite;
-		if(tempObj == null) {
+		Sprite loadedObj = spriteObjHash[objName] as Sprite;
+		if(loadedObj == null) {
 			// The generic load returns null for an asset of another type, handled like a missing
 			// file.
-			tempObj = Resources.Load<Sprite>(objName);
+			loadedObj = Resources.Load<Sprite>(objName);
 			
-			if(tempObj == null) {
+			if(loadedObj == null) {
 				if(isThrowException) {
 					throw new System.Exception("File Not Found!! [File Name] -> " + objName);
 				}
 			}else {
 				if(isCache) {
-					spriteObjHash.Add(objName, tempObj);
+					spriteObjHash.Add(objName, loadedObj);
 				}
 			}
 		}
-		return tempObj;
+		return loadedObj;
 	}
 	
 	/** スプライトオブジェクトハッシュ削除 */
@@ -176,21 +176,21 @@ public class ResourcesLoadManager : SingletonBehaviour<ResourcesLoadManager> {
 	
 	// アニメーションクリップオブジェクトを呼び出す
 	private AnimationClip getAnimationClipObj(string objName, bool isCache, bool isThrowException) {
-		AnimationClip tempObj = animationClipObjHash[objName] as AnimationClip;
-		if(tempObj == null) {
-			tempObj = Resources.Load<AnimationClip>(objName);
+		AnimationClip loadedObj = animationClipObjHash[objName] as AnimationClip;
+		if(loadedObj == null) {
+			loadedObj = Resources.Load<AnimationClip>(objName);
 			
-			if(tempObj == null) {
+			if(loadedObj == null) {
 				if(isThrowException) {
 					throw new System.Exception("File Not Found!! [File Name] -> " + objName);
 				}
 			}else {
 				if(isCache) {
-					animationClipObjHash.Add(objName, tempObj);
+					animationClipObjHash.Add(objName, loadedObj);
 				}
 			}
 		}
-		return tempObj;
+		return loadedObj;
 	}
 	
 	/** アニメーションクリップオブジェクトハッシュ削除 */
@@ -210,21 +210,21 @@ public class ResourcesLoadManager : SingletonBehaviour<ResourcesLoadManager> {
 	
 	// アニメータオブジェクトを呼び出す
 	private RuntimeAnimatorController getAnimatorObj(string objName, bool isCache, bool isThrowException) {
-		RuntimeAnimatorController tempObj = animatorObjHash[objName] as RuntimeAnimatorController;
-		if(tempObj == null) {
-			tempObj = Resources.Load<RuntimeAnimatorController>(objName);
+		RuntimeAnimatorController loadedObj = animatorObjHash[objName] as RuntimeAnimatorController;
+		if(loadedObj == null) {
+			loadedObj = Resources.Load<RuntimeAnimatorController>(objName);
 			
-			if(tempObj == null) {
+			if(loadedObj == null) {
 				if(isThrowException) {
 					throw new System.Exception("File Not Found!! [File Name] -> " + objName);
 				}
 			}else {
 				if(isCache) {
-					animatorObjHash.Add(objName, tempObj);
+					animatorObjHash.Add(objName, loadedObj);
 				}
 			}
 		}
-		return tempObj;
+		return loadedObj;
 	}
 	
 	/** アニメータオブジェクトハッシュ削除 */

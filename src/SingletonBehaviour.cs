@@ -15,13 +15,13 @@ public class SingletonBehaviour<T> : MonoBehaviour where T: MonoBehaviour
     {
         get
         {
-            if (SingletonBehaviour<T>.instance == null)
+            if (instance == null)
             {
                 // FindObjectOfType searches the whole scene, so this costs the most on the first
                 // access.
-                SingletonBehaviour<T>.instance = (T)FindObjectOfType(typeof(T));
+                instance = (T)FindObjectOfType(typeof(T));
             }
-            return SingletonBehaviour<T>.instance;
+            return instance;
         }
     }
 

@@ -138,8 +138,7 @@ public class SoundPlayManager : SingletonBehaviour <SoundPlayManager> {
 	public void PlaySeSlash(){
 		// Range(1,100) on ints gives 1..99, which is 49 even and 50 odd values. So se_slash2 plays
 		// slightly more often than se_slash1.
-		var judge = Random.Range(1,100);
-		if (judge % 2 == 0) {
+		if (Random.Range(1,100) % 2 == 0) {
 			SoundManager.Instance.PlaySE ("se_slash1");
 		} else {
 			SoundManager.Instance.PlaySE ("se_slash2");

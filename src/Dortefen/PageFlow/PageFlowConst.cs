@@ -5,7 +5,7 @@ namespace Dortefen.PageFlow {
 	}
 }
 
-// Namespaces that src imports but takes nothing from.
+// Namespaces that the scripts import but take nothing from.
 namespace Dortefen.PageFlow.Utility { }
 namespace Dortefen.PageFlow.Business { }
 namespace Dortefen.Debugger { }

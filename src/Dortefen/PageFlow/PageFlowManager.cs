@@ -23,10 +23,10 @@ namespace Dortefen.PageFlow {
 		// Gives the lock back once the time has passed (at the earliest the next frame); a running
 		// flow keeps it until it ends.
 		public void TransitionReleace(float time){
-			StartCoroutine(Releace(time));
+			StartCoroutine(Release(time));
 		}
 
-		private IEnumerator Releace(float time){
+		private IEnumerator Release(float time){
 			yield return new WaitForSeconds(time);
 			if(!isFlowRunning) {
 				IsPageFlowExecute = false;
