@@ -32,7 +32,7 @@ public static class AdRewardManager
     /// One entry per character count, with inclusive coin bounds. For example, count 3 pays 500 to
     /// 950.
     /// </summary>
-    static AdRewardData[] defaultRankData = new AdRewardData[] {
+    static AdRewardData[] defaultRewardData = new AdRewardData[] {
             new AdRewardData(1,100,200),
             new AdRewardData(2,250,450),
             new AdRewardData(3,500,950),
@@ -50,9 +50,9 @@ public static class AdRewardManager
         AdRewardData adRewardData = new AdRewardData();
         // Each pass overwrites the result, so this always returns the last table entry: count 10,
         // paying 3000 to 3500.
-        foreach (AdRewardData rewarData in defaultRankData)
+        foreach (AdRewardData rewardData in defaultRewardData)
         {
-            adRewardData = rewarData;
+            adRewardData = rewardData;
         }
 
         return adRewardData;
@@ -64,8 +64,7 @@ public static class AdRewardManager
        {
             // Integer Random.Range excludes the upper bound, so the +1 makes maxRewardCoin
             // reachable.
-            int rewardCoin = UnityEngine.Random.Range(currentAdRewardData.minRewardCoin, currentAdRewardData.maxRewardCoin+1);
-            return rewardCoin;
+            return UnityEngine.Random.Range(currentAdRewardData.minRewardCoin, currentAdRewardData.maxRewardCoin+1);
         }
 
     }

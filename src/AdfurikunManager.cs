@@ -82,14 +82,12 @@ public class AdfurikunManager : SingletonBehaviour<AdfurikunManager>
     /// </summary>
     public void MovieRewardCallback(ArrayList vars)
     {
-        string result = vars[0].ToString ();
-
-        int ret = int.Parse(result);
+        int statusCode = int.Parse(vars[0].ToString ());
 
         string adnwName = vars[1].ToString ();
         string townAppendedUrl = vars[2].ToString ();
 
-        switch (ret) {
+        switch (statusCode) {
         case 0:
                 // 開始
                 Debug.Log (string.Empty + adnwName + ":準備開始");
@@ -108,7 +106,7 @@ public class AdfurikunManager : SingletonBehaviour<AdfurikunManager>
                     // The isAdMovieCanPlay check always passes here, since it was just set true.
                     if (UserData.NowVirtueQuantityOnField <= 0 && isAdMovieCanPlay && SingletonBehaviour<TimeManager>.Instance.IsAdMovieAvailable()) {
                         // Ranks 0 and 6 leave the charge button off and skip the tutorial.
-                        if (UserData.NowRank == 6 || UserData.NowRank == 0) {
+                        if (UserData.NowRank == RankManager.RANK_MAX || UserData.NowRank == 0) {
                             return;
                         }
                         // フィールド上に徳玉がなく、動画再生が可能なら充電を有効にする

@@ -158,8 +158,7 @@ public class AmazonAdManager : SingletonBehaviour<AmazonAdManager>
                 floatingAd = mobileAds.CreateFloatingBannerAd(placement);
 
 
-                // This local shadows the static loadingStarted, which is left unchanged here.
-                var loadingStarted = mobileAds.LoadAndShowFloatingBannerAd(floatingAd);
+                mobileAds.LoadAndShowFloatingBannerAd(floatingAd);
                 break;
         }
     }
@@ -183,8 +182,8 @@ public class AmazonAdManager : SingletonBehaviour<AmazonAdManager>
         placement.HorizontalAlign = HorizontalAlign.CENTER;
         placement.AdFit = AdFit.FIT_AD_SIZE;
 
-        var ad = mobileAds.CreateInterstitialAd();
-        var load = mobileAds.LoadInterstitialAd();
+        mobileAds.CreateInterstitialAd();
+        mobileAds.LoadInterstitialAd();
 
 
     }

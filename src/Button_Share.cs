@@ -182,38 +182,38 @@ public class Button_Share : MonoBehaviour {
 	{
 		shareMessage = string.Empty;
 		
-		// UI name index 6 is resolved to a more specific screen. If both managers exist, the
-		// sculpture screen (4) wins because its check runs second. This rewrites the global
+		// The Story UI name is resolved to a more specific screen. If both managers exist, the
+		// sculpture screen wins because its check runs second. This rewrites the global
 		// nowUIName.
-		if (CommonUtil.nowUIName == CommonUtil.UINames[6])
+		if (CommonUtil.nowUIName == CommonUtil.UINames[(int)CommonUtil.UINameType.Story])
 		{
 			if (TrainingManager.Instance != null)
-				CommonUtil.nowUIName = CommonUtil.UINames[7];
+				CommonUtil.nowUIName = CommonUtil.UINames[(int)CommonUtil.UINameType.Training];
 			if (SculptureManager.Instance != null)
-				CommonUtil.nowUIName = CommonUtil.UINames[4];
+				CommonUtil.nowUIName = CommonUtil.UINames[(int)CommonUtil.UINameType.Sculpture];
 		}
 		
-		if (CommonUtil.nowUIName == CommonUtil.UINames[7])
+		if (CommonUtil.nowUIName == CommonUtil.UINames[(int)CommonUtil.UINameType.Training])
 		{
 			shareMessage = "徳積みなう。 #出家なう。 \n";
 		}
-		else if (CommonUtil.nowUIName == CommonUtil.UINames[4])
+		else if (CommonUtil.nowUIName == CommonUtil.UINames[(int)CommonUtil.UINameType.Sculpture])
 		{
 			shareMessage = "仏像なう。 #出家なう。 \n";
 		}
-		else if (CommonUtil.nowUIName == CommonUtil.UINames[8])
+		else if (CommonUtil.nowUIName == CommonUtil.UINames[(int)CommonUtil.UINameType.GetNewBuddha])
 		{
 			shareMessage = "完成なう。 #出家なう。 \n";
 		}
-		else if (CommonUtil.nowUIName == CommonUtil.UINames[1])
+		else if (CommonUtil.nowUIName == CommonUtil.UINames[(int)CommonUtil.UINameType.DetailView])
 		{
 			shareMessage = SingletonBehaviour<BuddhaDataManager>.Instance.GetData(DetailViewManager.nowStatueID).name + "なう。 #出家なう。 \n";
 		}
-		else if (CommonUtil.nowUIName == CommonUtil.UINames[9])
+		else if (CommonUtil.nowUIName == CommonUtil.UINames[(int)CommonUtil.UINameType.OraclePopup])
 		{
 			shareMessage = OracleController.lastFortuneName + "なう。 #出家なう。 \n";
 		}
-		else if (CommonUtil.nowUIName == CommonUtil.UINames[5])
+		else if (CommonUtil.nowUIName == CommonUtil.UINames[(int)CommonUtil.UINameType.Status])
 		{
 			shareMessage = SingletonBehaviour<RankManager>.Instance.GetData(UserData.NowRank).rankName + "なう。 #出家なう。 \n";
 		}

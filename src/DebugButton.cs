@@ -102,9 +102,7 @@ public class DebugButton : SingletonBehaviour <DebugButton>
 		SingletonBehaviour<SaveDataManager>.Instance.SaveNowVirtue(UserData.NowVirtueQuantity);
 
 		// 反転する
-		var newIsTrainingFase = UserData.IsTrainingFase ? 0 : 1;
-		// Either 0 or 1, so this equals the negation of the previous phase value.
-		UserData.IsTrainingFase = (newIsTrainingFase != 0);
+		UserData.IsTrainingFase = !UserData.IsTrainingFase;
 
 
 	}
@@ -190,7 +188,7 @@ public class DebugButton : SingletonBehaviour <DebugButton>
 	{
 		// Each press adds 60 to the carving count. The count is saved and then the visual is
 		// applied, so a reload shows the same progress.
-		UserData.NowSculpCount += 60 ;
+		UserData.NowSculpCount += UserData.REQ_SCULP_COUNT ;
 		SingletonBehaviour<SaveDataManager>.Instance.SaveNowSculpCount(UserData.NowSculpCount);
 		SingletonBehaviour<SculptureManager>.Instance.ApplySculptureProgressForVisual ();
 	}
@@ -202,7 +200,7 @@ public class DebugButton : SingletonBehaviour <DebugButton>
 	{
 		UserData.NowRank++;
 		// Ranks cycle through 0 to 6. Pressing up from 6 wraps back to 0.
-		if (UserData.NowRank > 6) {
+		if (UserData.NowRank > RankManager.RANK_MAX) {
 			UserData.NowRank = 0;
 		}
 		SingletonBehaviour<StatusPopup>.Instance.ApplyStatusData ();

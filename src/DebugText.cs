@@ -11,17 +11,17 @@ public class DebugText : MonoBehaviour
 
 	private static string m_string;
 	private float       m_fAccumulated;
-	private float       m_fTimeUntilNaxtInterval;
-	private int         m_nCntFram;
+	private float       m_fTimeUntilNextInterval;
+	private int         m_nCntFrame;
 
 	/// <summary>
 	/// Start this instance.
 	/// </summary>
 	void Start () {
 		m_string = string.Empty;
-		m_nCntFram = 0;
+		m_nCntFrame = 0;
 		m_fAccumulated = 0.0f;
-		m_fTimeUntilNaxtInterval = UPDATE_INTERVAL;
+		m_fTimeUntilNextInterval = UPDATE_INTERVAL;
 	}
 
 	/// <summary>
@@ -30,22 +30,22 @@ public class DebugText : MonoBehaviour
 	void Update () {
 		if (m_useFlg) {
 			guiText.text = m_string;
-			m_fTimeUntilNaxtInterval -= Time.deltaTime;
+			m_fTimeUntilNextInterval -= Time.deltaTime;
 			// Each frame adds its instantaneous rate scaled by timeScale. At 60fps with a
 			// timeScale of 1, about 60 is added per frame.
 			m_fAccumulated += Time.timeScale / Time.deltaTime;
-			++m_nCntFram;
+			++m_nCntFrame;
 
 			// The readout is the average of the rates collected so far. With 30 frames that each
 			// added 60, 1800 / 30 gives 60.00.
-			float fFps = m_fAccumulated / m_nCntFram;
+			float fFps = m_fAccumulated / m_nCntFrame;
 			m_string = string.Format ("{0:F2} FPS ", fFps);
 
 			// The sum and the frame count restart once per UPDATE_INTERVAL of 1 second.
-			if (m_fTimeUntilNaxtInterval <= 0.0f) {
-				m_fTimeUntilNaxtInterval = UPDATE_INTERVAL;
+			if (m_fTimeUntilNextInterval <= 0.0f) {
+				m_fTimeUntilNextInterval = UPDATE_INTERVAL;
 				m_fAccumulated = 0.0f;
-				m_nCntFram = 0;
+				m_nCntFrame = 0;
 			}
 
 			// 現在時刻を取得
@@ -82,10 +82,10 @@ public class DebugText : MonoBehaviour
 		m_useFlg = flg;
 		// Expects an object named "DebugText" with a GUIText and a child named "BG". The static
 		// flag is set even when that object is absent.
-		GameObject obj = GameObject.Find("DebugText");
-		if (obj != null) {
-			obj.GetComponent<GUIText> ().enabled = flg;
-			GameObject objBG = obj.transform.FindChild("BG").gameObject;
+		GameObject debugTextObj = GameObject.Find("DebugText");
+		if (debugTextObj != null) {
+			debugTextObj.GetComponent<GUIText> ().enabled = flg;
+			GameObject objBG = debugTextObj.transform.FindChild("BG").gameObject;
 			objBG.SetActive (flg);
 
 		}

@@ -27,7 +27,6 @@ public class DebugVersionControll : MonoBehaviour {
 	{
 		// Runs only from the Inspector context menu. It stamps the current local time onto the
 		// label.
-		DateTime dt = DateTime.Now;
 		versionText.text = DateTime.Now.ToString();
 	}
 }

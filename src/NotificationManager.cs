@@ -6,12 +6,12 @@ using System;
  */
 public class NotificationManager : SingletonBehaviour<NotificationManager> {
 	//放置促し用設定時間
-	int RetentionNortificationIntervalSec2 = 86400;
+	int RetentionNotificationIntervalSec2 = 86400;
 	/// <summary>
 	/// Defaults in seconds: 86400 is one day, 604800 is seven days, 2678400 is thirty-one days.
 	/// </summary>
-	int RetentionNortificationIntervalSec3 = 604800;
-	int RetentionNortificationIntervalSec4 = 2678400;
+	int RetentionNotificationIntervalSec3 = 604800;
+	int RetentionNotificationIntervalSec4 = 2678400;
 
 	// Use this for initialization
 	void Start () {
@@ -19,9 +19,9 @@ public class NotificationManager : SingletonBehaviour<NotificationManager> {
 		if(SingletonBehaviour<DebugManager>.Instance.isNotificationFastMode) {
 			// Fast mode shortens the three reminders to one, two and three minutes so they can be
 			// checked quickly.
-			RetentionNortificationIntervalSec2 = 60;
-			RetentionNortificationIntervalSec3 = 120;
-			RetentionNortificationIntervalSec4 = 180;
+			RetentionNotificationIntervalSec2 = 60;
+			RetentionNotificationIntervalSec3 = 120;
+			RetentionNotificationIntervalSec4 = 180;
 		}
 	}
 
@@ -33,7 +33,7 @@ public class NotificationManager : SingletonBehaviour<NotificationManager> {
 		if (pauseStatus) {
 			// Going to background schedules the reminders; coming back cancels them all, so they
 			// fire only while the app stays away.
-			RetentionNortification();
+			RetentionNotification();
 		} else {
 			ClearLocalNotification();
 		}
@@ -41,7 +41,7 @@ public class NotificationManager : SingletonBehaviour<NotificationManager> {
 
 	void OnDestroy() {
 		// Also scheduled on destroy, for when the app closes without a pause event.
-		RetentionNortification();
+		RetentionNotification();
 	}
 
 	//================
@@ -65,8 +65,8 @@ public class NotificationManager : SingletonBehaviour<NotificationManager> {
 	/**
 	 * 放置を指標
 	 */
-	private void RetentionNortification() {
-		Debug.Log("[RetentionNortification]");
+	private void RetentionNotification() {
+		Debug.Log("[RetentionNotification]");
 
 		string message = string.Empty;
 
@@ -78,7 +78,7 @@ public class NotificationManager : SingletonBehaviour<NotificationManager> {
 			message = "仏像完成までもう一息だ。";
 		}
 
-		ScheduleLocalNotification(message, RetentionNortificationIntervalSec2);
+		ScheduleLocalNotification(message, RetentionNotificationIntervalSec2);
 
 
 		if ( UserData.IsTrainingFase ) {
@@ -86,7 +86,7 @@ public class NotificationManager : SingletonBehaviour<NotificationManager> {
 		} else {
 			message = "そろそろこの仏像だけでも完成させないか？";
 		}
-		ScheduleLocalNotification(message, RetentionNortificationIntervalSec3);
+		ScheduleLocalNotification(message, RetentionNotificationIntervalSec3);
 
 		if ( UserData.IsTrainingFase ) {
 			message = "しばらくご無沙汰いたしておりますが、お身体の具合はいかがでしょうか。";
@@ -94,7 +94,7 @@ public class NotificationManager : SingletonBehaviour<NotificationManager> {
 			message = "しばらくご無沙汰いたしておりますが、お身体の具合はいかがでしょうか。";
 		}
 
-		ScheduleLocalNotification(message, RetentionNortificationIntervalSec4);
+		ScheduleLocalNotification(message, RetentionNotificationIntervalSec4);
 
 
 		// 元日の通知
@@ -105,12 +105,12 @@ public class NotificationManager : SingletonBehaviour<NotificationManager> {
 		targetDateTimeArr[1] = new DateTime(DateTime.Now.Year+1, 1, 1, 12, 0, 0);
 		message = "あけおめ。";
 		for(int i=0; i<2; i++) {
-			TimeSpan tmpTimeSpan = targetDateTimeArr[i] - DateTime.Now;
-			Debug.Log("Days:" + tmpTimeSpan.Days + ", Seconds:" + (int)tmpTimeSpan.TotalSeconds);
-			if(tmpTimeSpan.TotalSeconds > 0) {
+			TimeSpan timeUntilTarget = targetDateTimeArr[i] - DateTime.Now;
+			Debug.Log("Days:" + timeUntilTarget.Days + ", Seconds:" + (int)timeUntilTarget.TotalSeconds);
+			if(timeUntilTarget.TotalSeconds > 0) {
 				// The cast truncates seconds; a span over int.MaxValue seconds would overflow, but
 				// a year is about 31.6 million.
-				ScheduleLocalNotification(message, (int)tmpTimeSpan.TotalSeconds);
+				ScheduleLocalNotification(message, (int)timeUntilTarget.TotalSeconds);
 			}
 		}
 	}

@@ -11,9 +11,9 @@ public class ViewAdMovie : SingletonBehaviour<ViewAdMovie> {
 	}
 
 	public void Init(){
-		var wi = AdRewardManager.GetAdRewardData ();
+		var rewardData = AdRewardManager.GetAdRewardData ();
 		// Shows the coin reward range as "min～max".
-		coinLabel.text = string.Format ("{0}～{1}", wi.minRewardCoin, wi.maxRewardCoin);
+		coinLabel.text = string.Format ("{0}～{1}", rewardData.minRewardCoin, rewardData.maxRewardCoin);
 	}
 
 

@@ -11,9 +11,6 @@ public class ViewAdMovieReward : SingletonBehaviour<ViewAdMovieReward> {
 	public Button_PopupCloseAnimation buttonClose;
 	public float closeTime = 2.0f;
 
-    /// <summary>
-    /// wi is never assigned or read in the code shown.
-    /// </summary>
     static Button_PopupCloseAnimation.CloseAfterEvent wi;
 
 	void Awake () {

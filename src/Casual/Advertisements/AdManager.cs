@@ -90,10 +90,6 @@ namespace Casual.Advertisements
         AdPattern useAdPattern;
 
         public static bool isBannerAdShowing;
-        static AdManager()
-        {
-            instance = null;
-        }
 
         bool canRequest = true;
         public bool CanRequest
@@ -308,33 +304,33 @@ namespace Casual.Advertisements
             return (interstitialIntervalNow <= 0);
         }
 
-        void SetActiveDummyAd(AdType adType, bool val)
+        void SetActiveDummyAd(AdType adType, bool isActive)
         {
             switch (adType)
             {
                 case AdType.Header:
                     if (dummyAdHeader != null)
                     {
-                        dummyAdHeader.SetActive(val);
+                        dummyAdHeader.SetActive(isActive);
                     }
                     break;
                 case AdType.Footer:
                     if (dummyAdFooter != null)
                     {
-                        dummyAdFooter.SetActive(val);
+                        dummyAdFooter.SetActive(isActive);
                     }
                     break;
                 case AdType.Interstitial:
                     if (dummyAdInterstitial != null)
                     {
-                        if (val)
+                        if (isActive)
                         {
                             interstitialIntervalNow = INTERSTITIAL_INTERVAL_COUNT;
-                            dummyAdInterstitial.SetActive(val);
+                            dummyAdInterstitial.SetActive(isActive);
                         }
                         else
                         {
-                            dummyAdInterstitial.SetActive(val);
+                            dummyAdInterstitial.SetActive(isActive);
                         }
                     }
                     // This decrement runs for both show and hide, and even when the dummy object
